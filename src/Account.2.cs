@@ -1,0 +1,6 @@
+public class Account 
+{
+     public string username;
+     public string password;
+     public int born;
+}

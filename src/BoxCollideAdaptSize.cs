@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[RequireComponent(typeof(BoxCollider2D))]
+public class BoxCollideAdaptSize : MonoBehaviour
+{
+    
+}

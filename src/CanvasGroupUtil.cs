@@ -1,0 +1,15 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class CanvasGroupUtil
+{
+    public static void DoFade(CanvasGroup canvasGroup, float value, int time = 1, bool interactable = true)
+    {
+        canvasGroup.DOFade(value, time);
+        if (interactable)
+        {
+            canvasGroup.interactable = value == 1 ? true : false;
+            canvasGroup.blocksRaycasts = value == 1 ? true : false;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IHeapObjectInterface
+{
+    void OnInit();
+
+    void OnPop();
+
+    void OnPush();
+}

@@ -1,0 +1,8 @@
+using LitJson;
+
+public class JSVector3 
+{
+     public double x;
+     public double y;
+     public double z;
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.IO;
+using Newtonsoft.Json;
+using ZALTANO.Encryption;
+
+public class JsonSaveData : IData
+{
+    public void DeleteData(string path)
+    {
+        if (File.Exists(path))
+        {
+            File.Delete(path);
+        }
+    }
+
+    public T ReadData<T>(string path,T t=default(T))
+    {
+        StreamReader sr = File.OpenText(path);
+        string jsonData = sr.ReadLine();
+        if (jsonData != null)
+        {
+            jsonData = EncryptionTools.Inst.DESDnScript(jsonData, "CHANGEME");
+        }
+        else
+        {
+            UnityEngine.Debug.LogError("Read Json Null!");
+        }
+       
+        sr.Close();
+        sr.Dispose();
+        UnityEngine.Debug.LogError(" ReadJson **** " + jsonData);
+        return JsonConvert.DeserializeObject<T>(jsonData);
+    }
+
+    public void SaveData<T>(string path, T t)
+    {
+        if (!File.Exists(path))
+        {
+            File.Create(path).Close();
+        }
+
+        try
+        {
+            StreamWriter sw = new FileInfo(path).CreateText();
+            string json = JsonConvert.SerializeObject(t);
+            string encryptedJson = EncryptionTools.Inst.DESEncrypt(json, "CHANGEME", true);
+            sw.WriteLine(encryptedJson);
+            sw.Close();
+            sw.Dispose();
+
+            Debug.Log("成功存储 path: " + path);
+            Debug.Log("成功存储 json: " + json);
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogError("存储失败----" + e.Message);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Kogarasi.WebView
+{
+    /// <summary>
+    /// Every member is empty, so calls made through this IWebView have no effect.
+    /// </summary>
+    public class WebViewNull : IWebView
+    {
+        public void Init(string name)
+        {
+        }
+
+        public void Term()
+        {
+        }
+
+        public void SetMargins(int left, int top, int right, int bottom)
+        {
+        }
+
+        public void SetVisibility(bool state)
+        {
+        }
+
+        public void LoadURL(string url)
+        {
+        }
+
+        public void EvaluateJS(string js)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,6 @@
+public class Message 
+{
+     public string username;
+     public string msg;
+     public string time;
+}

@@ -1,0 +1,42 @@
+using ZALTANO;
+using System.Threading.Tasks;
+using UnityEngine;
+
+public class PiggyBankMgr : NormalSingleton<PiggyBankMgr>
+{
+    public int Todayred;
+    public int Lastdayred;
+    public async Task InitData()
+    {  
+           
+        Todayred = NormalSingleton<Fram.Global>.Inst.userData.sUserData.PotRed;
+        Lastdayred = NormalSingleton<Fram.Global>.Inst.userData.sUserData.TxPotRed;
+
+    }
+    /// <summary>
+    /// 转账到余额
+    /// </summary>
+    public void GetRed()
+    {
+        // Only the previous day's pot (TxPotRed) can be moved; today's is not.
+        if (Lastdayred > 0)
+        {
+            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.MoveTxPotRed + UserCustom.GetUser_TokenID(), MoveRed);
+        }
+        else
+        {
+            NormalSingleton<UIManager>.Inst.ShowTip("红包券数量不足以提现");
+        }
+  
+    }
+
+    /// <summary>
+    /// Applies the balance move locally with no check of args for an error.
+    /// </summary>
+    void MoveRed(HttpCallBackArgs args)
+    {
+         NormalSingleton<CurrencyManager>.Inst.ChangeCurr(CurrType.Red, Lastdayred);
+         NormalSingleton<CurrencyManager>.Inst.ChangeCurr(CurrType.TxPoxRed,-Lastdayred, true);
+    }
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RecordDatas
+{
+   public string timeTx;
+   public string omount;
+}

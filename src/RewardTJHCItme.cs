@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no behaviour beyond RewardItem.
+/// </summary>
+internal class RewardTJHCItme : RewardItem
+{
+}

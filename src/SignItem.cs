@@ -1,0 +1,42 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One sign-in day cell; set IsUsed and IsChose before InitData, which only reads them.
+/// </summary>
+public class SignItem : MonoBehaviour
+{
+    public bool IsUsed;
+
+    public bool IsChose;
+
+    Text dayTx;
+
+    Image state;
+
+    public void InitObj()
+    {
+        dayTx = transform.Find("Text").GetComponent<Text>();
+        state = transform.Find("Img").GetComponent<Image>();
+    }
+
+    public void InitData()
+    {
+        if (IsUsed)
+        {
+            state.gameObject.SetActive(false);
+            DebugManager.logData("图片显示为已领取");
+        }
+        else
+        {
+            state.gameObject.SetActive(true);
+            DebugManager.logData("图片显示为未领取");
+        }
+
+        // Scale is only ever enlarged here, so a cell that was chosen stays at 1.1 after IsChose
+        // is cleared.
+        if (IsChose)
+            gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+    }
+}

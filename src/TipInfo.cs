@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TipInfo 
+{
+    public TipType tipType;
+    public string TipMes;
+}
