@@ -15,7 +15,7 @@ public static class ADMgr
     /// <summary>
     /// 激励广告视频入口
     /// </summary>
-    public static bool PlayAD(sEventType sEventType, VideoRewardCallBackType videoRewardCallBackType, Action<RewardVideoCheckBack> callBack)
+    public static bool PlayAD(sEventType sEventType, VideoRewardCallBackType videoRewardCallBackType, Action<RewardVideoCheckBack> callBack = null)
     {
         if (Global.Inst.rewardRedCount <= 0)
         {

@@ -21,6 +21,10 @@ public class SAccount
     {
         get
         {
+            if (!string.IsNullOrEmpty(Global.Inst.ServerUrl))
+            {
+                return Global.Inst.ServerUrl;
+            }
             if (Global.Inst.DevolopType == DevelopType.Release)
             {
                 baseUrl =
@@ -57,10 +61,10 @@ public class SAccount
     public static string requestDailyBonusUserData = BaseUrl + "data/GetDailyRewardData?verifyinfo=";
 
     //领取红包
-    public static string normalGetRed = BaseUrl + "/Game/NormalGetRed?verifyinfo=";
+    public static string normalGetRed = BaseUrl + "Game/NormalGetRed?verifyinfo=";
 
     //领取资源
-    public static string normalGetRes = BaseUrl + "/Game/NormalGetRes?verifyinfo=";
+    public static string normalGetRes = BaseUrl + "Game/NormalGetRes?verifyinfo=";
 
     //请求提现配置表
     public static string requestTXConfigSheet = BaseUrl + "config/GetWithdrawConfig?verifyinfo=";

@@ -1,9 +1,9 @@
 using DG.Tweening;
 using UnityEngine;
 
-public class CanvasGroupUtil
+public static class CanvasGroupUtil
 {
-    public static void DoFade(CanvasGroup canvasGroup, float value, int time = 1, bool interactable = true)
+    public static void DoFade(this CanvasGroup canvasGroup, float value, int time = 1, bool interactable = true)
     {
         canvasGroup.DOFade(value, time);
         if (interactable)

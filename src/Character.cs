@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using DG.Tweening;
 using ZALTANO;
-using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;

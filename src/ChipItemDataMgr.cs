@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Fram;
-using BestHTTP.WebSocket.Frames;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

@@ -1,5 +1,3 @@
-using BestHTTP;
-using BestHTTP.WebSocket;
 using DG.Tweening;
 using Fram;
 using ZALTANO;

@@ -12,11 +12,11 @@ public class CurrencyManager : NormalSingleton<CurrencyManager>
     /// <summary>
     /// 红包
     /// </summary>
-    public float Red { get { if (Global.Inst.DevolopType == DevolopType.Test) { Global.Inst.userData.sUserData.Diamond = 9999; } return Global.Inst.userData.sUserData.Red; } private set => Global.Inst.userData.sUserData.Red = (int)value; }
+    public float Red { get { if (Global.Inst.DevolopType == DevelopType.Test) { Global.Inst.userData.sUserData.Diamond = 9999; } return Global.Inst.userData.sUserData.Red; } private set => Global.Inst.userData.sUserData.Red = (int)value; }
     /// <summary>
     /// 钻石
     /// </summary>
-    public float Dia { get { if (Global.Inst.DevolopType == DevolopType.Test) { Global.Inst.userData.sUserData.Diamond = 9999; } return Global.Inst.userData.sUserData.Diamond; } private set => Global.Inst.userData.sUserData.Diamond = (int)value; }
+    public float Dia { get { if (Global.Inst.DevolopType == DevelopType.Test) { Global.Inst.userData.sUserData.Diamond = 9999; } return Global.Inst.userData.sUserData.Diamond; } private set => Global.Inst.userData.sUserData.Diamond = (int)value; }
     /// <summary>
     /// 瓶子红包
     /// </summary>

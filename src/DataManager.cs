@@ -2,7 +2,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using LitJson;
 using Spine;
-using LitJson.TransPlug.JsonSerializer;
 using ZALTANO.JsonUtil;
 using ZALTANO;
 using Fram;
@@ -75,7 +74,7 @@ public class DataManager : NormalSingleton<DataManager>, IInit
         return PlayerPrefs.GetFloat(key, defaultValue);
     }
 
-    public string GetStringValue(string key, string defaultValue)
+    public string GetStringValue(string key, string defaultValue = "")
     {
         return PlayerPrefs.GetString(key, defaultValue);
     }

@@ -376,3 +376,11 @@ public enum Protocol
 
     MessageCMD = 410,
 }
+
+/// <summary>
+/// 日常任务里不是摊位的任务id
+/// </summary>
+public enum DailyTaskType
+{
+    SeeVideoReward = 10007,
+}

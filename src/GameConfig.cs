@@ -48,5 +48,11 @@ public class GameConfig
     [Header("是否向服务器 拉取数据操作")]
     public bool RequestWeb = true;
 
+    /// <summary>
+    /// ---服务器地址，不填按开发类型
+    /// </summary>
+    [Header("服务器地址（不填按开发类型）")]
+    public string ServerUrl;
+
 
 }

@@ -33,3 +33,8 @@ public interface IUpdate
     int Times { get; set; }  //赋值时就判断时是否是调度，不是调度次数就需要+1，赋值0 表示调度
     int UpdateTimes { get; } //获取0表示调度，初始为-1
 }
+
+public interface IControllerInit { }
+public interface IControllerShow { }
+public interface IControllerHide { }
+public interface IControllerUpdate { }

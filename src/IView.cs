@@ -8,3 +8,8 @@ public interface IView : IViewInit, IInit, IViewShow, IShow, IViewHide, IHide, I
     void Reacquire();
     Transform GetTrans();
 }
+
+public interface IViewInit { }
+public interface IViewShow { }
+public interface IViewHide { }
+public interface IViewUpdate { }

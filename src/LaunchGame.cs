@@ -1,15 +1,8 @@
 using UnityEngine;
 using Spine.Unity;
-using UnityEngine.SocialPlatforms;
-using YOYO;
-using NewMsg;
 using UnityEngine.SceneManagement;
 using Spine;
-using CountByDay;
-using PVSDKScripts;
-using QDWebViewModel;
 using ZALTANO;
-using LobbyNetwork;
 using Fram;
 
 public class LaunchGame : MonoBehaviour
@@ -33,6 +26,7 @@ public class LaunchGame : MonoBehaviour
         Global.Inst.RequestWeb = gameConfig.RequestWeb;
         Global.Inst.NotGuide = gameConfig.NotGuide;
         Global.Inst.LoadEncryptionData = gameConfig.LoadEncryptionData;
+        Global.Inst.ServerUrl = gameConfig.ServerUrl;
 
         Global.Inst.musicOn = DataManager.Inst.GetIntValue("musicOn", 1) == 1 ? true : false;
         Global.Inst.soundOn = DataManager.Inst.GetIntValue("soundOn", 1) == 1 ? true : false;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using MD5;
-using CryptoManager;
 using UnityEngine.SceneManagement;
 
 /// <summary>

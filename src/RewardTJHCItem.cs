@@ -36,3 +36,13 @@ public class RewardRedItem : RewardItem
 {
 
 }
+
+public class RewardExpItem : RewardItem
+{
+
+}
+
+public class RewardDiamondItem : RewardItem
+{
+
+}

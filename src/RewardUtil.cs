@@ -39,7 +39,7 @@ public class RewardUtil
     /// <param name="eventType">各个阶段,用于埋点标记</param>
     /// <param name="callBack">广告回调</param>
     /// <param name="startPos">红点起始位置</param>
-    public static void CommonGetRed(sEventType eventType, Action callBack, Vector3 startPos, bool isSend = true)
+    public static void CommonGetRed(sEventType eventType, Action callBack = null, Vector3 startPos = default, bool isSend = true)
     {
         StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append(SAccount.normalGetRed);
@@ -82,7 +82,7 @@ public class RewardUtil
     /// <param name="num">奖励数量</param>
     /// <param name="callBack">广告回调</param>
     /// <param name="startPos">金钻起始位置</param>
-    public static void CommonGetRes(sEventType eventType, AddRewardType addRewardType, int num, Action callBack, Vector3 startPos, bool isSend = true)
+    public static void CommonGetRes(sEventType eventType, AddRewardType addRewardType, int num, Action callBack = null, Vector3 startPos = default, bool isSend = true)
     {
         StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append(SAccount.normalGetRes);

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using HighlightingSystem;
 using ZALTANO;
 using ZALTANO.JsonUtil;
 using UnityEngine;

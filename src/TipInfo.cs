@@ -2,6 +2,6 @@ using UnityEngine;
 
 public class TipInfo 
 {
-    public TipType tipType;
+    public TipsType tipType;
     public string TipMes;
 }

@@ -11,7 +11,7 @@ using UnityEngine.Networking;
 /// <summary>
 /// Shared static helpers. GetSprite returns sprites only after LoadAtlas has run.
 /// </summary>
-public class Utils
+public static class Utils
 {
 
     static SpriteAtlas atlas;
@@ -88,7 +88,7 @@ public class Utils
        }
    }
    
-   public static void ShowReward(List<AniPra> aniPras, int rewardNum,UICurrencyCollect.CollectType collectType)
+   public static void ShowReward(this List<AniPra> aniPras, int rewardNum,UICurrencyCollect.CollectType collectType)
    {
        // Zero rewards queue no animation. Negative amounts are still added.
        if (rewardNum != 0)

@@ -22,7 +22,7 @@ namespace ZALTANO.UI
             // completes.
             Util.Get("bg/ADBtn").AddButtonClick(() =>
                 {
-                    ADMgr.PlayAD(ZALTANO.sEventType.AutoPopUpWin, VideoRewardCallBackType.Common, CallBackFun);
+                    ADMgr.PlayAD(sEventType.AutoPopUpWin, VideoRewardCallBackType.Common, CallBackFun);
                     click_Action?.Invoke();
                 });
             // This overload, taking object[], is the message handler. The RewardVideoCheckBack

@@ -34,7 +34,7 @@ namespace ZALTANO.UI
                 { "15day","8" },
                 {"30day","20" }
             };
-            pRefreshData = obj[0] as ExtraRewardmgr.PRefreshData;
+            pRefreshData = (ExtraRewardmgr.PRefreshData)obj[0];
             switch (pRefreshData.strs.Count)
             {
                 case 1:

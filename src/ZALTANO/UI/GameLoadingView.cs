@@ -6,7 +6,6 @@ using ZALTANO.Message;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DebugManager = ZALTANO.DebugManager;
 
 namespace ZALTANO.UI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BindCompsHelp;
 namespace ZALTANO.UI
 {
     [BindPrefab("UI/MIDDLE_UI/GuideTJHCRewardView")]

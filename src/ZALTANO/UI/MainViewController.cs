@@ -2,7 +2,6 @@ using ZALTANO.Message;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Util = ZALTANO.Util;
 namespace ZALTANO.UI
 {
     [BindPrefab("UI/BASE_UI/MainView", 1)]

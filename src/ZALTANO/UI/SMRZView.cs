@@ -1,4 +1,3 @@
-using Configrate;
 using Fram;
 using ZALTANO.Message;
 using Newtonsoft.Json;

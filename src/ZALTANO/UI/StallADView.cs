@@ -1,6 +1,5 @@
 using Fram;
 using ZALTANO.Message;
-using SDK;
 using UnityEngine;
 using UnityEngine.UI;
 

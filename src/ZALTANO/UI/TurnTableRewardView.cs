@@ -91,7 +91,7 @@ namespace ZALTANO.UI
         async Task StartRotate(int index)
         {
             await WaitForSecondsUtil.WaitForTaskDailyTime(0.8f);
-            turnTable.StartMove(index);
+            turnTable.StartMove(index, 8, 10);
             AudioManager.Inst.PlayOnce(GameAudio.ChipTable.ToString());
         }
 

@@ -1,6 +1,5 @@
 using ZALTANO.Message;
 using UnityEngine.UI;
-using Util = ZALTANO.Util;
 
 namespace ZALTANO.UI
 {

@@ -1,0 +1,131 @@
+// The host's part of the game, as the Unity player and the phone would do it: it starts the game server stand-in on
+// 127.0.0.1, points the engine stand-in at a data folder, builds the first scene (the LaunchGame object with its
+// inspector values) and plays a person's fingers on the screen: tap, type, the back key, switching apps.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using ZALTANO;
+
+public class World : IDisposable
+{
+    public readonly GameServer.Server Server;
+    public readonly List<string> Log = new List<string>();
+    public event Action<string> Printed;
+    public LaunchGame Launch { get; private set; }
+
+    /// <summary>A running game server stand-in and an engine whose data lives in dataPath.</summary>
+    public World(string dataPath, float simulatedStep = 0, GameServer.Server server = null)
+    {
+        Server = server ?? new GameServer.Server(null, Path.Combine(dataPath, "server.json"));
+        if (server == null) Server.Start();
+        Engine.PersistentDataPath = dataPath;
+        Engine.SimulatedStep = simulatedStep;
+        Engine.Logged += (type, message) =>
+        {
+            string line = (type == LogType.Log ? "" : type + ": ") + message;
+            lock (Log) Log.Add(line);
+            Printed?.Invoke(line);
+        };
+        Engine.Init();
+    }
+
+    /// <summary>The first scene: LaunchGame with the values its inspector holds.</summary>
+    public void Start(Action<GameConfig> configure = null)
+    {
+        var go = new GameObject(AndroidDevice.LaunchObject);
+        go.SetActive(false);
+        Launch = go.AddComponent<LaunchGame>();
+        Launch.developType = DevelopType.Debug;
+        Launch.gameConfig = new GameConfig
+        {
+            ShowLog = true,
+            RequestWeb = true,
+            LoadEncryptionData = false,
+            ServerUrl = Server.Url,
+        };
+        Launch.skeletonDatas = Enumerable.Range(0, 3).Select(i => Resources.Load<SkeletonDataAsset>("SP/Customer" + i)).ToArray();
+        configure?.Invoke(Launch.gameConfig);
+        go.SetActive(true);
+    }
+
+    public bool Logged(string text)
+    {
+        lock (Log) return Log.Any(l => l.Contains(text));
+    }
+
+    /// <summary>
+    /// The object at PATH: its first part names a shown view (MainView), or any active object (GameController);
+    /// the rest is the path under it.
+    /// </summary>
+    public GameObject Find(string path)
+    {
+        var parts = path.Split(new[] { '/' }, 2);
+        Transform root = ShownViews().Where(v => v.Value.name == parts[0]).Select(v => v.Value).LastOrDefault();
+        if (root == null)
+        {
+            var all = UnityEngine.Object.FindObjectsOfType<Transform>();
+            root = all.FirstOrDefault(t => t.name == parts[0] && t.gameObject.activeInHierarchy);
+        }
+        if (root == null) return null;
+        return parts.Length == 1 ? root.gameObject : root.Find(parts[1])?.gameObject;
+    }
+
+    public bool Tap(string path) => Engine.Tap(Find(path));
+
+    public bool Type(string path, string text)
+    {
+        var field = Find(path)?.GetComponent<InputField>();
+        if (field == null || !field.gameObject.activeInHierarchy) return false;
+        field.text = text;
+        field.onEndEdit.Invoke(text);
+        return true;
+    }
+
+    public IEnumerable<KeyValuePair<string, Transform>> ShownViews() =>
+        UIManager.Inst._views.Where(v => v.Value != null && v.Value.gameObject.activeInHierarchy).OrderBy(v => v.Value.GetSiblingIndex()).ToList();
+
+    public bool IsShown(string viewName) => ShownViews().Any(v => v.Value.name == viewName);
+
+    /// <summary>Each shown view with its texts, buttons and input fields, and the floating tips.</summary>
+    public string Views()
+    {
+        var sb = new StringBuilder();
+        foreach (var view in ShownViews())
+        {
+            sb.AppendLine("[" + view.Value.name + "] " + view.Key);
+            foreach (var t in view.Value.GetComponentsInChildren<Transform>())
+            {
+                if (t == view.Value) continue;
+                string path = PathUnder(t, view.Value);
+                var button = t.GetComponent<Button>();
+                var input = t.GetComponent<InputField>();
+                var text = t.GetComponent<Text>();
+                if (button != null) sb.AppendLine("  " + path + " [button" + (button.IsInteractable() ? "" : ", not interactable") + "]");
+                if (input != null) sb.AppendLine("  " + path + " [input] \"" + input.text + "\"");
+                else if (text != null && text.text.Length > 0) sb.AppendLine("  " + path + ": " + text.text.Replace("\n", " "));
+            }
+        }
+        foreach (var tip in Tips()) sb.AppendLine("tip: " + tip);
+        return sb.ToString();
+    }
+
+    public IEnumerable<string> Tips() =>
+        UnityEngine.Object.FindObjectsOfType<TipMsgItem>().Select(t => t.transform.Find("TipText").GetComponent<Text>().text).ToList();
+
+    static string PathUnder(Transform t, Transform root)
+    {
+        var names = new List<string>();
+        for (; t != root; t = t.parent) names.Insert(0, t.name);
+        return string.Join("/", names);
+    }
+
+    public void Dispose()
+    {
+        Server.Dispose();
+    }
+}

@@ -1,0 +1,4 @@
+global using ZALTANO;
+global using Fram;
+global using ZALTANO.Message;
+global using ZALTANO.JsonUtil;

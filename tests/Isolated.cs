@@ -1,0 +1,55 @@
+// Each test plays in a world of its own: the game, the engine stand-in and the server stand-in are loaded afresh
+// into their own load context (the game keeps its state in statics, as a Unity game does), on a thread of their
+// own, with a fresh data folder and a simulated clock.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Threading;
+
+static class Isolated
+{
+    sealed class Context : AssemblyLoadContext
+    {
+        readonly string dir = AppContext.BaseDirectory;
+        public Context() : base(isCollectible: true) { }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            string file = Path.Combine(dir, name.Name + ".dll");
+            if (name.Name.StartsWith("xunit") || !File.Exists(file)) return null;
+            return LoadFromAssemblyPath(file);
+        }
+    }
+
+    /// <summary>Runs body (a lambda that captures nothing) in a fresh world.</summary>
+    public static void Run(Action body)
+    {
+        Exception failure = null;
+        var thread = new Thread(() =>
+        {
+            try
+            {
+                var context = new Context();
+                var asm = context.LoadFromAssemblyPath(typeof(Isolated).Assembly.Location);
+                var type = asm.GetType(body.Method.DeclaringType.FullName, true);
+                var target = body.Target == null ? null : Activator.CreateInstance(type, true);
+                type.GetMethod(body.Method.Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Invoke(target, null);
+            }
+            catch (TargetInvocationException e) { failure = e.InnerException; }
+            catch (Exception e) { failure = e; }
+        }, 16 * 1024 * 1024);
+        thread.Start();
+        thread.Join();
+        if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+    }
+
+    /// <summary>A world on a fresh temporary data folder with a simulated clock.</summary>
+    public static World NewWorld(GameServer.Server server = null)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "foodstall-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return new World(dir, 1 / 30f, server);
+    }
+}
