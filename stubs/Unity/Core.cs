@@ -155,7 +155,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
         public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
+        public static int touchCount => Engine.touched != null ? 1 : 0;
         public static Touch GetTouch(int index) => new Touch();
     }
 

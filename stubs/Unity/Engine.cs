@@ -35,6 +35,8 @@ namespace UnityEngine
         static readonly List<Action> updaters = new List<Action>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        /// <summary>The object a tap landed on, until the end of the next frame.</summary>
+        internal static GameObject touched;
         static MainThreadContext context;
         static Thread mainThread;
         static Stopwatch clock;
@@ -104,6 +106,7 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray()) if (Live(b) && b.started) Call(b, "LateUpdate");
             StepCoroutines(true);
             keysDown.Clear();
+            touched = null;
 
             if (pendingScene != null)
             {

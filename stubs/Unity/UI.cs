@@ -94,8 +94,9 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
+        /// <summary>Whether this frame's tap landed on the UI (an object under a canvas).</summary>
+        public bool IsPointerOverGameObject() => Engine.touched != null && Engine.touched.GetComponentInParent<Canvas>() != null;
+        public bool IsPointerOverGameObject(int pointerId) => IsPointerOverGameObject();
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
         public GameObject currentSelectedGameObject => null;
     }
@@ -310,14 +311,15 @@ namespace UnityEngine
         public static bool Tap(GameObject target)
         {
             if (target == null || !target.activeInHierarchy) return false;
+            touched = target;
             for (var t = target.transform; t != null; t = t.parent)
             {
                 var handlers = t.GetComponents<IEventSystemHandler>().OfType<Behaviour>().Where(b => b.enabled).ToList();
                 if (!handlers.OfType<IPointerClickHandler>().Any()) continue;
                 var e = new PointerEventData(EventSystem.current) { pointerPress = t.gameObject, pointerEnter = t.gameObject };
-                foreach (var h in handlers.OfType<IPointerDownHandler>().ToList()) h.OnPointerDown(e);
-                foreach (var h in handlers.OfType<IPointerUpHandler>().ToList()) h.OnPointerUp(e);
-                foreach (var h in handlers.OfType<IPointerClickHandler>().ToList()) h.OnPointerClick(e);
+                foreach (var h in handlers.OfType<IPointerDownHandler>().ToList()) Guard(() => h.OnPointerDown(e));
+                foreach (var h in handlers.OfType<IPointerUpHandler>().ToList()) Guard(() => h.OnPointerUp(e));
+                foreach (var h in handlers.OfType<IPointerClickHandler>().ToList()) Guard(() => h.OnPointerClick(e));
                 return true;
             }
             return false;

@@ -92,6 +92,20 @@ namespace ZALTANO
             return Canvas.transform.Find(layer.ToString());
         }
 
+        /// <summary>
+        /// 同一层只显示一个界面，打开新界面时关闭同层的其他界面
+        /// </summary>
+        private void HideLayer(Transform view)
+        {
+            foreach (var pair in _views.ToList())
+            {
+                if (pair.Value != null && pair.Value != view && pair.Value.parent == view.parent && pair.Value.gameObject.activeSelf)
+                {
+                    HideView(pair.Key);
+                }
+            }
+        }
+
         public void ShowView(string path)
         {
             Transform view;
@@ -120,6 +134,7 @@ namespace ZALTANO
                     item.Init();
                 }
             }
+            HideLayer(view);
             view.SetAsLastSibling();
             foreach (ViewBase item in view.GetComponents<ViewBase>())
             {
