@@ -47,6 +47,7 @@ public class World : IDisposable
             RequestWeb = true,
             LoadEncryptionData = false,
             ServerUrl = Server.Url,
+            WxApiUrl = Server.Url,
         };
         Launch.skeletonDatas = Enumerable.Range(0, 3).Select(i => Resources.Load<SkeletonDataAsset>("SP/Customer" + i)).ToArray();
         configure?.Invoke(Launch.gameConfig);

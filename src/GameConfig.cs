@@ -54,5 +54,11 @@ public class GameConfig
     [Header("服务器地址（不填按开发类型）")]
     public string ServerUrl;
 
+    /// <summary>
+    /// ---微信接口地址，不填用api.weixin.qq.com
+    /// </summary>
+    [Header("微信接口地址（不填用api.weixin.qq.com）")]
+    public string WxApiUrl;
+
 
 }

@@ -91,9 +91,6 @@ public sealed class GameInit
         {
             ShowQuanXianPA();
         }
-        // When the privacy view is shown, this runs before ShowQuanXianPA, so it saves the earlier
-        // stamp.
-        DataManager.Inst.SaveStringValue("ANDROIDPERMISSIONGETTIME", Global.Inst.getPermission);
     }
     private bool getGameConfigTrue;
 
@@ -140,6 +137,7 @@ public sealed class GameInit
             Global.Inst.getPermission = TimeUtil.GetTimeStamp().ToString();
             UIManager.Inst.ShowViewWithListener("UI/TOP_UI_UP/APView", EventMsgID.EVENT_AP, oadiSdk);
         }
+        DataManager.Inst.SaveStringValue("ANDROIDPERMISSIONGETTIME", Global.Inst.getPermission);
     }
 
     /// <summary>

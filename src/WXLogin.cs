@@ -13,10 +13,15 @@ public sealed class WXLogin : MonoSingletonAutoAdd<WXLogin>
 {
     private string appID = "YOUR_WX_APP_ID";
     private string appSecret = "YOUR_WX_APP_SECRET";
-    public string checkAccess_tokenValueUrl = "https://api.weixin.qq.com/sns/auth?access_token=";
-    public string getAccess_tokenUrl = "https://api.weixin.qq.com/sns/oauth2/access_token?appid=";
-    public string refreshAccessTokenUrl = "https://api.weixin.qq.com/sns/oauth2/refresh_token?appid=";
-    public string loginUrl = "https://api.weixin.qq.com/sns/userinfo?access_token=";
+    //微信接口地址，设置了就用设置的
+    private static string WxApiUrl
+    {
+        get { return string.IsNullOrEmpty(Global.Inst.WxApiUrl) ? "https://api.weixin.qq.com/" : Global.Inst.WxApiUrl; }
+    }
+    public string checkAccess_tokenValueUrl = WxApiUrl + "sns/auth?access_token=";
+    public string getAccess_tokenUrl = WxApiUrl + "sns/oauth2/access_token?appid=";
+    public string refreshAccessTokenUrl = WxApiUrl + "sns/oauth2/refresh_token?appid=";
+    public string loginUrl = WxApiUrl + "sns/userinfo?access_token=";
     public bool accessTokenisVaild = false;
     private string code;
     private AndroidJavaObject androidJavaClass;

@@ -67,6 +67,7 @@ namespace UnityEngine
                 case "com.UnityBridge.<init>": return null;
                 case "com.bun.miitmdid.DeviceID.getDeviceID":
                     Reply("HuaWei", "OnDeviceID", Oaid);
+                    Reply("HuaWei", "GetIdResult", Oaid);
                     return null;
             }
             throw new AndroidJavaException("java.lang.NoSuchMethodError: no method " + method + " in " + cls);

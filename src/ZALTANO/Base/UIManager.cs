@@ -93,13 +93,18 @@ namespace ZALTANO
         }
 
         /// <summary>
-        /// 同一层只显示一个界面，打开新界面时关闭同层的其他界面
+        /// 同一层只显示一个界面，打开新界面时关闭同层的其他界面；没有配置层级的界面（如更新提示）不参与
         /// </summary>
-        private void HideLayer(Transform view)
+        private void HideLayer(string path, Transform view)
         {
+            if (!UILayerConfig.Layers.ContainsKey(path))
+            {
+                return;
+            }
             foreach (var pair in _views.ToList())
             {
-                if (pair.Value != null && pair.Value != view && pair.Value.parent == view.parent && pair.Value.gameObject.activeSelf)
+                if (pair.Value != null && pair.Value != view && pair.Value.parent == view.parent && pair.Value.gameObject.activeSelf
+                    && UILayerConfig.Layers.ContainsKey(pair.Key))
                 {
                     HideView(pair.Key);
                 }
@@ -134,7 +139,7 @@ namespace ZALTANO
                     item.Init();
                 }
             }
-            HideLayer(view);
+            HideLayer(path, view);
             view.SetAsLastSibling();
             foreach (ViewBase item in view.GetComponents<ViewBase>())
             {
