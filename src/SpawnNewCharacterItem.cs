@@ -28,9 +28,8 @@ public class SpawnNewCharacterItem : MonoBehaviour
         // Offline refill is one charge per 10 seconds away.
         float value = (float)(DateTime.Now - TimeUtil.StampToDateTime(Global.Inst.userData.cUserData.gExitLoginTime)).TotalSeconds;
 
-        // More than 100 seconds away gives 0 rather than 10, because the ternary tests the
-        // quotient before truncating it.
-        int temp = (int)(value / 10f > 10 ? 0 : value / 10f);
+        // More than 100 seconds away gives the cap of 10.
+        int temp = (int)(value / 10f > 10 ? 10 : value / 10f);
 
         Global.Inst.userData.cUserData.gSpawnCount += temp;
 
