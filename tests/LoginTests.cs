@@ -145,7 +145,7 @@ public class LoginTests
             string token = PlayerPrefs.GetString("tokenID");
             world.Start();
             Assert.True(Engine.RunUntil(() => LoadingAskedFor(world)));
-            Assert.Equal(0, world.Find("MainView/WeiXInLogin").GetComponent<CanvasGroup>().alpha);
+            Assert.Equal(0, ZALTANO.UIManager.Inst.GetViwePrefab("UI/BASE_UI/MainView").Find("WeiXInLogin").GetComponent<CanvasGroup>().alpha);
             Assert.DoesNotContain("com.YX.DBJ.WXBridge.AuthronizeWX", AndroidDevice.Calls);
             var user = Assert.Single(world.Server.Users);
             Assert.Equal(token, user.TokenID);
