@@ -47,7 +47,7 @@ namespace ZALTANO
         /// </summary>
         public static string ToMoney(this string amount, bool isFloor = false, int rate = 100)
         {
-            return ToMoney(float.Parse(amount) / rate, isFloor);
+            return ToMoney(double.Parse(amount) / rate, isFloor);
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace ZALTANO
         /// </summary>
         public static string ToMoney(float red, bool isFloor)
         {
-            return ToMoney(red / 10000f, isFloor);
+            return ToMoney(red / 10000d, isFloor);
         }
 
         private static string ToMoney(double money, bool isFloor)

@@ -7,7 +7,23 @@ namespace ZALTANO
     /// </summary>
     public class ViewBase : MonoBehaviour
     {
-        protected UiUtil Util;
+        private UiUtil util;
+
+        /// <summary>
+        /// 第一次用到时初始化，刚Instantiate出来还没激活的物体也能用
+        /// </summary>
+        protected UiUtil Util
+        {
+            get
+            {
+                if (util == null)
+                {
+                    util = GetComponent<UiUtil>() ?? gameObject.AddComponent<UiUtil>();
+                    util.Init();
+                }
+                return util;
+            }
+        }
 
         protected UIAnimationMgr UIAnimationMgr;
 
@@ -22,12 +38,6 @@ namespace ZALTANO
         protected bool HideTweener;
 
         private bool showAni, hideAni;
-
-        private void Awake()
-        {
-            Util = GetComponent<UiUtil>() ?? gameObject.AddComponent<UiUtil>();
-            Util.Init();
-        }
 
         public void Init()
         {
@@ -77,12 +87,19 @@ namespace ZALTANO
     /// </summary>
     public class ControllerBase : MonoBehaviour
     {
-        protected UiUtil Util;
+        private UiUtil util;
 
-        private void Awake()
+        protected UiUtil Util
         {
-            Util = GetComponent<UiUtil>() ?? gameObject.AddComponent<UiUtil>();
-            Util.Init();
+            get
+            {
+                if (util == null)
+                {
+                    util = GetComponent<UiUtil>() ?? gameObject.AddComponent<UiUtil>();
+                    util.Init();
+                }
+                return util;
+            }
         }
 
         public void Init()
