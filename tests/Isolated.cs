@@ -45,6 +45,21 @@ static class Isolated
         if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
     }
 
+    /// <summary>
+    /// A new player who logged in with WeChat from the start, with the tutorial skipped unless asked for, on the game
+    /// screen with its stalls ready.
+    /// </summary>
+    public static World PlayingWorld(System.Action<GameServer.Settings> settings = null, bool tutorial = false)
+    {
+        var world = NewWorld();
+        settings?.Invoke(world.Server.Settings);
+        world.Start(config => config.NotGuide = !tutorial);
+        Xunit.Assert.True(UnityEngine.Engine.RunUntil(() => world.IsShown("MainView")));
+        world.Tap("MainView/WeiXInLogin");
+        Xunit.Assert.True(UnityEngine.Engine.RunUntil(() => world.IsShown("GameView") && Fram.Global.Inst.IsInitAnimals && !world.IsShown("GameLoadingView"), 60));
+        return world;
+    }
+
     /// <summary>A world on a fresh temporary data folder with a simulated clock.</summary>
     public static World NewWorld(GameServer.Server server = null)
     {

@@ -45,20 +45,12 @@ public class UITests
         Assert.Single(view.Find("Warnningbg").GetComponents<AbnormalWarnningItem>());
     });
 
-    /// <summary>
-    /// Views that read what GameLoadingView loads (the chip data and its timer, the task data and saved task progress):
-    /// the game opens them only from the game screen.
-    /// </summary>
-    static readonly string[] NeedTheLoadedGame = { UIPath.CHIPVIEW, UIPath.DAILYTASKVIEW, UIPath.TURNTABLEREWARDVIEW };
-
     [Fact]
     public void EveryViewTheCodeOpensShowsWithoutAnError() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        world.Start();
-        Assert.True(Engine.RunUntil(() => world.IsShown("MainView")));
+        using var world = Isolated.PlayingWorld();
         var paths = typeof(UIPath).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (string)f.GetValue(null))
-            .Concat(UILayerConfig.Layers.Keys).Distinct().Except(NeedTheLoadedGame)
+            .Concat(UILayerConfig.Layers.Keys).Distinct().Except(new[] { UIPath.MAINVIEW, UIPath.GAMELOADINGVIEW })
             .Where(p => File.Exists(Path.Combine(Engine.ResourcesPath, p + ".layout"))).ToList();
         Assert.True(paths.Count > 20);
         foreach (var path in paths)
@@ -67,7 +59,6 @@ public class UITests
             Engine.Run(0.5f);
             Assert.True(UIManager.Inst.IsShow(path), path);
         }
-        // Data/LevelData, which GameManager reads when it starts, comes with the game screen.
-        Assert.DoesNotContain(world.Log, l => l.StartsWith("Exception") && !l.Contains("LevelMgr.InitLevelConfig") || l.StartsWith("Error: 无法按照路径"));
+        Assert.DoesNotContain(world.Log, l => l.StartsWith("Exception") || l.StartsWith("Error: 无法按照路径"));
     });
 }
