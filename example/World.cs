@@ -48,6 +48,7 @@ public class World : IDisposable
             LoadEncryptionData = false,
             ServerUrl = Server.Url,
             WxApiUrl = Server.Url,
+            QrCodeUrl = Server.Url,
         };
         Launch.skeletonDatas = Enumerable.Range(0, 3).Select(i => Resources.Load<SkeletonDataAsset>("SP/Customer" + i)).ToArray();
         configure?.Invoke(Launch.gameConfig);

@@ -60,5 +60,11 @@ public class GameConfig
     [Header("微信接口地址（不填用api.weixin.qq.com）")]
     public string WxApiUrl;
 
+    /// <summary>
+    /// ---二维码接口地址，不填用cli.im
+    /// </summary>
+    [Header("二维码接口地址（不填用cli.im）")]
+    public string QrCodeUrl;
+
 
 }

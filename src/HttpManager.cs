@@ -127,6 +127,12 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
     }
 
     #region 二维码请求
+    //二维码接口地址，设置了就用设置的
+    private static string QrCodeUrl
+    {
+        get { return string.IsNullOrEmpty(Global.Inst.QrCodeUrl) ? "https://cli.im/" : Global.Inst.QrCodeUrl; }
+    }
+
     public void StartInitErWeiMa()
     {
         StartCoroutine(LoadErWeiMa());
@@ -135,7 +141,7 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
     string result;
     IEnumerator LoadErWeiMa()
     {
-        using (UnityWebRequest webRequest = UnityWebRequest.Get("https://cli.im/api/qrcode/code?text=" + ClientUserAndToken.ShareUrl))
+        using (UnityWebRequest webRequest = UnityWebRequest.Get(QrCodeUrl + "api/qrcode/code?text=" + ClientUserAndToken.ShareUrl))
         {
             yield return webRequest.SendWebRequest();
 

@@ -28,6 +28,7 @@ public class LaunchGame : MonoBehaviour
         Global.Inst.LoadEncryptionData = gameConfig.LoadEncryptionData;
         Global.Inst.ServerUrl = gameConfig.ServerUrl;
         Global.Inst.WxApiUrl = gameConfig.WxApiUrl;
+        Global.Inst.QrCodeUrl = gameConfig.QrCodeUrl;
 
         Global.Inst.musicOn = DataManager.Inst.GetIntValue("musicOn", 1) == 1 ? true : false;
         Global.Inst.soundOn = DataManager.Inst.GetIntValue("soundOn", 1) == 1 ? true : false;

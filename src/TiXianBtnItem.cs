@@ -110,7 +110,7 @@ public class TiXianBtnItem : ViewBase
                 Util.Get("count").SetText(--m_TXCount);
             }
 
-            SetBtn(!isNeedShenHe);
+            SetBtn(isNeedShenHe);
         }
     }
 

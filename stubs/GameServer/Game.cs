@@ -298,13 +298,13 @@ namespace GameServer
             else if (u.Red < t.amount * 100)
                 msg = "红包数量不足以提现";
             else if (TodayCount(u, id) >= t.txCount)
-                msg = string.Format("当日{0}元的提现次数已用完", t.amount);
+                msg = string.Format(CultureInfo.InvariantCulture, "当日{0:0.00}元的提现次数已用完", t.amount / 100.0);
             else
             {
                 ok = true;
                 u.Red -= t.amount * 100;
                 u.TxRed += t.amount * 100;
-                u.Withdrawals.Add(new Withdrawal { id = id, amount = t.amount * 100, optime = Protocol.Now() });
+                u.Withdrawals.Add(new Withdrawal { id = id, amount = t.amount, optime = Protocol.Now() });
                 msg = "提现申请已提交，请等待审核";
             }
             return Protocol.Whole(new Dictionary<string, object> { ["msg"] = msg, ["success"] = ok });

@@ -19,7 +19,7 @@ namespace GameServer
         public string Channel;
         public Dictionary<string, string> Device = new Dictionary<string, string>();
 
-        // Currencies. Red is in hundredths of a yuan.
+        // Currencies. Red is in 1/10000 yuan.
         public int Red;
         public int Diamond;
         public int Exp;
@@ -101,7 +101,7 @@ namespace GameServer
     {
         /// <summary>Tier id.</summary>
         public int id;
-        /// <summary>In Red units (hundredths of a yuan).</summary>
+        /// <summary>In fen (1/100 yuan), as the tier's amount.</summary>
         public int amount;
         /// <summary>Unix seconds.</summary>
         public long optime;
