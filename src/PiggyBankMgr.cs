@@ -31,12 +31,17 @@ public class PiggyBankMgr : NormalSingleton<PiggyBankMgr>
     }
 
     /// <summary>
-    /// Applies the balance move locally with no check of args for an error.
+    /// 服务器转账成功后本地同步，昨日的红包清零
     /// </summary>
     void MoveRed(HttpCallBackArgs args)
     {
+         if (args.ErrorJson)
+         {
+             return;
+         }
          NormalSingleton<CurrencyManager>.Inst.ChangeCurr(CurrType.Red, Lastdayred);
          NormalSingleton<CurrencyManager>.Inst.ChangeCurr(CurrType.TxPoxRed,-Lastdayred, true);
+         Lastdayred = 0;
     }
 
 }

@@ -62,8 +62,12 @@ namespace GameServer
                         u.status, u.popUpContent, u.allowLoginStatus, u.allowLoginContent, u.popCommonStatus, u.popCommonContent,
                     });
                 case "data/getjbpdata":
-                    RefreshChips(u);
-                    return Protocol.First(new { PieceData = ChipRows(u), UpdatePiece = UpdateRows(u) });
+                    {
+                        RefreshChips(u, true);
+                        Dictionary<string, string>[] rows = ChipRows(u);
+                        foreach (Chip c in u.Chips) c.shownRunOut = rows.Any(r => r["id"] == c.id.ToString() && r["restTime"] == "0");
+                        return Protocol.First(new { PieceData = rows, UpdatePiece = UpdateRows(u) });
+                    }
                 case "game/normalgetred": return NormalGetRed(u, req);
                 case "game/normalgetres": return NormalGetRes(u, req);
                 case "game/withdrawal": return Withdraw(u, req);
@@ -364,8 +368,11 @@ namespace GameServer
             });
         }
 
-        /// <summary>Gives the user one chip per settings row and renews a row whose time has run out.</summary>
-        void RefreshChips(User u)
+        /// <summary>
+        /// Gives the user one chip per settings row and renews a row whose time has run out; a listing renews it only
+        /// after it has been listed once at restTime 0 (the client asks again when a row reaches 0).
+        /// </summary>
+        void RefreshChips(User u, bool listing = false)
         {
             long now = Protocol.Now();
             foreach (JbpRow row in Settings.JbpRows ?? new JbpRow[0])
@@ -375,7 +382,7 @@ namespace GameServer
                 {
                     u.Chips.Add(new Chip { id = row.id, issued = now });
                 }
-                else if (now - c.issued >= row.timeLimit)
+                else if (now - c.issued >= row.timeLimit && (!listing || c.shownRunOut))
                 {
                     // Old pieces turn into the row's starting pieces, as the client's notice says.
                     c.pieces = c.pieces > 0 ? Math.Min(row.refreshPieces, row.piecesMax) : 0;

@@ -95,6 +95,8 @@ namespace GameServer
         public long issued;
         /// <summary>Renewed since the client last heard (UpdatePiece PieceDataUpdated = 1).</summary>
         public bool updated;
+        /// <summary>Listed by data/GetJBPData at restTime 0; the next request renews it.</summary>
+        public bool shownRunOut;
     }
 
     public class Withdrawal

@@ -1,6 +1,7 @@
 // Stand-in for SuperScrollView's LoopListView2: the list asks the game's callback for the item of every index (all
 // rows count as shown, there is no viewport here), makes items from the template children named in
-// NewListViewItem, and reuses them when the shown items are refreshed.
+// NewListViewItem (a template is hidden once used, as the list's item pool does), and reuses them when the shown
+// items are refreshed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,6 +87,7 @@ namespace SuperScrollView
                 var template = transform.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == itemPrefabName && !shown.Any(s => s.transform == t));
                 if (template == null) { Debug.LogError("LoopListView2: no item prefab " + itemPrefabName); return null; }
                 var go = Instantiate(template.gameObject, Content);
+                template.gameObject.SetActive(false);
                 go.name = itemPrefabName;
                 item = go.GetComponent<LoopListViewItem2>() ?? go.AddComponent<LoopListViewItem2>();
                 item.ItemPrefabName = itemPrefabName;

@@ -110,9 +110,7 @@ namespace ZALTANO.UI
         void BtnClick()
         {
             state = BtnState.Collected;
-            // rewardNum.text must stay a plain integer string, because the reward amount is parsed
-            // back out of it.
-            NormalSingleton<CurrencyManager>.Inst.ChangeCurr(type, int.Parse(rewardNum.text));
+            // 奖励数量由奖励弹窗加到货币上
             DailyTaskView.inst.AddProgress(MissActivity);
             // changPro casts this value back to BtnState, so 1 must remain the value that restores
             // the collected state.
@@ -127,8 +125,8 @@ namespace ZALTANO.UI
         private void SendEvenName()
         {
 
-            // BtnClick is passed as the callback, so the state, currency and saved data change
-            // only when CommonGetRes invokes it.
+            // BtnClick is passed as the callback, so the state and saved data change only when
+            // CommonGetRes invokes it; the currency is added by the reward pop-up.
             switch (type)
             {
                 case CurrType.Dia:
