@@ -1,7 +1,9 @@
 // Stand-in for the AnyThink (TopOn) ad SDK. Compiled into the game beside src/AnyThinkAds, which declares the rest
-// of the SDK's API. Every placement has an ad once loaded; a shown rewarded video plays at once and reports its
-// start, reward, end and close (the close from another thread, as the SDK does); banners and interstitials report
-// their show. The game's own checks (daily count, cool-down, server check) decide whether an ad is shown at all.
+// of the SDK's API. Every placement has an ad once loaded; a shown rewarded video reports its start, plays for
+// videoSeconds of game time and reports its reward, end and close (the close from another thread, as the SDK does);
+// banners and interstitials report their show. With clickAds the player taps each ad shown, and its click is
+// reported too. The game's own checks (daily count, cool-down, server check) decide whether an ad is shown at all.
+using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -78,6 +80,8 @@ namespace AnyThinkAds.Api
         public static readonly Dictionary<string, Dictionary<string, string>> customData = new Dictionary<string, Dictionary<string, string>>();
         /// <summary>Every ad shown, in order: "rewarded:id", "interstitial:id", "banner:id".</summary>
         public static readonly List<string> shown = new List<string>();
+        /// <summary>Whether the player taps each ad shown.</summary>
+        public static bool clickAds;
 
         /// <summary>Hands a listener call to the game's main thread, a frame later, as the SDK's callbacks arrive.</summary>
         internal static void Later(System.Action a)
@@ -99,6 +103,8 @@ namespace AnyThinkAds.Api
         readonly HashSet<string> ready = new HashSet<string>();
         /// <summary>Whether the player watches the video to its end (the reward flag of the close).</summary>
         public bool watchToEnd = true;
+        /// <summary>Seconds of game time a video plays.</summary>
+        public float videoSeconds = 15;
 
         public void setListener(ATRewardedVideoListener l) => listener = l;
 
@@ -117,18 +123,23 @@ namespace AnyThinkAds.Api
                 return;
             }
             ATSDKAPI.shown.Add("rewarded:" + placementId);
+            UnityEngine.Engine.StartOnRunner(Play(placementId, watchToEnd));
+        }
+
+        IEnumerator Play(string placementId, bool toEnd)
+        {
             var info = new ATCallbackInfo(placementId);
-            bool reward = watchToEnd;
-            ATSDKAPI.Later(() =>
+            yield return null;
+            listener?.onRewardedVideoAdPlayStart(placementId, info);
+            if (ATSDKAPI.clickAds) listener?.onRewardedVideoAdPlayClicked(placementId, info);
+            // A player who does not watch to the end closes it half way.
+            yield return new UnityEngine.WaitForSeconds(toEnd ? videoSeconds : videoSeconds / 2);
+            if (toEnd)
             {
-                listener?.onRewardedVideoAdPlayStart(placementId, info);
-                if (reward)
-                {
-                    listener?.onReward(placementId, info);
-                    listener?.onRewardedVideoAdPlayEnd(placementId, info);
-                }
-                Task.Run(() => listener?.onRewardedVideoAdPlayClosed(placementId, reward, info));
-            });
+                listener?.onReward(placementId, info);
+                listener?.onRewardedVideoAdPlayEnd(placementId, info);
+            }
+            Task.Run(() => listener?.onRewardedVideoAdPlayClosed(placementId, toEnd, info));
         }
     }
 
@@ -153,6 +164,7 @@ namespace AnyThinkAds.Api
             ATSDKAPI.Later(() =>
             {
                 listener?.onInterstitialAdShow(placementId, info);
+                if (ATSDKAPI.clickAds) listener?.onInterstitialAdClick(placementId, info);
                 listener?.onInterstitialAdClose(placementId, info);
             });
         }
@@ -178,7 +190,12 @@ namespace AnyThinkAds.Api
         {
             if (!ready.Contains(placementId) || !visible.Add(placementId)) return;
             ATSDKAPI.shown.Add("banner:" + placementId);
-            ATSDKAPI.Later(() => listener?.onAdImpress(placementId, new ATCallbackInfo(placementId)));
+            var info = new ATCallbackInfo(placementId);
+            ATSDKAPI.Later(() =>
+            {
+                listener?.onAdImpress(placementId, info);
+                if (ATSDKAPI.clickAds) listener?.onAdClick(placementId, info);
+            });
         }
 
         public void hideBannerAd(string placementId) => visible.Remove(placementId);
