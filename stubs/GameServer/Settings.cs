@@ -15,7 +15,7 @@ namespace GameServer
         public WithdrawTier[] WithdrawTiers;
         /// <summary>Game/RewardVideoCheck: per Type, the possible rewards; one is picked at random.</summary>
         public Dictionary<string, Reward[]> VideoRewards;
-        /// <summary>Game/NormalGetRed: the red packet (in Red units, 100 = 1 yuan) per Type.</summary>
+        /// <summary>Game/NormalGetRed: the red packet (in Red units, 10000 = 1 yuan) per Type.</summary>
         public Dictionary<string, int> NormalGetRed;
         /// <summary>Game/GameGuide: the tutorial red packet (Red and TxPotRed), once per user.</summary>
         public Reward GuideReward;
@@ -64,7 +64,7 @@ namespace GameServer
         public Dictionary<string, int> cGrowTime;
     }
 
-    /// <summary>One cash-out tier; amount is in yuan (the client compares Red with amount * 100).</summary>
+    /// <summary>One cash-out tier; amount is in fen (the client shows amount / 100 yuan and compares Red with amount * 100).</summary>
     public class WithdrawTier
     {
         public int id;

@@ -19,7 +19,7 @@ namespace GameServer
         public string Channel;
         public Dictionary<string, string> Device = new Dictionary<string, string>();
 
-        // Currencies. Red is in hundredths of a yuan.
+        // Currencies. Red counts 1/10000 yuan (the client's ToMoney).
         public int Red;
         public int Diamond;
         public int Exp;
@@ -101,7 +101,7 @@ namespace GameServer
     {
         /// <summary>Tier id.</summary>
         public int id;
-        /// <summary>In Red units (hundredths of a yuan).</summary>
+        /// <summary>In Red units (1/10000 yuan).</summary>
         public int amount;
         /// <summary>Unix seconds.</summary>
         public long optime;

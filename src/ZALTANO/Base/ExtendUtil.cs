@@ -9,7 +9,7 @@ namespace ZALTANO
     public static class ExtendUtil
     {
         /// <summary>
-        /// 按钮点击，delay为true时0.5秒内的重复点击无效
+        /// 按钮点击，delay为true时0.2秒内的重复点击无效
         /// </summary>
         public static void ButtonAction(this Button btn, Action action, bool delay = false, bool isPlayAudio = true, Enum clickAudio = null)
         {
@@ -18,7 +18,7 @@ namespace ZALTANO
             {
                 if (delay)
                 {
-                    if (Time.time - lastClick < 0.5f)
+                    if (Time.time - lastClick < 0.2f)
                     {
                         return;
                     }
