@@ -54,5 +54,17 @@ public class GameConfig
     [Header("服务器地址（不填按开发类型）")]
     public string ServerUrl;
 
+    /// <summary>
+    /// ---微信接口地址，不填用api.weixin.qq.com
+    /// </summary>
+    [Header("微信接口地址（不填用api.weixin.qq.com）")]
+    public string WxApiUrl;
+
+    /// <summary>
+    /// ---二维码接口地址，不填用cli.im
+    /// </summary>
+    [Header("二维码接口地址（不填用cli.im）")]
+    public string QrCodeUrl;
+
 
 }

@@ -8,16 +8,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using ZALTANO;
-using ZALTANO.Message;
 
 public class GameTests
 {
     [Fact]
     public void ThePlayerLoadsIntoTheGameScreenWithItsStalls() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world);
+        using var world = Isolated.PlayingWorld();
         Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Game"));
         Assert.Equal("10", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
         Assert.Equal("1", Text(world, "GameView/userData/exp/level"));
@@ -29,8 +26,7 @@ public class GameTests
     [Fact]
     public void ACustomerEatsPaysAndLeavesAndThePlayerLevelsUp() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world, user => user.Exp = 95);
+        using var world = Isolated.PlayingWorld(settings => settings.NewUser.Exp = 95);
         var customer = Spawn(world);
         Assert.Equal("9", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
         Assert.True(Engine.RunUntil(() => customer.isEating()));
@@ -54,9 +50,7 @@ public class GameTests
     [Fact]
     public void SpawnsSpendChargesGiveFreeRewardsAndAskForAVideoWhenNoneAreLeft() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        world.Server.Settings.GameConfig.cVideoCD = 0;
-        LogIn(world);
+        using var world = Isolated.PlayingWorld(settings => settings.GameConfig.cVideoCD = 0);
         world.Tap("ChouDouFu/ADUnLockBtn");
         Assert.Contains("请依次解锁摊位", world.Tips());
         world.Tap("ShaoKao/ADUnLockBtn");
@@ -83,8 +77,7 @@ public class GameTests
     [Fact]
     public void SpeedingUpEatingCostsTwentyDiamondsAndIsRefusedWithoutThem() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world, user => user.Diamond = 30);
+        using var world = Isolated.PlayingWorld(settings => settings.NewUser.Diamond = 30);
         var stall = SpeedUpNextCustomer(world);
         Assert.True(stall.HasEatOver());
         Assert.True(Engine.RunUntil(() => Text(world, "GameView/userData/coin/coinTex") == "10"));
@@ -99,8 +92,7 @@ public class GameTests
     [Fact]
     public void ASpeedUpTheServerRefusesCostsNothing() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world);
+        using var world = Isolated.PlayingWorld();
         var user = world.Server.Users.Single();
         user.Diamond = 10;
         SpeedUpNextCustomer(world);
@@ -113,9 +105,7 @@ public class GameTests
     [Fact]
     public void AStallUpgradesFreeWithFullExpAndOffersAVideoBelowIt() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        foreach (var id in world.Server.Settings.GameConfig.cGrowTime.Keys.ToList()) world.Server.Settings.GameConfig.cGrowTime[id] = 1;
-        LogIn(world);
+        using var world = Isolated.PlayingWorld(settings => EatingTime(settings, 1));
         world.Tap("LaMian/UpgradeBtn");
         Assert.Equal("升级摊位", Text(world, "StallADView/parent/Title"));
         world.Tap("StallADView/parent/CloseBtn");
@@ -138,8 +128,7 @@ public class GameTests
     [Fact]
     public void TheBigEaterDropsBubblesAndIsFedForAVideoReward() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world);
+        using var world = Isolated.PlayingWorld();
         var eater = GameController.Inst.transform.Find("CharacterParent/Daweiwang").gameObject;
         Assert.True(Engine.RunUntil(() => eater.activeSelf && eater.GetComponent<Button>().interactable));
         Assert.True(Engine.RunUntil(() => GameObject.Find("GameRoot/GameRootBg/BubbleRoot").transform.childCount > 0, 10));
@@ -160,8 +149,7 @@ public class GameTests
     [Fact]
     public void TheFoodCriticStopsAndOffersAVideo() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world);
+        using var world = Isolated.PlayingWorld();
         var critic = GameController.Inst.transform.Find("CharacterParent/Epicure").gameObject;
         Assert.True(Engine.RunUntil(() => critic.activeSelf && critic.GetComponent<Button>().interactable));
         world.Tap("Epicure");
@@ -175,8 +163,7 @@ public class GameTests
     [Fact]
     public void TimeAwayAddsChargesAndLetsCustomersFinishEating() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world);
+        using var world = Isolated.PlayingWorld();
         var customers = new List<Character>();
         for (int i = 0; i < 4; i++) customers.Add(Spawn(world));
         Assert.True(Engine.RunUntil(() => customers.All(c => c.isEating())));
@@ -195,8 +182,7 @@ public class GameTests
     [Fact]
     public void ChargesRefillAndTheGameIsSavedOnTheServerEveryFiveMinutes() => Isolated.Run(() =>
     {
-        using var world = Isolated.NewWorld();
-        LogIn(world);
+        using var world = Isolated.PlayingWorld();
         Spawn(world);
         Assert.Equal("9", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
         Assert.Null(world.Server.Users.Single().GameData);
@@ -210,10 +196,8 @@ public class GameTests
     {
         Isolated.Run(() =>
         {
-            using var world = Isolated.NewWorld();
+            using var world = Isolated.PlayingWorld(settings => settings.GameConfig.cVideoCD = 0);
             AppContext.SetData(RestartDir, Engine.PersistentDataPath);
-            world.Server.Settings.GameConfig.cVideoCD = 0;
-            LogIn(world);
             var first = Spawn(world);
             Assert.True(Engine.RunUntil(() => first.isEating()));
             foreach (var name in new[] { "LaMian", "JiaoZi" })
@@ -234,7 +218,7 @@ public class GameTests
         Isolated.Run(() =>
         {
             using var world = new World((string)AppContext.GetData(RestartDir), 1 / 30f);
-            foreach (var id in world.Server.Settings.GameConfig.cGrowTime.Keys.ToList()) world.Server.Settings.GameConfig.cGrowTime[id] = 30;
+            EatingTime(world.Server.Settings, 30);
             world.Start(config => config.NotGuide = true);
             Assert.True(Engine.RunUntil(() => world.IsShown("GameView") && Global.Inst.IsInitAnimals, 60));
             Assert.Equal(new[] { "2", "2", "1" }, Stalls().Take(3).Select(s => s.transform.Find("levelSliderBg/level").GetComponent<Text>().text));
@@ -248,26 +232,9 @@ public class GameTests
         });
     }
 
-    /// <summary>
-    /// A player registered on the server stand-in and saved on the phone (the WeChat sign-in is not joined yet) logs
-    /// in through MainView as a returning player, with the tutorial skipped, and the game screen loads.
-    /// </summary>
-    static void LogIn(World world, Action<GameServer.User> setUp = null)
+    static void EatingTime(GameServer.Settings settings, int seconds)
     {
-        world.Start(config => config.NotGuide = true);
-        Assert.True(Engine.RunUntil(() => world.IsShown("MainView")));
-        bool registered = false;
-        HttpManager.Inst.GetServerData(SAccount.postUserInfoRegister + "{\"openid\":\"o1\"}", args =>
-        {
-            var user = args.Json2TFirst<UserInfoSheet>();
-            ClientUserAndToken.UserID = user.UserID;
-            ClientUserAndToken.TokenID = user.TokenID;
-            registered = true;
-        });
-        Assert.True(Engine.RunUntil(() => registered));
-        setUp?.Invoke(world.Server.Users.Single());
-        MessageManager.Inst.DispatchMsg(EventMsgID.EVENT_GAME_LOGINBTN, false);
-        Assert.True(Engine.RunUntil(() => world.IsShown("GameView") && Global.Inst.IsInitAnimals, 60));
+        foreach (var id in settings.GameConfig.cGrowTime.Keys.ToList()) settings.GameConfig.cGrowTime[id] = seconds;
     }
 
     /// <summary>Taps the spawn button; the customer it called.</summary>

@@ -62,8 +62,12 @@ namespace GameServer
                         u.status, u.popUpContent, u.allowLoginStatus, u.allowLoginContent, u.popCommonStatus, u.popCommonContent,
                     });
                 case "data/getjbpdata":
-                    RefreshChips(u);
-                    return Protocol.First(new { PieceData = ChipRows(u), UpdatePiece = UpdateRows(u) });
+                    {
+                        RefreshChips(u, true);
+                        Dictionary<string, string>[] rows = ChipRows(u);
+                        foreach (Chip c in u.Chips) c.shownRunOut = rows.Any(r => r["id"] == c.id.ToString() && r["restTime"] == "0");
+                        return Protocol.First(new { PieceData = rows, UpdatePiece = UpdateRows(u) });
+                    }
                 case "game/normalgetred": return NormalGetRed(u, req);
                 case "game/normalgetres": return NormalGetRes(u, req);
                 case "game/withdrawal": return Withdraw(u, req);
@@ -298,13 +302,13 @@ namespace GameServer
             else if (u.Red < t.amount * 100)
                 msg = "红包数量不足以提现";
             else if (TodayCount(u, id) >= t.txCount)
-                msg = string.Format("当日{0}元的提现次数已用完", t.amount);
+                msg = string.Format(CultureInfo.InvariantCulture, "当日{0:0.00}元的提现次数已用完", t.amount / 100.0);
             else
             {
                 ok = true;
                 u.Red -= t.amount * 100;
                 u.TxRed += t.amount * 100;
-                u.Withdrawals.Add(new Withdrawal { id = id, amount = t.amount * 100, optime = Protocol.Now() });
+                u.Withdrawals.Add(new Withdrawal { id = id, amount = t.amount, optime = Protocol.Now() });
                 msg = "提现申请已提交，请等待审核";
             }
             return Protocol.Whole(new Dictionary<string, object> { ["msg"] = msg, ["success"] = ok });
@@ -364,8 +368,11 @@ namespace GameServer
             });
         }
 
-        /// <summary>Gives the user one chip per settings row and renews a row whose time has run out.</summary>
-        void RefreshChips(User u)
+        /// <summary>
+        /// Gives the user one chip per settings row and renews a row whose time has run out; a listing renews it only
+        /// after it has been listed once at restTime 0 (the client asks again when a row reaches 0).
+        /// </summary>
+        void RefreshChips(User u, bool listing = false)
         {
             long now = Protocol.Now();
             foreach (JbpRow row in Settings.JbpRows ?? new JbpRow[0])
@@ -375,7 +382,7 @@ namespace GameServer
                 {
                     u.Chips.Add(new Chip { id = row.id, issued = now });
                 }
-                else if (now - c.issued >= row.timeLimit)
+                else if (now - c.issued >= row.timeLimit && (!listing || c.shownRunOut))
                 {
                     // Old pieces turn into the row's starting pieces, as the client's notice says.
                     c.pieces = c.pieces > 0 ? Math.Min(row.refreshPieces, row.piecesMax) : 0;

@@ -64,7 +64,7 @@ namespace GameServer
         public Dictionary<string, int> cGrowTime;
     }
 
-    /// <summary>One cash-out tier; amount is in fen (the client shows amount / 100 yuan and compares Red with amount * 100).</summary>
+    /// <summary>One cash-out tier; amount is in fen (1/100 yuan; the client compares Red with amount * 100).</summary>
     public class WithdrawTier
     {
         public int id;

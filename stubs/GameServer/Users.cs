@@ -19,7 +19,7 @@ namespace GameServer
         public string Channel;
         public Dictionary<string, string> Device = new Dictionary<string, string>();
 
-        // Currencies. Red counts 1/10000 yuan (the client's ToMoney).
+        // Currencies. Red is in 1/10000 yuan.
         public int Red;
         public int Diamond;
         public int Exp;
@@ -95,13 +95,15 @@ namespace GameServer
         public long issued;
         /// <summary>Renewed since the client last heard (UpdatePiece PieceDataUpdated = 1).</summary>
         public bool updated;
+        /// <summary>Listed by data/GetJBPData at restTime 0; the next request renews it.</summary>
+        public bool shownRunOut;
     }
 
     public class Withdrawal
     {
         /// <summary>Tier id.</summary>
         public int id;
-        /// <summary>In Red units (1/10000 yuan).</summary>
+        /// <summary>In fen (1/100 yuan), as the tier's amount.</summary>
         public int amount;
         /// <summary>Unix seconds.</summary>
         public long optime;
