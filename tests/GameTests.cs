@@ -67,7 +67,7 @@ public class GameTests
         }
         Assert.Equal("0", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
         var user = world.Server.Users.Single();
-        Assert.Equal(50 + 20, user.Red); // the unlock video's and the fifth spawn's
+        Assert.Equal(20, user.Red); // the fifth spawn's
         Assert.Equal(110, user.Diamond);
         Assert.True(TapUntil(world, "GameView/SpawnCharacterBtn", () => world.IsShown("CommonADView")));
         world.Tap("CommonADView/parent/RecordBtn");

@@ -7,6 +7,8 @@ using System.Reflection;
 using System.Runtime.Loader;
 using System.Threading;
 
+[assembly: Xunit.CollectionBehavior(MaxParallelThreads = 2)]
+
 static class Isolated
 {
     sealed class Context : AssemblyLoadContext

@@ -83,6 +83,9 @@ namespace UnityEngine
                 // on any machine.
                 var wait = Stopwatch.StartNew();
                 while (Volatile.Read(ref pendingIO) > 0 && wait.ElapsedMilliseconds < 30000) Thread.Sleep(1);
+                // Nor does it run more than ten times faster than the real one, so work on other threads (an SDK's
+                // callback, a Task.Delay) keeps its place in game time on a busy machine.
+                while (clock.Elapsed.TotalSeconds * 10 < Time.time + SimulatedStep) Thread.Sleep(1);
                 Time.Advance(SimulatedStep, clock.Elapsed.TotalSeconds);
             }
             else
