@@ -92,27 +92,48 @@ public class World : IDisposable
 
     public bool IsShown(string viewName) => ShownViews().Any(v => v.Value.name == viewName);
 
-    /// <summary>Each shown view with its texts, buttons and input fields, and the floating tips.</summary>
+    /// <summary>Each shown view with its texts, buttons and input fields, the tutorial's overlay, and the floating tips.</summary>
     public string Views()
     {
         var sb = new StringBuilder();
         foreach (var view in ShownViews())
         {
             sb.AppendLine("[" + view.Value.name + "] " + view.Key);
-            foreach (var t in view.Value.GetComponentsInChildren<Transform>())
-            {
-                if (t == view.Value) continue;
-                string path = PathUnder(t, view.Value);
-                var button = t.GetComponent<Button>();
-                var input = t.GetComponent<InputField>();
-                var text = t.GetComponent<Text>();
-                if (button != null) sb.AppendLine("  " + path + " [button" + (button.IsInteractable() ? "" : ", not interactable") + "]");
-                if (input != null) sb.AppendLine("  " + path + " [input] \"" + input.text + "\"");
-                else if (text != null && text.text.Length > 0) sb.AppendLine("  " + path + ": " + text.text.Replace("\n", " "));
-            }
+            Describe(sb, view.Value, t => true);
+        }
+        // The tutorial's overlay on the UI canvas: its tip, its pointer GuideBtn and its GO panel, less a faded-out part.
+        foreach (var guide in UnityEngine.Object.FindObjectsOfType<GuideController>())
+        {
+            sb.AppendLine("[" + guide.name + "]");
+            Describe(sb, guide.transform, t => !Faded(t));
         }
         foreach (var tip in Tips()) sb.AppendLine("tip: " + tip);
         return sb.ToString();
+    }
+
+    static bool Faded(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha == 0) return true;
+        }
+        return false;
+    }
+
+    static void Describe(StringBuilder sb, Transform root, Func<Transform, bool> shown)
+    {
+        foreach (var t in root.GetComponentsInChildren<Transform>())
+        {
+            if (t == root || !shown(t)) continue;
+            string path = PathUnder(t, root);
+            var button = t.GetComponent<Button>();
+            var input = t.GetComponent<InputField>();
+            var text = t.GetComponent<Text>();
+            if (button != null) sb.AppendLine("  " + path + " [button" + (button.IsInteractable() ? "" : ", not interactable") + "]");
+            if (input != null) sb.AppendLine("  " + path + " [input] \"" + input.text + "\"");
+            else if (text != null && text.text.Length > 0) sb.AppendLine("  " + path + ": " + text.text.Replace("\n", " "));
+        }
     }
 
     public IEnumerable<string> Tips() =>

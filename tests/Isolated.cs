@@ -49,9 +49,9 @@ static class Isolated
     /// A new player who logged in with WeChat from the start, with the tutorial skipped unless asked for, on the game
     /// screen with its stalls ready.
     /// </summary>
-    public static World PlayingWorld(System.Action<GameServer.Settings> settings = null, bool tutorial = false)
+    public static World PlayingWorld(System.Action<GameServer.Settings> settings = null, bool tutorial = false, string name = null)
     {
-        var world = NewWorld();
+        var world = NewWorld(name: name);
         settings?.Invoke(world.Server.Settings);
         world.Start(config => config.NotGuide = !tutorial);
         Xunit.Assert.True(UnityEngine.Engine.RunUntil(() => world.IsShown("MainView")));
@@ -60,10 +60,13 @@ static class Isolated
         return world;
     }
 
-    /// <summary>A world on a fresh temporary data folder with a simulated clock.</summary>
-    public static World NewWorld(GameServer.Server server = null)
+    /// <summary>
+    /// A world on a fresh temporary data folder with a simulated clock; a named one is the same phone and server in
+    /// each Isolated.Run of this test run, so a later one is a restart.
+    /// </summary>
+    public static World NewWorld(GameServer.Server server = null, string name = null)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "foodstall-test-" + Guid.NewGuid().ToString("N"));
+        string dir = Path.Combine(Path.GetTempPath(), "foodstall-test-" + (name == null ? Guid.NewGuid().ToString("N") : name + "-" + Environment.ProcessId));
         Directory.CreateDirectory(dir);
         return new World(dir, 1 / 30f, server);
     }

@@ -305,6 +305,7 @@ namespace GameServer
                 u.Red -= t.amount * 100;
                 u.TxRed += t.amount * 100;
                 u.Withdrawals.Add(new Withdrawal { id = id, amount = t.amount * 100, optime = Protocol.Now() });
+                u.NewUserCount = Math.Max(u.NewUserCount, 3);
                 msg = "提现申请已提交，请等待审核";
             }
             return Protocol.Whole(new Dictionary<string, object> { ["msg"] = msg, ["success"] = ok });
@@ -329,6 +330,9 @@ namespace GameServer
             u.VideoCount++;
             if (type == "LuckyWheel") u.LuckyWheelCount--;
             if (type == "GetCrab") u.DailyHTSYCount--;
+            // The tutorial's two videos mark where it resumes.
+            if (type == "FirstRewardVideo") u.NewUserCount = Math.Max(u.NewUserCount, 2);
+            if (type == "PieceFirstVideo") u.NewUserCount = Math.Max(u.NewUserCount, 4);
 
             Reward r = rewards[Random.Shared.Next(rewards.Length)];
             u.Red += r.Red;

@@ -47,6 +47,7 @@ namespace GameServer
         /// <summary>1 adult, 0 minor (must quit), -1 real-name check needed.</summary>
         public int Adult;
         public int Valid;
+        /// <summary>Where the tutorial resumes: 2 after its first reward video, 3 after a cash-out, 4 after its chip video.</summary>
         public int NewUserCount;
         public int ShareUserCount;
         public string PositionId;
@@ -61,10 +62,14 @@ namespace GameServer
         public int checkPotShowUser;
 
         // Notices: status/popUpContent go with logins, records and online refreshes.
+        /// <summary>0 normal; 1-4 an abnormal state (GM warning, rank reset, left the game, WeChat app switch) with
+        /// popUpContent "content"; any other: a tip with popUpContent "title", "content", "button" and "isExit" ("1" quits).</summary>
         public int status;
         public Dictionary<string, string> popUpContent;
+        /// <summary>Not 0: a user with Valid 0 may not play; allowLoginContent "title" and "content".</summary>
         public int allowLoginStatus;
         public Dictionary<string, string> allowLoginContent;
+        /// <summary>Not 0: a notice; popCommonContent "title", "subtitle", "content" and "button".</summary>
         public int popCommonStatus;
         public Dictionary<string, string> popCommonContent;
         /// <summary>popUpContent for reward checks; null falls back to Settings.RewardPopUpContent.</summary>
