@@ -11,6 +11,10 @@ using System.Threading;
 
 static class Isolated
 {
+    // The worlds' servers, web requests and SDK callbacks run on the thread pool; two worlds at once on a small
+    // machine would otherwise wait seconds for a pool thread while their clocks run on.
+    static Isolated() => ThreadPool.SetMinThreads(64, 64);
+
     sealed class Context : AssemblyLoadContext
     {
         readonly string dir = AppContext.BaseDirectory;
