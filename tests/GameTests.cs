@@ -186,7 +186,9 @@ public class GameTests
         Spawn(world);
         Assert.Equal("9", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
         Assert.Null(world.Server.Users.Single().GameData);
-        Assert.True(Engine.RunUntil(() => Text(world, "GameView/SpawnCharacterBtn/bg/num") == "10" && world.Server.Users.Single().GameData != null, 320));
+        // The slider refills a charge in 10 s.
+        Assert.True(Engine.RunUntil(() => Text(world, "GameView/SpawnCharacterBtn/bg/num") == "10", 11));
+        Assert.True(Engine.RunUntil(() => world.Server.Users.Single().GameData != null, 300));
     });
 
     const string RestartDir = "foodstall.restart";

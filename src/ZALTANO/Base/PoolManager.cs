@@ -98,6 +98,8 @@ namespace ZALTANO
         {
             new InitCustomAttributes().Init();
             NormalSingleton<DataManager>.Inst.Init();
+            //每帧刷新在界面创建前就要能注册
+            ObservableMgr.Init();
         }
     }
 }
