@@ -16,7 +16,7 @@ namespace ZALTANO
     public class HttpCallBackArgs
     {
         /// <summary>
-        /// 网络或http错误
+        /// 网络或http错误，或服务器拒绝
         /// </summary>
         public bool HasError;
 
@@ -48,6 +48,7 @@ namespace ZALTANO
             {
                 JObject json = JObject.Parse(Value);
                 HasDataError = json.Value<string>("code") != "0";
+                HasError |= HasDataError;
                 first = (json["data"] as JArray)?.First;
             }
             catch (Exception)
