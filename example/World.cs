@@ -89,7 +89,8 @@ public class World : IDisposable
     }
 
     public IEnumerable<KeyValuePair<string, Transform>> ShownViews() =>
-        UIManager.Inst._views.Where(v => v.Value != null && v.Value.gameObject.activeInHierarchy).OrderBy(v => v.Value.GetSiblingIndex()).ToList();
+        UIManager.Inst._views.Where(v => v.Value != null && v.Value.gameObject.activeInHierarchy)
+            .OrderBy(v => v.Value.parent.GetSiblingIndex()).ThenBy(v => v.Value.GetSiblingIndex()).ToList();
 
     public bool IsShown(string viewName) => ShownViews().Any(v => v.Value.name == viewName);
 
