@@ -62,7 +62,7 @@ public class World : IDisposable
 
     /// <summary>
     /// The object at PATH: its first part names a shown view (MainView), or any active object (GameController);
-    /// the rest is the path under it.
+    /// the rest is the path under it, where NAME#N is the Nth of the children named NAME.
     /// </summary>
     public GameObject Find(string path)
     {
@@ -74,8 +74,18 @@ public class World : IDisposable
             root = all.FirstOrDefault(t => t.name == parts[0] && t.gameObject.activeInHierarchy);
         }
         if (root == null) return null;
-        return parts.Length == 1 ? root.gameObject : root.Find(parts[1])?.gameObject;
+        foreach (var part in parts.Length == 1 ? new string[0] : parts[1].Split('/'))
+        {
+            int hash = part.LastIndexOf('#');
+            root = hash < 0 || !int.TryParse(part.Substring(hash + 1), out int n) ? root.Find(part)
+                : Named(root, part.Substring(0, hash)).ElementAtOrDefault(n - 1);
+            if (root == null) return null;
+        }
+        return root.gameObject;
     }
+
+    static IEnumerable<Transform> Named(Transform parent, string name) =>
+        Enumerable.Range(0, parent.childCount).Select(parent.GetChild).Where(c => c != null && c.name == name);
 
     public bool Tap(string path) => Engine.Tap(Find(path));
 
@@ -101,13 +111,13 @@ public class World : IDisposable
         foreach (var view in ShownViews())
         {
             sb.AppendLine("[" + view.Value.name + "] " + view.Key);
-            Describe(sb, view.Value, t => true);
+            Describe(sb, view.Value);
         }
-        // The tutorial's overlay on the UI canvas: its tip, its pointer GuideBtn and its GO panel, less a faded-out part.
+        // The tutorial's overlay on the UI canvas: its tip, its pointer GuideBtn and its GO panel.
         foreach (var guide in UnityEngine.Object.FindObjectsOfType<GuideController>())
         {
             sb.AppendLine("[" + guide.name + "]");
-            Describe(sb, guide.transform, t => !Faded(t));
+            Describe(sb, guide.transform);
         }
         foreach (var tip in Tips()) sb.AppendLine("tip: " + tip);
         return sb.ToString();
@@ -123,11 +133,12 @@ public class World : IDisposable
         return false;
     }
 
-    static void Describe(StringBuilder sb, Transform root, Func<Transform, bool> shown)
+    /// <summary>What is under root, less a part that the game has faded out.</summary>
+    static void Describe(StringBuilder sb, Transform root)
     {
         foreach (var t in root.GetComponentsInChildren<Transform>())
         {
-            if (t == root || !shown(t)) continue;
+            if (t == root || Faded(t)) continue;
             string path = PathUnder(t, root);
             var button = t.GetComponent<Button>();
             var input = t.GetComponent<InputField>();
@@ -144,7 +155,11 @@ public class World : IDisposable
     static string PathUnder(Transform t, Transform root)
     {
         var names = new List<string>();
-        for (; t != root; t = t.parent) names.Insert(0, t.name);
+        for (; t != root; t = t.parent)
+        {
+            var same = Named(t.parent, t.name).ToList();
+            names.Insert(0, same.Count > 1 ? t.name + "#" + (same.IndexOf(t) + 1) : t.name);
+        }
         return string.Join("/", names);
     }
 

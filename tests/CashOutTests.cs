@@ -59,6 +59,20 @@ public class CashOutTests
         Assert.Equal(2099, user.Red);
     });
 
+    /// <summary>Each tier of the list is tapped by the path that `views` prints for it.</summary>
+    [Fact]
+    public void EachTierIsTappedByItsPrintedPath() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld(s => s.NewUser.Red = 1500);
+        OpenTiers(world, "GameView/userData/red/redBtn");
+        const string tier = "TiXianView/parent/AllItem/ItemParent/Items(Clone)#1/BtnItem(Clone)#";
+        Assert.Contains(tier.Substring(11) + "2/money: 0.30", world.Views());
+        Assert.True(world.Tap(tier + "2"));
+        Assert.Contains("红包数量不足以体现", world.Tips());
+        Assert.True(world.Tap(tier + "1"));
+        Assert.True(Engine.RunUntil(() => world.Tips().Contains("提现申请已提交，请等待审核")));
+    });
+
     [Fact]
     public void TheRecordsListEachWithdrawalAndTheTotal() => Isolated.Run(() =>
     {

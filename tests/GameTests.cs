@@ -180,6 +180,20 @@ public class GameTests
     });
 
     [Fact]
+    public void NoFramesRunInTheBackground() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld();
+        for (int i = 0; i < 5; i++) Spawn(world);
+        Engine.Pause(true);
+        Engine.Run(30);
+        typeof(GameManager).GetField("leftTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GameManager.Inst, DateTime.Now.AddSeconds(-30));
+        Engine.Pause(false);
+        Spawn(world);
+        // 5 + 3 for the time away - 1: the slider did not refill in the background.
+        Assert.Equal("7", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
+    });
+
+    [Fact]
     public void ChargesRefillAndTheGameIsSavedOnTheServerEveryFiveMinutes() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld();

@@ -150,6 +150,8 @@ public class LoginTests
             var user = Assert.Single(world.Server.Users);
             Assert.Equal(token, user.TokenID);
             Assert.Equal(token, PlayerPrefs.GetString("tokenID"));
+            // The server is back on its address, so the head image that the first start saved still loads.
+            Assert.True(Engine.RunUntil(() => world.Find("GameView/userData/exp/icon/headicon")?.GetComponent<Image>().sprite != null, 60));
         });
         Isolated.Run(() =>
         {

@@ -45,7 +45,7 @@ namespace GameServer
 
         readonly string statePath;
 
-        /// <summary>statePath, when given, keeps the users from one run to the next.</summary>
+        /// <summary>statePath, when given, keeps the users and the port from one run to the next.</summary>
         public Server(string settingsPath = null, string statePath = null)
         {
             this.statePath = statePath;
@@ -54,6 +54,7 @@ namespace GameServer
                 var state = JsonConvert.DeserializeObject<State>(File.ReadAllText(statePath));
                 users = state.users;
                 nextUserId = state.nextUserId;
+                port = state.port;
             }
             if (settingsPath == null)
             {
@@ -68,11 +69,12 @@ namespace GameServer
         /// <summary>"http://127.0.0.1:PORT/" once started.</summary>
         public string Url { get; private set; }
 
+        /// <summary>On the given port, else on the one of the last run (addresses the client saved still answer), else a free one.</summary>
         public void Start(int port = 0)
         {
             for (int attempt = 0; ; attempt++)
             {
-                int p = port != 0 ? port : FreePort();
+                int p = port != 0 ? port : attempt == 0 && this.port != 0 ? this.port : FreePort();
                 HttpListener l = new HttpListener();
                 l.Prefixes.Add("http://127.0.0.1:" + p + "/");
                 try
@@ -119,6 +121,7 @@ namespace GameServer
         {
             public Dictionary<string, User> users;
             public long nextUserId;
+            public int port;
         }
 
         static int FreePort()
@@ -195,7 +198,7 @@ namespace GameServer
                 {
                     reply = Answer(path, req, hex, ctx.Request.Headers["wtoken"]);
                     if (statePath != null)
-                        File.WriteAllText(statePath, JsonConvert.SerializeObject(new State { users = users, nextUserId = nextUserId }));
+                        File.WriteAllText(statePath, JsonConvert.SerializeObject(new State { users = users, nextUserId = nextUserId, port = port }));
                 }
             // An empty reply (data/GetGameData with nothing saved) goes out as an empty body.
             Send(ctx, 200, "text/plain", reply.Length == 0 ? "" : Protocol.Encrypt(reply, key));

@@ -40,6 +40,7 @@ namespace UnityEngine
         static MainThreadContext context;
         static Thread mainThread;
         static Stopwatch clock;
+        static bool paused;
         static MonoBehaviour runner;
         internal static int pendingIO;
         internal static string pendingScene;
@@ -92,6 +93,8 @@ namespace UnityEngine
             {
                 Time.Advance((float)(clock.Elapsed.TotalSeconds - Time.realtimeSinceStartup), clock.Elapsed.TotalSeconds);
             }
+            // In the background the clock runs on, but nothing else does.
+            if (paused) return;
 
             context.Drain();
 
@@ -159,6 +162,7 @@ namespace UnityEngine
         /// <summary>The phone app going to the background (true) or coming back (false).</summary>
         public static void Pause(bool paused)
         {
+            Engine.paused = paused;
             foreach (var b in behaviours.ToArray()) if (b.awoken && !b.destroyed) Call(b, "OnApplicationPause", paused);
         }
 
