@@ -12,6 +12,8 @@ public class AccelerateBtnItem : MonoBehaviour
 
     public void InitData()
     {
+        // 每个摊位都会调用一次，只留一个监听
+        GetComponent<Button>().RemoveAllButtonAction();
         GetComponent<Button>().ButtonAction(Accelerate);
         HideSelf();
     }

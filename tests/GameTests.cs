@@ -90,6 +90,20 @@ public class GameTests
     });
 
     [Fact]
+    public void OneSpeedUpTapWithFiveCustomersEatingChargesOnce() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld(settings => EatingTime(settings, 300));
+        for (int i = 0; i < 9; i++) Spawn(world);
+        GameStallItem stall = null;
+        Assert.True(Engine.RunUntil(() => (stall = Stalls().FirstOrDefault(s => Customers().Count(c => c.m_gameStallItem == s && c.isEating()) == 5)) != null, 60));
+        Assert.True(TapUntil(world, stall.name, () => world.Find("AccelerateBtn") != null));
+        world.Tap("AccelerateBtn");
+        Engine.Run(1);
+        Assert.Equal("80", Text(world, "GameView/userData/coin/coinTex"));
+        Assert.Equal(1, world.Server.Users.Single().Events["SkipGrowth"]);
+    });
+
+    [Fact]
     public void ASpeedUpTheServerRefusesCostsNothing() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld();
@@ -232,6 +246,53 @@ public class GameTests
             Assert.True(Engine.RunUntil(() => customer.isEatOver(), 40));
             Assert.InRange(Time.time - start, 24.5f, 25.5f);
         });
+    }
+
+    [Fact]
+    public void ARestartAtOnceShowsTheChargesLeftAtTheQuit()
+    {
+        Isolated.Run(() =>
+        {
+            using var world = Isolated.PlayingWorld(name: "charges");
+            for (int i = 0; i < 3; i++) Spawn(world);
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Run(0.1f);
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Run(0.1f);
+            Assert.True(Engine.HasQuit);
+        });
+        Isolated.Run(() =>
+        {
+            using var world = Restart("charges");
+            Assert.Equal("7", Text(world, "GameView/SpawnCharacterBtn/bg/num"));
+        });
+    }
+
+    [Fact]
+    public void TheExpOfACheckoutSurvivesARestart()
+    {
+        Isolated.Run(() =>
+        {
+            using var world = Isolated.PlayingWorld(settings => { settings.NewUser.Exp = 95; EatingTime(settings, 1); }, name: "exp");
+            var customer = Spawn(world);
+            Assert.True(Engine.RunUntil(() => customer.isEatOver()));
+            Checkout(world, customer.m_gameStallItem);
+            Assert.True(Engine.RunUntil(() => Text(world, "GameView/userData/exp/level") == "2"));
+        });
+        Isolated.Run(() =>
+        {
+            using var world = Restart("exp");
+            Assert.Equal("2", Text(world, "GameView/userData/exp/level"));
+        });
+    }
+
+    /// <summary>Starts the named world again as a returning player, on the game screen.</summary>
+    static World Restart(string name)
+    {
+        var world = Isolated.NewWorld(name: name);
+        world.Start(config => config.NotGuide = true);
+        Assert.True(Engine.RunUntil(() => world.IsShown("GameView") && Global.Inst.IsInitAnimals && !world.IsShown("GameLoadingView"), 60));
+        return world;
     }
 
     static void EatingTime(GameServer.Settings settings, int seconds)

@@ -18,6 +18,17 @@ namespace Fram
         public UserData userData = new UserData();
 
         /// <summary>
+        /// 有本地存档就先读入，打开游戏界面时（引导判断、招揽次数）已要用到
+        /// </summary>
+        public Global()
+        {
+            if (DataSaveUtil.HaveData())
+            {
+                userData.cUserData = NormalSingleton<DataManager>.Inst.Data.ReadData<CUserData>(Paths.DataPath);
+            }
+        }
+
+        /// <summary>
         /// 服务器配置，拿到之前用默认值
         /// </summary>
         public GameConfigSheet gameConfig = new GameConfigSheet();

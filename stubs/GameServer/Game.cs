@@ -228,6 +228,12 @@ namespace GameServer
             return age >= 18 ? 1 : 0;
         }
 
+        /// <summary>
+        /// A checkout request carries only its Type: one customer leaves, and the client's Character.CharacterOut adds
+        /// 10 exp for that itself (the reply leaves it out), so the user is credited the same.
+        /// </summary>
+        const int CheckoutExp = 10;
+
         string NormalGetRed(User u, JObject req)
         {
             string type = Str(req, "Type");
@@ -236,6 +242,7 @@ namespace GameServer
             if (u.CommonRedCount <= 0) return Protocol.Refuse("今日红包次数已用完");
             u.CommonRedCount--;
             u.Red += red;
+            if (type == "CommonGetCows") u.Exp += CheckoutExp;
             return Protocol.Whole(new Dictionary<string, int> { ["Red"] = red });
         }
 
@@ -341,7 +348,7 @@ namespace GameServer
             Reward r = rewards[Random.Shared.Next(rewards.Length)];
             u.Red += r.Red;
             u.Diamond += r.Diamond;
-            u.Exp += r.Exp;
+            u.Exp += r.Exp + (type == "RewardGetCows" ? CheckoutExp : 0);
             u.PotRed += r.PotRed;
             float tjhc = Math.Min(u.TJHC + r.TJHC, 19999f) - u.TJHC;
             u.TJHC += tjhc;
