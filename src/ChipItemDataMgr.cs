@@ -223,8 +223,6 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
     /// <param name="pieces"></param>
     public void RefreshChipItemNum(int id, int pieces)
     {
-        // Find returns null when no chip has this id, so the next line expects the id to be
-        // present.
         ChipData chipData = chipDatas.Find((ChipData chip) => {
             return chip.id == id;
             

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZALTANO;
-using ZALTANO.Message;
 
 public class CashOutTests
 {
@@ -152,11 +151,10 @@ public class CashOutTests
                 s.GameConfig.cShareOpen = 1;
                 s.NewUser.ShareUserCount = 3;
             });
-            object count = null;
-            MessageManager.Inst.AddListener(EventMsgID.EVENT_GAME_INVITEREWARD, args => count = args[0]);
             Assert.True(world.Tap("GameView/InviteBtn"));
-            Assert.True(world.IsShown("InviteRewardView"));
-            Assert.Equal(3, count);
+            Assert.Equal("3", Text(world.Find("InviteRewardView/parent/CountTx")));
+            Assert.True(world.Tap("InviteRewardView/parent/CloseBtn"));
+            Assert.False(world.IsShown("InviteRewardView"));
         });
     }
 

@@ -91,6 +91,20 @@ public class DailyTests
     });
 
     [Fact]
+    public void TheWheelKeptOpenByItsFirstCloseIsThereAfterThePiggyBankAndTheSecondCloseHidesIt() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld();
+        world.Tap("SignInView/parent/Close");
+        world.Tap("ChipView/parent/CloseBtn");
+        world.Tap("TurnTableView/parent/Close");
+        Assert.True(world.Tap("PiggyBankView/parent/CloseBtn"));
+        Assert.True(Engine.RunUntil(() => !world.IsShown("PiggyBankView")));
+        Assert.True(world.IsShown("TurnTableView"));
+        world.Tap("TurnTableView/parent/Close");
+        Assert.False(world.IsShown("TurnTableView"));
+    });
+
+    [Fact]
     public void AChipRewardTellsOfTheRenewedRowThenSpinsTheChipWheelToThePiece() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld(s => s.VideoRewards["SignIn"] =
@@ -148,6 +162,17 @@ public class DailyTests
         world.Tap("ChipView/parent/CloseBtn");
         world.Tap("GameView/ChipBtn");
         Assert.True(Engine.RunUntil(() => Texts(Rows(world)[0], "num") == "2/10"));
+    });
+
+    [Fact]
+    public void TheTreasureBowlsTestButtonSetsThePiecesOfEachRow() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld();
+        world.Tap("SignInView/parent/Close");
+        Assert.True(Engine.RunUntil(() => Rows(world).Length == 4));
+        Assert.True(world.Tap("ChipView/parent/TestBtn"));
+        Assert.All(Rows(world), r => Assert.InRange(int.Parse(Texts(r, "num").Split('/')[0]), 10, 54));
+        Assert.DoesNotContain(world.Log, l => l.StartsWith("Exception"));
     });
 
     [Fact]
@@ -229,5 +254,26 @@ public class DailyTests
         Assert.True(Engine.RunUntil(() => !world.IsShown("CommonADView")));
         Assert.False(chest.GetComponent<Button>().interactable);
         Assert.Equal(0.99f, Global.Inst.userData.cUserData.gDailyTaskProgressClickArr[0]);
+    });
+
+    [Fact]
+    public void AChestOpensOnlyOnceItsTierIsReached() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld();
+        // The noodle and dumpling stalls checked out three times each earlier today: 10 activity points a task.
+        Global.Inst.userData.cUserData.gDailyTaskProgressArr[10001] = 3;
+        Global.Inst.userData.cUserData.gDailyTaskProgressArr[10002] = 3;
+        world.Tap("GameView/taskBtn");
+        var tasks = world.Find("DailyTaskView").GetComponentsInChildren<DailyTaskItem>();
+        var slider = world.Find("DailyTaskView/parent/ProgressBg/Slider").GetComponent<Slider>();
+        bool Opens(int chest) => world.Tap("DailyTaskView/parent/ProgressBg/Btns/ActBtn" + chest + "/Image") && world.IsShown("CommonADView");
+        void Claim(int task) => Engine.Tap(tasks.Single(t => t.TaskId == task).transform.Find("rewardBtn").gameObject);
+
+        Claim(10001);
+        Assert.True(Engine.RunUntil(() => slider.value == 10));
+        Assert.Equal(new[] { false, false, false, false, false }, new[] { 5, 4, 3, 2, 1 }.Select(Opens));
+        Claim(10002);
+        Assert.True(Engine.RunUntil(() => slider.value == 20));
+        Assert.Equal(new[] { false, false, false, false, true }, new[] { 5, 4, 3, 2, 1 }.Select(Opens));
     });
 }

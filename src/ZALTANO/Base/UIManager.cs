@@ -93,7 +93,8 @@ namespace ZALTANO
         }
 
         /// <summary>
-        /// 同一层只显示一个界面，打开新界面时关闭同层的其他界面；没有配置层级的界面（如更新提示）不参与
+        /// 同一层只显示一个界面，打开新界面时关闭同层的其他界面；没有配置层级的界面（如更新提示）不参与；
+        /// 小猪银行开在转盘上面时转盘留着（转盘第一次关闭时不隐藏，见TurnTableView.Close）
         /// </summary>
         private void HideLayer(string path, Transform view)
         {
@@ -104,7 +105,7 @@ namespace ZALTANO
             foreach (var pair in _views.ToList())
             {
                 if (pair.Value != null && pair.Value != view && pair.Value.parent == view.parent && pair.Value.gameObject.activeSelf
-                    && UILayerConfig.Layers.ContainsKey(pair.Key))
+                    && UILayerConfig.Layers.ContainsKey(pair.Key) && !(path == UIPath.PIGGYBANKVIEW && pair.Key == UIPath.TURNTABLEVIEW))
                 {
                     HideView(pair.Key);
                 }

@@ -20,7 +20,7 @@ namespace ZALTANO.UI
             //试玩图标修改
             Util.Get("parent/TestBtn").AddButtonClick(() =>
             {
-                for (int i = 0; i < 4; i++)
+                for (int i = 1; i <= 4; i++)
                 {
                     NormalSingleton<ChipItemDataMgr>.Inst.RefreshChipItemNum(i, UnityEngine.Random.Range(10, 55));
                 }
