@@ -108,7 +108,7 @@ public class AdTests
     {
         using var world = Isolated.PlayingWorld();
         // The start-up pop-ups, one after another.
-        foreach (var close in new[] { "SignInView/parent/Close", "APView/bg/rightBtn", "ChipView/parent/CloseBtn", "TurnTableView/parent/Close", "PiggyBankView/parent/CloseBtn" })
+        foreach (var close in new[] { "SignInView/parent/Close", "APView/bg/rightBtn", "ChipView/parent/CloseBtn", "TurnTableView/parent/Close", "PiggyBankView/parent/CloseBtn", "TurnTableView/parent/Close" })
             Assert.True(world.Tap(close));
         float idleFrom = Time.time;
         Assert.True(Engine.RunUntil(() => world.IsShown("AutoOpenView"), 40));
