@@ -146,8 +146,8 @@ public class AdTests
         Assert.Contains(TopOnID.bannerInfo[(int)BannerHeightType.Mid], ATBannerAd.Instance.visible);
         Assert.True(world.Tap("ADTipView/parent/CloseBtn"));
         Assert.Empty(ATBannerAd.Instance.visible);
-        Assert.True(Engine.RunUntil(() => user.Events.GetValueOrDefault("OnBannerAdClick") == 1));
-        Assert.Equal(1, user.Events["OnBannerAdShow"]);
+        // The two reports are sent together and may land in either order.
+        Assert.True(Engine.RunUntil(() => user.Events.GetValueOrDefault("OnBannerAdClick") == 1 && user.Events.GetValueOrDefault("OnBannerAdShow") == 1));
 
         // The reward pop-up asks for an interstitial: the first ask loads it, the second shows it.
         for (int i = 0; i < 2; i++)
