@@ -27,8 +27,8 @@ public class BinaryData : IData
     {
         FileStream fs = null;
         BinaryFormatter bf = new BinaryFormatter();
-        fs = File.Open(path, FileMode.Open);
-        t = (T)bf.Deserialize(fs);
+        using (fs = File.Open(path, FileMode.Open))
+            t = (T)bf.Deserialize(fs);
         fs.Close();
         return t;
     }
@@ -49,9 +49,9 @@ public class BinaryData : IData
             FileStream fs = null;
             BinaryFormatter bf = new BinaryFormatter();
             //打开文件
-            fs = File.Open(path, FileMode.Create);
-            //保存序列化数据
-            bf.Serialize(fs, t);
+            using (fs = File.Open(path, FileMode.Create))
+                //保存序列化数据
+                bf.Serialize(fs, t);
             //关闭文件
             fs.Close();
             Debug.Log("成功存储 path: " + path);

@@ -59,7 +59,7 @@ public class DataSaveUtil
 
     internal static bool HaveData()
     {
-        return File.Exists(Paths.DataPath);
+        return File.Exists(Paths.DataPath) && new FileInfo(Paths.DataPath).Length > 0;
     }
 
 

@@ -51,7 +51,7 @@ public class DebugManager
         {
             return;
         }
-        Debug.LogWarning(data);
+        Debug.LogError(data);
     }
     /// <summary>
     /// Formarts the specified type.

@@ -15,7 +15,7 @@ public class JsonSaveData : IData
 
     public T ReadData<T>(string path,T t=default(T))
     {
-        StreamReader sr = File.OpenText(path);
+        using StreamReader sr = File.OpenText(path);
         string jsonData = sr.ReadLine();
         if (jsonData != null)
         {
@@ -29,7 +29,7 @@ public class JsonSaveData : IData
         sr.Close();
         sr.Dispose();
         UnityEngine.Debug.LogError(" ReadJson **** " + jsonData);
-        return JsonConvert.DeserializeObject<T>(jsonData);
+        return jsonData == null ? t : JsonConvert.DeserializeObject<T>(jsonData);
     }
 
     public void SaveData<T>(string path, T t)
@@ -41,9 +41,9 @@ public class JsonSaveData : IData
 
         try
         {
-            StreamWriter sw = new FileInfo(path).CreateText();
             string json = JsonConvert.SerializeObject(t);
             string encryptedJson = EncryptionTools.Inst.DESEncrypt(json, "CHANGEME", true);
+            StreamWriter sw = new FileInfo(path).CreateText();
             sw.WriteLine(encryptedJson);
             sw.Close();
             sw.Dispose();

@@ -183,10 +183,10 @@ public class TimeUtil
 	{
 		// This gives the UTC+8 midnight of the last login day. For example, lastLoginTime 86400
 		// gives (86400+28800)%86400 = 28800, so the midnight is 57600. The check is true only when
-		// the server time is more than 86400 s from it, so exactly one day returns false.
+		// the server time is at least 86400 s from it, so the next midnight itself counts.
 		long lastDayZoom = lastLoginTime - (lastLoginTime + 8 * 60 * 60) % (24 * 60 * 60);
-		Debug.Log((Mathf.Abs(currentServerTime - lastDayZoom) > (24 * 60 * 60)).ToString() + "隔天");
-		return Mathf.Abs(currentServerTime - lastDayZoom) > (24 * 60 * 60);
+		Debug.Log((Mathf.Abs(currentServerTime - lastDayZoom) >= (24 * 60 * 60)).ToString() + "隔天");
+		return Mathf.Abs(currentServerTime - lastDayZoom) >= (24 * 60 * 60);
 	}
 
 	public static string GetSecTOHour(string totalSeconds)
@@ -278,7 +278,7 @@ public class TimeUtil
 		int nTimeSecond = Convert.ToInt16(((( int.Parse(t) % (24 * 3600)) % 3600)) % 60);
 		sbParseTimeDays.Append(Math.Ceiling( float.Parse(time.ToString() ) ));
 		sbParseTimeDays.Append("天");
-		if (time == 0 && nHour == 0 && nTimeMinute == 0)
+		if ((int)time == 0 && nHour == 0 && nTimeMinute == 0)
 		{
 			seconds = nTimeSecond;
 		}else

@@ -51,6 +51,7 @@ public static class Utils
             }
             callBack?.Invoke(sprite);
         }
+        www.Dispose();
     }
 
     public static void LoadAtlas()

@@ -300,6 +300,28 @@ public class GameTests
         });
     }
 
+    [Fact]
+    public void AnEmptySaveFileStartsFromTheServerSave()
+    {
+        Isolated.Run(() =>
+        {
+            using var world = Isolated.PlayingWorld(name: "empty");
+            for (int i = 0; i < 3; i++) Spawn(world);
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Run(0.1f);
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Run(0.1f);
+            Assert.True(Engine.HasQuit);
+            Assert.True(SpinWait.SpinUntil(() => world.Server.Users.Single().GameData != null, 5000));
+            System.IO.File.WriteAllText(ZALTANO.Paths.DataPath, "");
+        });
+        Isolated.Run(() =>
+        {
+            using var world = Restart("empty");
+            Assert.Equal(3, Customers().Count);
+        });
+    }
+
     /// <summary>Starts the named world again as a returning player, on the game screen.</summary>
     static World Restart(string name)
     {

@@ -122,7 +122,7 @@ namespace ZALTANO.Encryption
             cs.Write(inputByteArray, 0, inputByteArray.Length);
             cs.FlushFinalBlock();
 
-            return Encoding.Default.GetString(ms.ToArray());
+            return Encoding.UTF8.GetString(ms.ToArray());
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace ZALTANO.Encryption
             byte[] buf = Encoding.UTF8.GetBytes(content);
             byte[] sendbuf = CRC16(buf);
 
-            return Encoding.UTF8.GetString(sendbuf);
+            return sendbuf[0].ToString("X2") + sendbuf[1].ToString("X2");
         }
 
 
