@@ -27,10 +27,12 @@ public class TurnTable
 
     /// <summary>
     /// index picks one of rewardCount slots, and randomAngle is the jitter in degrees around that
-    /// slot. The finish callback is registered before the spin starts.
+    /// slot. The finish callback is registered before the spin starts; a call while a spin is
+    /// running is ignored.
     /// </summary>
     public void StartMove(int index, int rewardCount, int randomAngle)
     {
+        if (turnTable.CurState != TurnTableObj.State.None) return;
         turnTable.SetOnFinishCallback(CallBackFun);
         turnTable.OnStart(index,rewardCount, randomAngle);
     }

@@ -131,6 +131,17 @@ public class AdTests
     });
 
     [Fact]
+    public void TheAutoOfferRunsItsFollowUpOnceForAWatchedAd() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld();
+        int runs = 0;
+        GameViewTool.Inst.ShowAutoView(() => runs++);
+        Assert.True(world.Tap("AutoOpenView/bg/ADBtn"));
+        Assert.True(Engine.RunUntil(() => world.IsShown("RewardView") && !world.IsShown("AutoOpenView")));
+        Assert.Equal(1, runs);
+    });
+
+    [Fact]
     public void BannersAndInterstitialsShowWithTheirViewsAndReportToTheServer() => Isolated.Run(() =>
     {
         // Every banner and interstitial asked for is shown, and the player taps each.

@@ -91,6 +91,20 @@ public class DailyTests
     });
 
     [Fact]
+    public void AWheelStartedAgainWhileItSpinsFinishesOnce() => Isolated.Run(() =>
+    {
+        using var world = Isolated.NewWorld();
+        var wheel = new TurnTable(new GameObject("TurnTable").transform);
+        int finished = 0;
+        typeof(TurnTable).GetProperty("CompleteFun").SetValue(wheel, (Action<RewardVideoCheckBack>)(_ => finished++));
+        wheel.StartMove(1, 6, 20);
+        wheel.StartMove(1, 6, 20);
+        Assert.True(Wait(() => finished > 0));
+        Engine.Run(1);
+        Assert.Equal(1, finished);
+    });
+
+    [Fact]
     public void TheWheelKeptOpenByItsFirstCloseIsThereAfterThePiggyBankAndTheSecondCloseHidesIt() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld();

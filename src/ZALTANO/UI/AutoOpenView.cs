@@ -18,12 +18,12 @@ namespace ZALTANO.UI
                 NormalSingleton<TopOnInit>.Inst.PlayADQuanpin();
                 click_Action?.Invoke();
             }, false, true, UIAduio.CloseBtn);
-            // click_Action runs right on the tap, and again in the reward callback if the ad
-            // completes.
+            // click_Action runs in the reward callback if the ad completes, or right on the tap
+            // when no ad plays.
             Util.Get("bg/ADBtn").AddButtonClick(() =>
                 {
-                    ADMgr.PlayAD(sEventType.AutoPopUpWin, VideoRewardCallBackType.Common, CallBackFun);
-                    click_Action?.Invoke();
+                    if (!ADMgr.PlayAD(sEventType.AutoPopUpWin, VideoRewardCallBackType.Common, CallBackFun))
+                        click_Action?.Invoke();
                 });
             // This overload, taking object[], is the message handler. The RewardVideoCheckBack
             // overload is the ad callback.
