@@ -2,8 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// CanvasGroup is required for the fades. ExecuteAlways runs OnEnable in edit mode too, so AutoPlay
-/// tweens also start in the editor.
+/// CanvasGroup is required for the fades. ExecuteAlways runs OnEnable in edit mode too, but AutoPlay
+/// tweens start only in play mode.
 /// </summary>
 [RequireComponent(typeof(CanvasGroup))]
 [ExecuteAlways]
@@ -110,7 +110,7 @@ public class UIAnimation : MonoBehaviour
     private void OnEnable()
     {
         // With AutoKillOnDisable off the old tween is kept, so re-enabling does not replay it.
-        if (PlayType == AnimationPlayType.AutoPlay && currentTween == null)
+        if (PlayType == AnimationPlayType.AutoPlay && currentTween == null && Application.isPlaying)
         {
             PlayAnimation();
         }
@@ -118,6 +118,8 @@ public class UIAnimation : MonoBehaviour
 
     public void PlayAnimation()
     {
+        // A running tween is finished first, so a slide starts again from its rest point.
+        currentTween.Kill(true);
         currentTween = null;
         switch (ChoseAnimationType)
         {
@@ -348,8 +350,8 @@ public class UIAnimation : MonoBehaviour
     /// <returns></returns>
     private float GetLeftBoundryDis(Vector2 currentSize)
     {
-        // sizeDelta equals the parent's width only when its anchors are not stretched.
-        Vector3 screenBoundryPos = new Vector3(transform.parent.GetComponent<RectTransform>().sizeDelta.x * -0.5f, 0, 0);
+        // rect is the parent's real size, stretched anchors or not.
+        Vector3 screenBoundryPos = new Vector3(transform.parent.GetComponent<RectTransform>().rect.width * -0.5f, 0, 0);
         Vector3 currentBoundryPos = new Vector3(currentSize.x * -0.5f,0, 0);
         return CalculateDisToScreenBoundry(screenBoundryPos, currentBoundryPos);
     }
@@ -361,7 +363,7 @@ public class UIAnimation : MonoBehaviour
     /// <returns></returns>
     private float GetRightBoundryDis(Vector2 currentSize)
     {
-        Vector3 screenBoundryPos = new Vector3(transform.parent.GetComponent<RectTransform>().sizeDelta.x * 0.5f, 0, 0);
+        Vector3 screenBoundryPos = new Vector3(transform.parent.GetComponent<RectTransform>().rect.width * 0.5f, 0, 0);
         Vector3 currentBoundryPos = new Vector3(currentSize.x * 0.5f,0, 0);
         return CalculateDisToScreenBoundry(screenBoundryPos, currentBoundryPos);
     }
@@ -373,7 +375,7 @@ public class UIAnimation : MonoBehaviour
     /// <returns></returns>
     private float GetTopBoundryDis(Vector2 currentSize)
     {
-        Vector3 screenBoundryPos = new Vector3(0, transform.parent.GetComponent<RectTransform>().sizeDelta.y * 0.5f, 0);
+        Vector3 screenBoundryPos = new Vector3(0, transform.parent.GetComponent<RectTransform>().rect.height * 0.5f, 0);
         Vector3 currentBoundryPos = new Vector3(0, currentSize.y * 0.5f, 0);
         return CalculateDisToScreenBoundry(screenBoundryPos, currentBoundryPos);
     }
@@ -385,7 +387,7 @@ public class UIAnimation : MonoBehaviour
     /// <returns></returns>
     private float GetDownBoundryDis(Vector2 currentSize)
     {
-        Vector3 screenBoundryPos = new Vector3(0, transform.parent.GetComponent<RectTransform>().sizeDelta.y * -0.5f, 0);
+        Vector3 screenBoundryPos = new Vector3(0, transform.parent.GetComponent<RectTransform>().rect.height * -0.5f, 0);
         Vector3 currentBoundryPos = new Vector3(0, currentSize.y * -0.5f, 0);
         return CalculateDisToScreenBoundry(screenBoundryPos, currentBoundryPos);
     }
@@ -493,9 +495,8 @@ public class UIAnimation : MonoBehaviour
     {
         // With IsOutOfScreen off, slides move by the panel's size alone.
         if (!IsOutOfScreen) return 0;
-        // A transform's own position in its own local space is always the origin, so distances are
-        // measured from the pivot.
-        Vector3 localTranPos = transform.InverseTransformPoint(transform.position);
+        // The panel's position in its parent's space, so an off-centre panel keeps its offset.
+        Vector3 localTranPos = transform.parent.InverseTransformPoint(transform.position);
         Vector3 boundaryPos = screenBoundryPos;
         Vector3 currentPos = localTranPos + currentBoundryPos;
         // The distance is unsigned, so the edge gap always adds to the offset.

@@ -46,6 +46,27 @@ public class UITests
     });
 
     [Fact]
+    public void ASlideInStartsOffItsParentAndAReplayEndsAtItsRestPoint() => Isolated.Run(() =>
+    {
+        using var world = Isolated.NewWorld();
+        var parent = (RectTransform)new GameObject("Parent").transform;
+        parent.sizeDelta = new Vector2(1080, 1920);
+        var panel = (RectTransform)new GameObject("Panel").transform;
+        panel.SetParent(parent, false);
+        panel.sizeDelta = new Vector2(400, 400);
+        panel.localPosition = new Vector3(100, 0);
+        var slide = panel.gameObject.AddComponent<UIAnimation>();
+        slide.ChoseAnimationType = UIAnimation.AnimationType.LeftIn;
+        slide.PlayAnimation();
+        // The panel's right edge starts on its parent's left edge.
+        Assert.Equal(-540f, panel.localPosition.x + 200, 1);
+        Engine.Run(0.25f);
+        slide.PlayAnimation();
+        Engine.Run(1);
+        Assert.Equal(100f, panel.localPosition.x, 1);
+    });
+
+    [Fact]
     public void EveryViewTheCodeOpensShowsWithoutAnError() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld();
