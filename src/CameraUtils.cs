@@ -31,8 +31,9 @@ public class CameraUtils
 
     public static Vector2 WorldToCanvasPos(Canvas canvas, Vector3 world)
     {
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, world,
-        canvas.GetComponent<Camera>(), out var uiPos);
+        var cam = canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.worldCamera;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, RectTransformUtility.WorldToScreenPoint(cam, world),
+        cam, out var uiPos);
         return uiPos;
     }
 

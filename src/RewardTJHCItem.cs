@@ -12,10 +12,9 @@ public class RewardChipItem : RewardItem
         //重写获取地址的方式
 
         url = "https://gimg2.baidu.com/image_search/src=http%3A%2F%2Fimg.72qq.com%2Ffile%2F202007%2F21%2Fbdf0f99fc8.jpeg&refer=http%3A%2F%2Fimg.72qq.com&app=2002&size=f9999,10000&q=a80&n=0&g=0n&fmt=jpeg?sec=1635240849&t=d187bd0fe60062a5e508fff74519b951";
-        // The coroutine is started before base.Show activates the object, so it runs on the object
-        // being shown.
-        StartCoroutine(Utils.LoadLocalImage(url, icon, SetIcon));
+        // base.Show activates the object first, since a coroutine cannot start on an inactive one.
         base.Show();
+        StartCoroutine(Utils.LoadLocalImage(url, icon, SetIcon));
     }
 
     private void SetIcon(Sprite obj)

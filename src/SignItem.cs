@@ -34,9 +34,10 @@ public class SignItem : MonoBehaviour
             DebugManager.logData("图片显示为未领取");
         }
 
-        // Scale is only ever enlarged here, so a cell that was chosen stays at 1.1 after IsChose
-        // is cleared.
+        // The chosen cell is enlarged; any other goes back to its normal size.
         if (IsChose)
             gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+        else
+            gameObject.transform.localScale = Vector3.one;
     }
 }

@@ -130,6 +130,8 @@ public class TIXianItemMgr
 
     public void RefreshItemsData(TXConfigSheet tXConfigSheet)
     {
+        _tXConfigSheet = tXConfigSheet;
+        totalCount = _tXConfigSheet.commonconfig.Length;
         DoRefresh(tXConfigSheet);
         InitTXBtnItem(m_ItemsParent);
     }

@@ -112,6 +112,10 @@ public class TiXianBtnItem : ViewBase
 
             SetBtn(isNeedShenHe);
         }
+        else
+        {
+            SetBtn(false);
+        }
     }
 
     private void SetBtn(bool isNeedShenHe)

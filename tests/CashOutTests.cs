@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Fram;
@@ -70,6 +71,18 @@ public class CashOutTests
         Assert.Contains("红包数量不足以体现", world.Tips());
         Assert.True(world.Tap(tier + "1"));
         Assert.True(Engine.RunUntil(() => world.Tips().Contains("提现申请已提交，请等待审核")));
+    });
+
+    [Fact]
+    public void AnUpdatedTierSheetRebuildsTheTiers() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld(s => s.NewUser.Red = 5000);
+        OpenTiers(world, "GameView/userData/red/redBtn");
+        var tier = new Dictionary<string, float> { ["id"] = 20, ["amount"] = 50, ["isTrue"] = 1, ["levelLimit"] = 0, ["needCheck"] = 0, ["sort"] = 1, ["txLimit"] = 1, ["videoCountLimit"] = 0, ["txCount"] = 1 };
+        TixianManager.Inst.m_tIXianItemMgr.RefreshItemsData(new TXConfigSheet { commonconfig = new[] { tier } });
+        Assert.Equal(1, TixianManager.Inst.m_tIXianItemMgr.totalCount);
+        Assert.Equal(("0.50", "1"), (Text(Tier("20"), "money"), Text(Tier("20"), "count")));
+        Assert.Single(world.Find("TiXianView/parent/AllItem/ItemParent").GetComponentsInChildren<TiXianBtnItem>());
     });
 
     [Fact]

@@ -31,6 +31,8 @@ namespace ZALTANO.UI
         }
         public void SetAsyncImage()
         {
+            // A load still running for the row's previous record must not set its head here.
+            StopAllCoroutines();
 
             // An empty url skips loading, and the head stays cleared by SetItemData.
             if (this.headurl != string.Empty)

@@ -68,11 +68,12 @@ namespace ZALTANO.UI
 
                 fullServiceRecordDataMgr = new FullSericeRecordMgr(getTXData);
                 // The list and the ticker are updated after a 0.8 s delay; the first response
-                // initialises the list, and later ones only refresh the items already shown.
+                // initialises the list, and later ones set the new page count and refresh the items.
                 Observable.Timer(TimeSpan.FromSeconds(0.8f)).Subscribe(_ =>
                 {
                     if (loopListView2.ListViewInit)
                     {
+                        loopListView2.SetListItemCount(fullServiceRecordDataMgr.mPageCount, false);
                         loopListView2.RefreshAllShownItem();
                     }
                     else
@@ -142,7 +143,7 @@ namespace ZALTANO.UI
 
         void ShowPageDown()
         {
-            if (ClickSceond()) return;
+            if (ClickSceond() || fullServiceRecordDataMgr == null) return;
             PageIndex = fullServiceRecordDataMgr.mPageCount - 1;
             int curpage = loopListView2.CurSnapNearestItemIndex;
 

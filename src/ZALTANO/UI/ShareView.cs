@@ -95,6 +95,7 @@ namespace ZALTANO.UI
             // The PNG overwrites the same file in persistentDataPath on every capture, so only the
             // latest share image is kept.
             System.IO.File.WriteAllBytes(folderSavePath, tex.EncodeToPNG());
+            Destroy(tex);
         }
 
     }

@@ -90,9 +90,8 @@ namespace ZALTANO.UI
                     break;
             }
 
-            // Only x is taken from the table; y is copied from the world position, not the local
-            // one.
-            trans.localPosition = new Vector3(Posx, trans.position.y);
+            // Only x is taken from the table; y stays where it is.
+            trans.localPosition = new Vector3(Posx, trans.localPosition.y);
 
             SetUsed();
         }

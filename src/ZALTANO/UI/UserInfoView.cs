@@ -85,9 +85,8 @@ namespace ZALTANO.UI
         }
         void Test()
         {
-            // Text.text normally returns an empty string rather than null, so this fallback name
-            // may never apply.
-            if (UserName.text == null)
+            // Text.text gives an empty string rather than null for a missing nickname.
+            if (string.IsNullOrEmpty(UserName.text))
             {
                 UserName.text = "路人甲";
             }
