@@ -153,8 +153,11 @@ public class AnimationSystem : AnimationSystemBase, IDisposable
     /// </summary>
     public override void Stop()
     {
-        // Throws if no Animator was found at init.
-        m_Animator.enabled = false;
+        // Without an Animator there is nothing to stop, as Play only logs it.
+        if (m_Animator != null)
+        {
+            m_Animator.enabled = false;
+        }
 
     }
 

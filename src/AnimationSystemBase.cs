@@ -13,6 +13,8 @@ public abstract class AnimationSystemBase : IAnimationSystem
 {
     public bool HasInitComponent { get; protected set; }
     public bool IsRunningSwitch { get; protected set; }
+    // Each switching call takes a new number, so a loop still waiting from an earlier call ends.
+    int m_SwitchID;
 
     protected const string m_SortingLayerName = "Game";
     protected const int m_SortingLayer = 3;
@@ -52,26 +54,26 @@ public abstract class AnimationSystemBase : IAnimationSystem
 
     /// <summary>
     /// This is async void, so the loop runs detached. It keeps alternating until IsRunningSwitch is
-    /// cleared by Play, PlayAsync or DisableComponent.
+    /// cleared by Play, PlayAsync or DisableComponent, or until a later switching call starts.
     /// </summary>
     public async void PlaySwitchingAnimations(string firstAniName, string secondAniName, float firstintervalTime, float secondintervalTime)
     {
         IsRunningSwitch = true;
-        await SwitchAnimation(firstAniName, secondAniName, firstintervalTime, secondintervalTime);
+        await SwitchAnimation(firstAniName, secondAniName, firstintervalTime, secondintervalTime, ++m_SwitchID);
     }
 
-    private async Task SwitchAnimation(string firstAniName, string secondAniName, float intervalTime, float secondintervalTime)
+    private async Task SwitchAnimation(string firstAniName, string secondAniName, float intervalTime, float secondintervalTime, int switchID)
     {
         // The flag is checked again after each wait, so a stop that arrives during a wait skips
         // the next Play.
-        while (IsRunningSwitch)
+        while (IsRunningSwitch && switchID == m_SwitchID)
         {
             if (IsRunningSwitch) //要把Play 动画之后才改变 IsRunningSwitch
             {
                 Play(firstAniName, secondAniName, false);
             }
             await WaitForSecondsUtil.WaitForTaskDailyTime(intervalTime);
-            if (IsRunningSwitch)
+            if (IsRunningSwitch && switchID == m_SwitchID)
             {
                 Play(secondAniName, firstAniName, false);
             }
@@ -94,9 +96,10 @@ public abstract class AnimationSystemBase : IAnimationSystem
         }
 
         IsRunningSwitch = true;
+        int switchID = ++m_SwitchID;
         for (int i = 0; i < AniNames.Length; i++)
         {
-            if (!IsRunningSwitch)
+            if (!IsRunningSwitch || switchID != m_SwitchID)
                 break;
             if (i + 1 >= AniNames.Length)
             {
@@ -108,7 +111,7 @@ public abstract class AnimationSystemBase : IAnimationSystem
             }
             await WaitForSecondsUtil.WaitForTaskDailyTime(intervalTime[i]);
         }
-        if (IsRunningSwitch)
+        if (IsRunningSwitch && switchID == m_SwitchID)
         {
             // Each pass starts a fresh detached call instead of looping, and it repeats only while
             // the flag is still set.

@@ -313,7 +313,7 @@ public class Character : MonoBehaviour, IDisposable
         progressOver = false;
         m_movePathType = MovePathType.None;
         m_gameStallItem = null;
-
+        m_stallPosCharacterData = null;
     }
     #endregion
 

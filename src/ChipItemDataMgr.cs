@@ -191,9 +191,8 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
     /// <returns></returns>
     public ChipData GetItemData(int index)
     {
-        // The upper check lets index == totalCount through, so with four entries index 4 reaches
-        // the list indexer.
-        if (index < 0 || index > totalCount)
+        // Indexes from totalCount up return null, so with four entries index 4 does too.
+        if (index < 0 || index >= totalCount)
         {
             return null;
         }
@@ -208,9 +207,9 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
     /// <param name="id"></param>
     public void RefreshChipItemData(int index, int id)
     {
-        // Same bounds rule as GetItemData: only negative indexes and those above totalCount are
+        // Same bounds rule as GetItemData: negative indexes and those from totalCount up are
         // rejected.
-        if (index < 0 || index > totalCount)
+        if (index < 0 || index >= totalCount)
         {
             return;
         }

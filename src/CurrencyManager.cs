@@ -102,9 +102,9 @@ public class CurrencyManager : NormalSingleton<CurrencyManager>
                 }
                 break;
             case CurrType.PoxRed:
-                // Added with no bounds check and hasAdd stays false, so ChangeCurr skips refresh,
-                // sound and action, and AddFail shows nothing.
+                // Added with no bounds check.
                 PoxRed += Num;
+                hasAdd = true;
                 break;
             case CurrType.TxPoxRed:
                 if (-TxPoxRed <= Num)

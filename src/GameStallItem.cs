@@ -600,7 +600,7 @@ public class GameStallItem : EventTriggerBase
 			totalExp -= (int)m_StallLevelExpData.levelExpDatas[exp - 1].totalExp;
 		}
 
-		// Integer division, so the result is 0 or a whole number and not a fraction.
+		// The level's exp is a float, so this is the filled fraction: 10 of 50 gives 0.2.
 		return totalExp / m_StallLevelExpData.levelExpDatas[m_FoodStall.stallLevel - 1].exp;
 	}
 

@@ -48,7 +48,7 @@ public class OtherMove
         characterPath = new CharacterPath();
         if (action != null)
         {
-            m_callBack = action;
+            this.action = action;
         }
 
         m_spriteRenderer = sprites;

@@ -28,6 +28,8 @@ public class RandomPath
             return MovePathType.None;
         }
 
+        // A stall destroyed while still pooled is dropped, so the retry ends.
+        RemovePath(movePathType);
         return RandomOnePath();
     }
     /// <summary>

@@ -88,6 +88,8 @@ public class SPAnimationSystem : AnimationSystemBase
 
         if (skeletonAnimation != null)
         {
+            // Shows the skeleton again after a Stop.
+            EnableAni(true);
             // Track 0 loops, so walk and stand repeat until replaced.
             skeletonAnimation?.AnimationState.SetAnimation(0, thisAniName, true);
         }

@@ -175,6 +175,26 @@ public class GameTests
     });
 
     [Fact]
+    public void TheCriticsAnimationsSwitchInOneLoopAndShowAgainAfterAStop() => Isolated.Run(() =>
+    {
+        using var world = Isolated.PlayingWorld();
+        var critic = GameController.Inst.transform.Find("CharacterParent/Epicure").gameObject;
+        Assert.True(Engine.RunUntil(() => critic.activeSelf && critic.GetComponent<Button>().interactable));
+        var animation = (IAnimationSystem)typeof(Epicure).GetField("m_AnimationSystem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(critic.GetComponent<Epicure>());
+        var skeleton = critic.GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
+        animation.PlaySwitchingAnimations("ZhanLi", "MSJSJ_HB", 4, 4);
+        RealSeconds(2);
+        animation.Play("Zou");
+        animation.PlaySwitchingAnimations("ZhanLi", "MSJSJ_HB", 4, 4);
+        // The first loop would turn at 4 s; the new one turns 4 s after its start.
+        RealSeconds(3);
+        Assert.Equal("ZhanLi", skeleton.AnimationState.GetCurrent(0).Animation);
+        animation.Stop();
+        animation.Play("Zou");
+        Assert.True(skeleton.enabled && skeleton.GetComponent<MeshRenderer>().enabled);
+    });
+
+    [Fact]
     public void TimeAwayAddsChargesAndLetsCustomersFinishEating() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld();
@@ -354,6 +374,17 @@ public class GameTests
             Engine.Frame();
         }
         return false;
+    }
+
+    /// <summary>Runs frames for the given seconds of real time, as the animation loops wait in real time.</summary>
+    static void RealSeconds(double seconds)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (watch.Elapsed.TotalSeconds < seconds)
+        {
+            Thread.Sleep(20);
+            Engine.Frame();
+        }
     }
 
     static List<GameStallItem> Stalls() => Enumerable.Range(0, 6).Select(GameController.Inst.gameStalls.GetStallItemIndex).ToList();
