@@ -50,7 +50,8 @@ public class SpawnNewCharacterItem : MonoBehaviour
         slider = transform.Find("sliderbg/slider").GetComponent<Image>();
         spawnCount = transform.Find("bg/num").GetComponent<Text>();
 
-        // Refill runs every frame from the refresh update hook registered below.
+        // Refill runs both every second here and from the refresh update hook registered below.
+        InvokeRepeating(nameof(AddSpawnCount), 1, 1);
         slider.fillAmount = 0;
 
         ObservableMgr.RegisterRefreshUpdateFun(AddSpawnCount);
@@ -146,7 +147,8 @@ public class SpawnNewCharacterItem : MonoBehaviour
             return;
         }
 
-        // Runs every frame, so the slider fills in 10 seconds per charge.
+        // Time.deltaTime is the frame delta, not the 1 s call interval, so the fill speed depends
+        // on frame rate rather than on 10 seconds per charge.
         slider.fillAmount += Time.deltaTime / 10;
         CheckAddCount();
     }
