@@ -13,8 +13,8 @@ public sealed class GameInit
     OAIDHelper oadiSdk;
 
     /// <summary>
-    /// On error JSON or a required update, getGameConfigTrue is never set, so Init does not get
-    /// past the wait.
+    /// On error JSON (the no-network tip is shown) or a required update, getGameConfigTrue is never
+    /// set, so Init does not get past the wait.
     /// </summary>
     public async Task Init()
     {
@@ -61,7 +61,7 @@ public sealed class GameInit
         UIManager.Inst.StartNoNetImg.SetActive(false);
 
         apkPath = PlatformPathUtil.GetVersionPath();
-        if (args.ErrorJson) { return; }
+        if (args.ErrorJson) { UIManager.Inst.ShowView("UI/TIP_UI/MainViewTipNoNet"); return; }
         Global.Inst.gameConfig = args.Json2TFirst<GameConfigSheet>();
     
         // success==1 means an update is required; the flag stays false, so startup halts behind

@@ -69,6 +69,10 @@ public sealed class WXLogin : MonoSingletonAutoAdd<WXLogin>
     private Texture2D LoadByIo(string url)
     {
         double timeStart = Time.time;
+        if (!File.Exists(url))
+        {
+            return null;
+        }
         FileStream fileStream = new FileStream(url, FileMode.Open, FileAccess.Read);
         byte[] bytes = new byte[fileStream.Length];
 
@@ -145,6 +149,11 @@ public sealed class WXLogin : MonoSingletonAutoAdd<WXLogin>
     {
         Debug.Log("调去配置 " + args.Value);
         HttpManager.Inst.Retry = Global.Inst.Retry;
+        if (args.ErrorJson)
+        {
+            UIManager.Inst.ShowTip(TipMsg.LoginFalse);
+            return;
+        }
         Global.Inst.userData.sUserData = args.Json2TFirst<UserInfoSheet>();
         ClientUserAndToken.UserID = Global.Inst.userData.sUserData.UserID;
         ClientUserAndToken.TokenID = Global.Inst.userData.sUserData.TokenID;

@@ -172,6 +172,20 @@ public class CashOutTests
         });
     }
 
+    [Fact]
+    public void InviteOpensTheShareViewWithoutAHeadImage() => Isolated.Run(() =>
+    {
+        // The head image was not downloaded.
+        using var world = Isolated.PlayingWorld();
+        File.Delete(Path.Combine(Engine.PersistentDataPath, "WxHeadImg.png"));
+        Assert.True(world.Tap("GameView/InviteBtn"));
+        Assert.True(Engine.RunUntil(() => Global.Inst.isReady));
+        Assert.True(world.Tap("GameView/InviteBtn"));
+        Assert.True(world.IsShown("ShareView"));
+        Assert.Null(world.Find("ShareView/parent/Pic/headbg/headIcon1").GetComponent<RawImage>().texture);
+        Assert.NotNull(world.Find("ShareView/parent/Pic/headicon2bg/headicon2").GetComponent<RawImage>().texture);
+    });
+
     static void OpenTiers(World world, string button)
     {
         Assert.True(world.Tap(button));

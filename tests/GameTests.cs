@@ -24,6 +24,19 @@ public class GameTests
     });
 
     [Fact]
+    public void LoadingTellsThePlayerWhenTheGameDataDoesNotCome() => Isolated.Run(() =>
+    {
+        // A save on the server that this client cannot read: the data key is never set.
+        using var world = Isolated.NewWorld();
+        world.Server.Settings.NewUser.GameData = "not a save";
+        world.Start(config => config.NotGuide = true);
+        Assert.True(Engine.RunUntil(() => world.IsShown("MainView")));
+        world.Tap("MainView/WeiXInLogin");
+        Assert.True(Engine.RunUntil(() => world.Tips().Contains("获取游戏数据失败，请检查网络后重试"), 15));
+        Assert.True(world.IsShown("GameLoadingView"));
+    });
+
+    [Fact]
     public void ACustomerEatsPaysAndLeavesAndThePlayerLevelsUp() => Isolated.Run(() =>
     {
         using var world = Isolated.PlayingWorld(settings => settings.NewUser.Exp = 95);

@@ -129,6 +129,17 @@ public class LoginTests
     });
 
     [Fact]
+    public void AWeChatCodeThatIsRefusedShowsTheTipAndRegistersNobody() => Isolated.Run(() =>
+    {
+        using var world = NewUserAtMainView();
+        AndroidDevice.WxCode = "used code";
+        Assert.True(world.Tap("MainView/WeiXInLogin"));
+        Assert.True(Engine.RunUntil(() => world.Tips().Contains("登陆失败")));
+        Assert.Empty(world.Server.Users);
+        Assert.False(LoadingAskedFor(world));
+    });
+
+    [Fact]
     public void AReturningUserLogsInWithItsSavedTokenWithoutWeChatAndAWrongTokenIsRefused()
     {
         Isolated.Run(() =>
@@ -162,6 +173,11 @@ public class LoginTests
             Engine.Run(3);
             Assert.False(LoadingAskedFor(world));
             Assert.NotEqual("0123456789abcdef", Assert.Single(world.Server.Users).TokenID);
+            // The refused player logs in with WeChat again.
+            Assert.Equal(1, world.Find("MainView/WeiXInLogin").GetComponent<CanvasGroup>().alpha);
+            Assert.True(world.Tap("MainView/WeiXInLogin"));
+            Assert.True(Engine.RunUntil(() => LoadingAskedFor(world)));
+            Assert.Equal(Assert.Single(world.Server.Users).TokenID, PlayerPrefs.GetString("tokenID"));
         });
     }
 

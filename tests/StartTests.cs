@@ -15,13 +15,14 @@ public class StartTests
     });
 
     [Fact]
-    public void AnErrorReplyLeavesStartUpWaitingAtTheConfig() => Isolated.Run(() =>
+    public void AnErrorReplyStopsStartUpAtTheConfigWithTheNoNetworkTip() => Isolated.Run(() =>
     {
         using var world = Isolated.NewWorld();
         world.Start(config => config.ServerUrl = world.Server.Url + "missing/");
         Engine.Run(5);
         Assert.True(world.Logged("time"));
         Assert.False(ZALTANO.UIManager.Inst.HasView("UI/BASE_UI/MainView"));
+        Assert.True(world.IsShown("MainViewTipNoNet"));
     });
 
     [Fact]

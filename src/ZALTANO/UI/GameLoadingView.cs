@@ -55,6 +55,7 @@ namespace ZALTANO.UI
             await GameManager.Inst.LoadConfig();
             DebugManager.logData("开始执行数据加载  WaitData");
             await new WaitUntil(WaitData);
+            isWaitBack = false;
             DebugManager.logData("开始执行数据加载  DailyTaskManager InitData");
             await DailyTaskManager.Inst.InitData();
             DebugManager.logData("开始执行数据加载 PiggyBankMgr InitData");
@@ -87,6 +88,7 @@ namespace ZALTANO.UI
         }
         void Update()
         {
+            UpdateWait();
             // Unity stops progress at 0.9 while activation is held, so 0.89 means the scene is
             // ready; until the data load finishes, the bar stops near 0.7.
             if (operation.progress >= 0.89 && IsLoadOver)

@@ -53,7 +53,7 @@ namespace ZALTANO.UI
         }
 
         /// <summary>
-        /// Unlike InitGameConfigNoClientData, this handler returns on ErrorJson, sets no Retry,
+        /// Unlike InitGameConfigNoClientData, this handler only returns on ErrorJson, sets no Retry,
         /// loads no video, and does nothing when there is no client data.
         /// </summary>
         void Cb(HttpCallBackArgs httpCallBackArgs)
@@ -116,9 +116,15 @@ namespace ZALTANO.UI
         }
         void InitGameConfigNoClientData(HttpCallBackArgs args)
         {
-            // Retry is copied before the response is parsed. This handler has no ErrorJson check.
+            // Retry is copied before the response is parsed. On ErrorJson (a refused token) the
+            // WeChat login button is shown instead.
             MonoSingletonAutoAdd<HttpManager>.Inst.Retry = Global.Inst.Retry;
             Debug.Log("调去配置************************************* " + args.Value);
+            if (args.ErrorJson)
+            {
+                RefreshLoginBTN(new object[] { true });
+                return;
+            }
             Global.Inst.userData.sUserData = args.Json2TFirst<UserInfoSheet>();
 
 
