@@ -54,7 +54,7 @@ public static class ADMgr
     public static async Task CommonVideoRewardTTTASYNC(sEventType sEventType, VideoRewardCallBackType videoRewardCallBackType, Action<RewardVideoCheckBack> callBack)
     {
         await new WaitForSeconds(0.5f);
-        RewardUtil.CommonVideoRewardTTT(sEventType, videoRewardCallBackType, _callBack);
+        RewardUtil.CommonVideoRewardTTT(sEventType, videoRewardCallBackType, callBack);
     }
     private static void TaskFun(RewardVideoCheckBack obj)
     {

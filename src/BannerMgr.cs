@@ -17,9 +17,7 @@ public class BannerMgr
     //top银幕
     public void PlayTopBanner(BannerHeightType bannerHeight)
     {
-        // Unlike the other overloads, this one does not check OpenBanner, so it can show a banner
-        // when the server BannerStatus is not 1.
-        if (!GuideController.HasGuide()) return;
+        if (!GuideController.HasGuide() || !OpenBanner) return;
 
         if (m_BannerAd.IsBannerReday(bannerHeight))
         {

@@ -65,7 +65,7 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
 
     private void Awake()
     {
-    
+        m_WebAccountUrl = new Uri(SAccount.BaseUrl).Authority;
         m_TestWebAccountUrl = SAccount.m_TestWebAccountUrl;
         Retry = Global.Inst.Retry;
         RetryInterval = Global.Inst.RetryInterval;
@@ -148,6 +148,7 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
             if (webRequest.isNetworkError || webRequest.isHttpError)
             {
                 Debug.Log("DDS: GetRequest error" + webRequest.error);
+                yield break;
             }
             else
             {
@@ -166,6 +167,10 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
             DownloadHandlerTexture tex = new DownloadHandlerTexture(true);
             webRequest.downloadHandler = tex;
             yield return webRequest.SendWebRequest();
+            if (webRequest.isNetworkError || webRequest.isHttpError || tex.texture == null)
+            {
+                yield break;
+            }
             Texture temp = tex.texture;
             Texture2D texture2D = temp as Texture2D;
             texture2D.Apply();

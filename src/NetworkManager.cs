@@ -24,20 +24,26 @@ public class NetworkManager : MonoSingletonAutoAdd<NetworkManager>
     /// </summary>
     private void Update()
     {
-        if (queue.Count > 0)
+        lock (queue)
         {
-            ByteBuffer buffer = queue.Dequeue();
-            center.OnReceive(buffer);
+            if (queue.Count > 0)
+            {
+                ByteBuffer buffer = queue.Dequeue();
+                center.OnReceive(buffer);
+            }
         }
     }
 
     /// <summary>
     /// Called from the socket read callback, off the main thread; Update consumes the queue on the
-    /// main thread.
+    /// main thread. Both lock the queue.
     /// </summary>
     public void OnReceive(ByteBuffer buffer)
     {
-        queue.Enqueue(buffer);
+        lock (queue)
+        {
+            queue.Enqueue(buffer);
+        }
     }
 
     public  void Send<T>(Protocol cmd, T t)
