@@ -119,7 +119,7 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
             webRequest.downloadHandler = tex;
             yield return webRequest.SendWebRequest();
 
-            if (!webRequest.isNetworkError)
+            if (!webRequest.isNetworkError && tex.texture != null)
             {
                 callback(tex.texture);
             }
