@@ -302,11 +302,7 @@ public class GameTests
         {
             using var world = Isolated.PlayingWorld(name: "charges");
             for (int i = 0; i < 3; i++) Spawn(world);
-            Engine.PressKey(KeyCode.Escape);
-            Engine.Run(0.1f);
-            Engine.PressKey(KeyCode.Escape);
-            Engine.Run(0.1f);
-            Assert.True(Engine.HasQuit);
+            QuitWithTheBackKey();
         });
         Isolated.Run(() =>
         {
@@ -340,11 +336,7 @@ public class GameTests
         {
             using var world = Isolated.PlayingWorld(name: "empty");
             for (int i = 0; i < 3; i++) Spawn(world);
-            Engine.PressKey(KeyCode.Escape);
-            Engine.Run(0.1f);
-            Engine.PressKey(KeyCode.Escape);
-            Engine.Run(0.1f);
-            Assert.True(Engine.HasQuit);
+            QuitWithTheBackKey();
             Assert.True(SpinWait.SpinUntil(() => world.Server.Users.Single().GameData != null, 5000));
             System.IO.File.WriteAllText(ZALTANO.Paths.DataPath, "");
         });
@@ -353,6 +345,15 @@ public class GameTests
             using var world = Restart("empty");
             Assert.Equal(3, Customers().Count);
         });
+    }
+
+    static void QuitWithTheBackKey()
+    {
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Run(0.1f);
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Run(0.1f);
+        Assert.True(Engine.HasQuit);
     }
 
     /// <summary>Starts the named world again as a returning player, on the game screen.</summary>
