@@ -1,6 +1,0 @@
-public class Account 
-{
-     public string username;
-     public string password;
-     public int born;
-}
