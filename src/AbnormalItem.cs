@@ -30,7 +30,7 @@ public class AbnormalItem : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void Show1(object data)
+    public void ShowContent(object data)
     {
         Dictionary<string, string> content = data as Dictionary<string, string>;
         if (content != null && content.ContainsKey("content"))

@@ -57,13 +57,13 @@ namespace ZALTANO.UI
                     abResetTime.HideView();
                     abNotGame.HideView();
                     warnning.ShowView();
-                    warnning.Show1(obj[1]);
+                    warnning.ShowContent(obj[1]);
                     break;
                 case (int)HiddenErrorType.RankResetError:
                     warnning.HideView();
                     abNotGame.HideView();
                     abResetTime.ShowView();
-                    abResetTime.Show1(obj[1]);
+                    abResetTime.ShowContent(obj[1]);
                     break;
                 // Leaving the game and a WeChat app switch both use the same not-in-game panel.
                 case (int)HiddenErrorType.LeftOutGame:
@@ -71,7 +71,7 @@ namespace ZALTANO.UI
                     warnning.HideView();
                     abResetTime.HideView();
                     abNotGame.ShowView();
-                    abNotGame.Show1(obj[1]);
+                    abNotGame.ShowContent(obj[1]);
                     break;
                 // Unknown types leave all panels as they were.
                 default:
