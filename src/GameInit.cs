@@ -98,11 +98,11 @@ public sealed class GameInit
     private string apkPath;
     private void updateCallBack()
     {
-        AndroidJavaObject tempA = new AndroidJavaObject("com.zaltano.unityinstall.UnityInstall");
+        AndroidJavaObject installer = new AndroidJavaObject("com.zaltano.unityinstall.UnityInstall");
 
         Debug.Log("UNITYAPPPPPPPPP     " + apkPath);
 
-        tempA.Call("InstallApk", Unity2AsBridge.getUnityActInstance(), apkPath);
+        installer.Call("InstallApk", Unity2AsBridge.getUnityActInstance(), apkPath);
     }
 
     /// <summary>

@@ -97,9 +97,9 @@ public class LaunchGame : MonoBehaviour
 
 
         Debug.Log(string.Format("{0}:测试Log {1} ", this.GetType(), this.gameObject.name));
-        GameInit g = new GameInit();
-        g.InitAsObjCall();
-        g.Init().WrapErrors();
+        GameInit gameInit = new GameInit();
+        gameInit.InitAsObjCall();
+        gameInit.Init().WrapErrors();
     }
     bool Check()
     {

@@ -77,18 +77,18 @@ public class RequestWeb
         // Only reward-ad clicks send the video ID and read the status popup from the reply.
         if (type == sEventType.OnRewardAdClick)
         {
-            string c = UserCustom.GetUser_TokenID() + "&Type=" + type.ToString() + "&VideoID=" + NormalSingleton<RewardAd>.Inst.videoID;
-            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.record + c, CallBackFun);
+            string query = UserCustom.GetUser_TokenID() + "&Type=" + type.ToString() + "&VideoID=" + NormalSingleton<RewardAd>.Inst.videoID;
+            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.record + query, CallBackFun);
         }
         else if (type == sEventType.OnBannerAdClick || type == sEventType.OnInterAdClick || type == sEventType.OnBannerAdShow || type == sEventType.OnInterAdShow)
         {
-            string c = UserCustom.GetUser_TokenID() + "&Type=" + type.ToString();
-            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.record + c, CallBackFunInterBanner);
+            string query = UserCustom.GetUser_TokenID() + "&Type=" + type.ToString();
+            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.record + query, CallBackFunInterBanner);
         }
         else
         {
-            string c = UserCustom.GetUser_TokenID() + "&Type=" + type.ToString();
-            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.record + c);
+            string query = UserCustom.GetUser_TokenID() + "&Type=" + type.ToString();
+            MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.record + query);
         }
     }
 

@@ -57,9 +57,9 @@ public class TopOnInit : NormalSingleton<TopOnInit>
         // lastGetRewardVideoTime starts as DateTime.MinValue, so the first call always passes. The
         // timestamp is updated even when the call is rejected, so repeated taps keep restarting
         // the cooldown.
-        System.TimeSpan ts = curDate.Subtract(lastGetRewardVideoTime); //比较两个时间差值
+        System.TimeSpan elapsed = curDate.Subtract(lastGetRewardVideoTime); //比较两个时间差值
         lastGetRewardVideoTime = curDate;
-        if (ts.TotalSeconds > NormalSingleton<Global>.Inst.gameConfig.cVideoCD)
+        if (elapsed.TotalSeconds > NormalSingleton<Global>.Inst.gameConfig.cVideoCD)
         {
             NormalSingleton<RewardAd>.Inst.ShowReward();
         }

@@ -28,9 +28,9 @@ public sealed class WXLogin : MonoSingletonAutoAdd<WXLogin>
     private void DownLoadHeadImg(Texture texture)
     {
         Texture2D texture2D = new Texture2D(texture.width,texture.height,TextureFormat.ARGB32,true);
-        Texture2D t2t = texture as Texture2D;
-        t2t.Apply();
-        byte[] datas = t2t.EncodeToPNG();
+        Texture2D headImg = texture as Texture2D;
+        headImg.Apply();
+        byte[] datas = headImg.EncodeToPNG();
 
         File.WriteAllBytes(Application.persistentDataPath + "/WxHeadImg.png",datas);
     }
