@@ -108,7 +108,7 @@ public class RewardAd : NormalSingleton<RewardAd>
             NormalSingleton<RewardAd>.Inst.thisADisClick = false;
             Debug.Log(callbackInfo.getOriginJSONString()+"回调的数据");
             // Records the ad network and network placement for this play, for later reporting.
-            NormalSingleton<RewardAd>.Inst.adSource = IDConversion((int)callbackInfo.network_firm_id);
+            NormalSingleton<RewardAd>.Inst.adSource = IDConversion(callbackInfo.network_firm_id);
             NormalSingleton<RewardAd>.Inst.videoID = callbackInfo.network_placement_id;
             NormalSingleton<RewardAd>.Inst.actionPlayStart?.Invoke();
             Debug.Log("Developer onRewardedVideoAdPlayStart------");
