@@ -58,8 +58,7 @@ public static class ADMgr
     }
     private static void TaskFun(RewardVideoCheckBack obj)
     {
-        int Type = (int)DailyTaskType.SeeVideoReward;
-        NormalSingleton<DailyTaskManager>.Inst.AddTaskProgress(Type);
+        NormalSingleton<DailyTaskManager>.Inst.AddTaskProgress((int)DailyTaskType.SeeVideoReward);
         _callBack -= TaskFun;
         _callBack = null;
     }

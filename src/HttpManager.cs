@@ -171,8 +171,7 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
             {
                 yield break;
             }
-            Texture temp = tex.texture;
-            Texture2D texture2D = temp as Texture2D;
+            Texture2D texture2D = tex.texture;
             texture2D.Apply();
             var pix = texture2D.EncodeToPNG();
             File.WriteAllBytes(Application.persistentDataPath + "/WxShareImg.png", pix);

@@ -131,8 +131,7 @@ public class UserInfoJsonDic : JsonDic
             userInfoPostDic.Add("session", "zzz");
         }
         // Add throws on a duplicate key, so each key may appear only once per branch.
-        JsonData json = JsonMapper.ToJson(userInfoPostDic);
-        jsonDataStr = json.ToString();
+        jsonDataStr = JsonMapper.ToJson(userInfoPostDic);
     }
 
 }

@@ -69,9 +69,7 @@ public class Unity2AsBridge
     public static AndroidJavaObject GetUnityActInstanceWx()
     {
 
-        AndroidJavaObject javaobj = new AndroidJavaObject("com.YX.DBJ.WXBridge");
-
-        return javaobj;
+        return new AndroidJavaObject("com.YX.DBJ.WXBridge");
     }
     public static void SendUMEvent(string id, string key, string value)
     {
