@@ -93,13 +93,13 @@ public class BannerAd
         Dictionary<string, System.Object> localExtras = new Dictionary<string, System.Object>();
         switch (bannerHeight)
         {
-            case 100:
+            case (int)BannerHeightType.Short:
                 bannerHeight = Mathf.RoundToInt(Screen.width / 6.6666665f);
                 break;
-            case 300:
+            case (int)BannerHeightType.Mid:
                 bannerHeight = Mathf.RoundToInt(Screen.width / 2f);
                 break;
-            case 500:
+            case (int)BannerHeightType.Long:
                 bannerHeight = Mathf.RoundToInt(Screen.width / 1.5f);
                 break;
         }
