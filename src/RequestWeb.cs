@@ -16,8 +16,8 @@ public class RequestWeb
     {
         // Passing true adds a GameTime stamp to the ID block; data is appended raw, so any
         // characters with URL meaning in it reach the query unchanged.
-        string str = UserCustom.GetUser_TokenID(true) + "&data=" + data;
-        MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.save + str, callBack);
+        string query = UserCustom.GetUser_TokenID(true) + "&data=" + data;
+        MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.save + query, callBack);
     }
 
     public static void RequestInvite()

@@ -204,8 +204,8 @@ public sealed class WXLogin : MonoSingletonAutoAdd<WXLogin>
             {
                 //获取访问凭证是否有效
                 JsonData jsonData = JsonMapper.ToObject(unityWebRequest.downloadHandler.text);
-                string str = jsonData["errcode"].ToString();
-                accessTokenisVaild = str.Equals("0") ? true : false;
+                string errcode = jsonData["errcode"].ToString();
+                accessTokenisVaild = errcode.Equals("0") ? true : false;
 
                 yield return accessTokenisVaild;
             }
