@@ -160,9 +160,9 @@ public class HttpManager : MonoSingletonAutoAdd<HttpManager>, IDisposable
         StartCoroutine(DownLoadErWeiMaImg(result));
     }
 
-    IEnumerator DownLoadErWeiMaImg(string s)
+    IEnumerator DownLoadErWeiMaImg(string imgUrl)
     {
-        using (UnityWebRequest webRequest = UnityWebRequest.Get(s))
+        using (UnityWebRequest webRequest = UnityWebRequest.Get(imgUrl))
         {
             DownloadHandlerTexture tex = new DownloadHandlerTexture(true);
             webRequest.downloadHandler = tex;
