@@ -158,16 +158,10 @@ namespace ZALTANO.UI
         /// </summary>
         void AddItem(object reward, RewardItem item)
         {
-            int num = 0;
-            bool IsHave = false;
-            if (int.TryParse(reward.ToString(), out num) && num != 0)
+            int amount = 0;
+            if (int.TryParse(reward.ToString(), out amount) && amount != 0)
             {
-                item.RefreshData(num);
-                IsHave = true;
-            }
-
-            if (IsHave)
-            {
+                item.RefreshData(amount);
                 rewardItemMgr.AddItemData(item);
             }
         }
@@ -181,9 +175,9 @@ namespace ZALTANO.UI
         {
             _close.gameObject.SetActive(false);
             ADMgr.HideBanner(true);
-            int num;
-            ADMgr.PlayBannerAndInt(out num);
-            Debug.Log(Global.Inst.isHaveBanner.ToString() + "是否移位" + num);
+            int height;
+            ADMgr.PlayBannerAndInt(out height);
+            Debug.Log(Global.Inst.isHaveBanner.ToString() + "是否移位" + height);
             base.Show();
             if (InterstitialAd.isInterstitialAdShow)
             {

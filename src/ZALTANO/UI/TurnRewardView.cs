@@ -17,7 +17,7 @@ namespace ZALTANO.UI
         }
         public override void Show()
         {
-            ADMgr.PlayBannerAndInt(out int num);
+            ADMgr.PlayBannerAndInt(out int height);
             base.Show();
         }
 

@@ -42,22 +42,22 @@ namespace ZALTANO.UI
             // Close stays locked until the spin finishes and ShowReward unlocks it.
             closeBtn.interactable = false;
             int rotateId;
-            int num = obj.Diamond;
-            int num1 = obj.Red;
+            int diamond = obj.Diamond;
+            int red = obj.Red;
             turnTable.rewardVideoCheckBackData = obj;
             turnTable.CompleteFun = ShowReward;
             // The reward decides where the wheel lands: diamonds of 60 or less go to slot 2, more
             // go to slot 5; red of 500 or less goes to slot 3, more goes to slot 1.
-            if (num != 0)
+            if (diamond != 0)
             {
-                if (num <= 60)
+                if (diamond <= 60)
                     rotateId = 2;
                 else
                     rotateId = 5;
             }
             else
             {
-                if (num1 <= 500)
+                if (red <= 500)
                     rotateId = 3;
                 else
                     rotateId = 1;
