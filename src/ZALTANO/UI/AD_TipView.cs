@@ -58,8 +58,7 @@ namespace ZALTANO.UI
         {
             // Returns the PlayAD result. A success triggers OutCallBack, the same as the AD
             // button.
-            var value = ADMgr.PlayAD(sEventType.FirstRewardVideo, VideoRewardCallBackType.Common, OutCallBack);
-            return value;
+            return ADMgr.PlayAD(sEventType.FirstRewardVideo, VideoRewardCallBackType.Common, OutCallBack);
         }
 
         void OutCallBack(RewardVideoCheckBack obj)

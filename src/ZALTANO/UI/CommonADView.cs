@@ -89,14 +89,12 @@ namespace ZALTANO.UI
             m_Action = obj[0] as Action;
             if(obj.Length>=5)
             {
-                int index = (int)obj[4];
-                adType = (CommonAdType)index;
+                adType = (CommonAdType)(int)obj[4];
                 Debug.Log(adType);
             }
             else
             {
-                int index = (int)obj[3];
-                adType = (CommonAdType)index;
+                adType = (CommonAdType)(int)obj[3];
                 Debug.Log(adType);
             }
             changebg();

@@ -29,8 +29,7 @@ namespace ZALTANO.UI
         private void SMRZCallBack(HttpCallBackArgs args)
         {
             SMRZData sMRZData = args.Json2TFirst<SMRZData>();
-            int ss = sMRZData.Adult;
-            switch (ss)
+            switch (sMRZData.Adult)
             {
                 case 0:
                     NormalSingleton<UIManager>.Inst.HideView("UI/TOP_UI_UP/SMRZView");

@@ -81,14 +81,12 @@ namespace ZALTANO.UI
             m_Action = obj[0] as System.Action;
             if (obj.Length >= 5)
             {
-                var v = (int)obj[4];
-                adType = (CommonAdType)v;
+                adType = (CommonAdType)(int)obj[4];
                 Debug.Log(adType);
             }
             else
             {
-                var v = (int)obj[3];
-                adType = (CommonAdType)v;
+                adType = (CommonAdType)(int)obj[3];
                 Debug.Log(adType);
             }
             SetMsg();
