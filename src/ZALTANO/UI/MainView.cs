@@ -82,8 +82,8 @@ namespace ZALTANO.UI
                     break;
                 case 1://不需要实名认证
                     int status = Global.Inst.userData.sUserData.status;
-                    var dit = NormalSingleton<Fram.Global>.Inst.userData.sUserData.popUpContent;
-                    var ok = NormalSingleton<GameViewTool>.Inst.CheckUserStatus(status, dit);
+                    var popUpContent = NormalSingleton<Fram.Global>.Inst.userData.sUserData.popUpContent;
+                    var isBlocked = NormalSingleton<GameViewTool>.Inst.CheckUserStatus(status, popUpContent);
 
                     Global.Inst.SetChannelTopOn();
                     // ServerTime and LastLoginTime are strings. A non-numeric value makes
@@ -97,7 +97,7 @@ namespace ZALTANO.UI
                     Debug.Log("调去配置 " + Global.Inst.userData.sUserData.UserID);
                     // When CheckUserStatus returns true the login stops here. Only false goes on
                     // to load the game.
-                    if (!ok)
+                    if (!isBlocked)
                     {
                         if (!Global.Inst.IsNotHaveClientData)
                         {
@@ -143,8 +143,8 @@ namespace ZALTANO.UI
                     break;
                 case 1://不需要实名认证
                     int status = Global.Inst.userData.sUserData.status;
-                    var dit = NormalSingleton<Fram.Global>.Inst.userData.sUserData.popUpContent;
-                    var ok = NormalSingleton<GameViewTool>.Inst.CheckUserStatus(status, dit);
+                    var popUpContent = NormalSingleton<Fram.Global>.Inst.userData.sUserData.popUpContent;
+                    var isBlocked = NormalSingleton<GameViewTool>.Inst.CheckUserStatus(status, popUpContent);
                     NormalSingleton<RewardAd>.Inst.loadVideo();
                     Global.Inst.SetChannelTopOn();
                     TimeUtil.currentServerTime = long.Parse(Global.Inst.userData.sUserData.ServerTime);
@@ -153,7 +153,7 @@ namespace ZALTANO.UI
 
 
                     Global.Inst.rewardRedCount = Global.Inst.userData.sUserData.RewardRedCount;
-                    if (!ok)
+                    if (!isBlocked)
                     {
                         // Without client data this starts the WeChat login instead of loading the
                         // game.
