@@ -116,12 +116,12 @@ namespace ZALTANO.UI
             tjhcReward.GuideInit(this.transform);
             tjhcReward.Show(_tjhcNum, SetItem_W());
             SetItemData(guideReward, 0);
-            ChipRewardItemBase[] array = parent_Guide_Three.GetComponentsInChildren<ChipRewardItemBase>();
-            for (int i = 0; i < array.Length; i++)
+            ChipRewardItemBase[] guideItems = parent_Guide_Three.GetComponentsInChildren<ChipRewardItemBase>();
+            for (int i = 0; i < guideItems.Length; i++)
             {
                 // Guide slots under "three" take chip data from index 1 onward, so the data array
                 // needs at least as many entries as there are slots plus one.
-                SetItemData(array[i], i + 1);
+                SetItemData(guideItems[i], i + 1);
             }
         }
 

@@ -72,12 +72,12 @@ namespace ZALTANO.UI
             {
                 return null;
             }
-            LoopListViewItem2 item2 = null;
+            LoopListViewItem2 item = null;
             if (index == 0)
             {
-                item2 = listView.NewListViewItem("Item0");
-                UpdateLoadingTip(item2);
-                return item2;
+                item = listView.NewListViewItem("Item0");
+                UpdateLoadingTip(item);
+                return item;
             }
             int dataIndex = index - 1;
             ChipData itemData = NormalSingleton<ChipItemDataMgr>.Inst.GetItemData(dataIndex);
@@ -85,16 +85,16 @@ namespace ZALTANO.UI
             {
                 return null;
             }
-            item2 = listView.NewListViewItem("Item1");
-            ChipItem chipItem = item2.GetComponent<ChipItem>();
-            if (!item2.IsInitHandlerCalled)
+            item = listView.NewListViewItem("Item1");
+            ChipItem chipItem = item.GetComponent<ChipItem>();
+            if (!item.IsInitHandlerCalled)
             {
-                item2.IsInitHandlerCalled = true;
+                item.IsInitHandlerCalled = true;
                 chipItem.Init(this);
             }
             MonoSingleton<ChipUpdateMgr>.Inst.AddUpdateFunList(chipItem.UpdateTime);
             chipItem.SetItemData(itemData, dataIndex);
-            return item2;
+            return item;
         }
 
         void UpdateLoadingTip(LoopListViewItem2 item)

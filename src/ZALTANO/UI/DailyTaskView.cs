@@ -97,10 +97,10 @@ namespace ZALTANO.UI
             taskDatas = NormalSingleton<DailyTaskManager>.Inst.GetDatas();
             for (int i = 0; i < taskDatas.Length; i++)
             {
-                GameObject gameObject = GameObject.Instantiate(taskitem);
-                gameObject.transform.SetParent(Content);
-                gameObject.transform.localScale = Vector3.one;
-                DailyTaskItem dailyTaskItem = gameObject.GetComponent<DailyTaskItem>();
+                GameObject taskObject = GameObject.Instantiate(taskitem);
+                taskObject.transform.SetParent(Content);
+                taskObject.transform.localScale = Vector3.one;
+                DailyTaskItem dailyTaskItem = taskObject.GetComponent<DailyTaskItem>();
                 dailyTaskItem.InitObject();
                 dailyTaskItem.InitData(taskDatas[i]);
                 NormalSingleton<MessageManager>.Inst.DispatchMsg(EventMsgID.EVENT_GAME_REFRESHTASK);
