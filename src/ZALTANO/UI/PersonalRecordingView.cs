@@ -21,7 +21,7 @@ namespace ZALTANO.UI
         private Text AllMoney;
         private float money;
         private bool isFirst = true;
-        DateTime time1;
+        DateTime lastFetchTime;
         protected override void InitChild()
         {
             records = new List<PersonTXData>();
@@ -79,17 +79,17 @@ namespace ZALTANO.UI
         /// </summary>
         private void ShowData()
         {
-            int length = Content.childCount;
-            int length2 = records.Count;
-            if (length < length2)
+            int rowCount = Content.childCount;
+            int recordCount = records.Count;
+            if (rowCount < recordCount)
             {
-                for (int i = 0; i < (length2 - length); i++)
+                for (int i = 0; i < (recordCount - rowCount); i++)
                 {
                     CreatObj();
                 }
             }
             money = 0;
-            for (int i = 0; i < length2; i++)
+            for (int i = 0; i < recordCount; i++)
             {
                 Recorditems[i].SetText(records[i]);
                 Items[i].SetActive(true);
@@ -98,7 +98,7 @@ namespace ZALTANO.UI
                 money += int.Parse( records[i].amount);
             }
             AllMoney.text = (money/100).ToString();
-            if(length2<=0)
+            if(recordCount<=0)
             {
                 NoData.gameObject.SetActive(true);
             }
@@ -108,14 +108,13 @@ namespace ZALTANO.UI
             }    
         }
         /// <summary>
-        /// time1 starts at DateTime.MinValue, so the first show always fetches through the
+        /// lastFetchTime starts at DateTime.MinValue, so the first show always fetches through the
         /// 30-second branch. Later shows within 30 s reuse the cached records.
         /// </summary>
         private void GetTimeSamp()
         {
-            DateTime time2 = new DateTime();
-            time2 = DateTime.Now;
-            TimeSpan t = time2 - time1;
+            DateTime now = DateTime.Now;
+            TimeSpan t = now - lastFetchTime;
             if(isFirst)
             {
                 if(t.TotalSeconds <= 30)
@@ -126,7 +125,7 @@ namespace ZALTANO.UI
             Debug.Log(t.Seconds + "秒");
             if(t.TotalSeconds>=30)
             {
-                time1 = time2;
+                lastFetchTime = now;
                 GetData().WrapErrors();
             }
             else
@@ -144,8 +143,8 @@ namespace ZALTANO.UI
             temp.transform.SetParent(Content);
             temp.transform.localScale = Vector3.one;
             temp.transform.localPosition = Vector3.zero;
-            var js = temp.GetComponent<Recorditem>();
-            Recorditems.Add(js);
+            var recordItem = temp.GetComponent<Recorditem>();
+            Recorditems.Add(recordItem);
             Items.Add(temp);
         }
     }
