@@ -80,10 +80,10 @@ namespace ZALTANO.UI
             ChangeImg(SoundImg, issound);
             ismusic = Global.Inst.musicOn;
             ChangeImg(MusicImg, ismusic);
-            Test();
+            SetDefaultUserName();
             SetAsyncImage();
         }
-        void Test()
+        void SetDefaultUserName()
         {
             // Text.text gives an empty string rather than null for a missing nickname.
             if (string.IsNullOrEmpty(UserName.text))
