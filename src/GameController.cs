@@ -42,8 +42,8 @@ public sealed class GameController : EventTriggerBase
 
     //大胃王和美食家计数
     private float spawnTime = 0;
-    private float spawnTime2 = 0;
-    private float spawnTime3 = 0;
+    private float daWeiWangSpawnTime = 0;
+    private float epicSpawnTime = 0;
     public bool daweiwang = false;
     public bool IsEpic = false;
     private bool isSell = true;
@@ -87,11 +87,11 @@ public sealed class GameController : EventTriggerBase
         // starts again.
         if (Inst && !daweiwang && guideover)
         {
-            spawnTime2 += Time.deltaTime;
+            daWeiWangSpawnTime += Time.deltaTime;
 
-            if (spawnTime2 >= 5)
+            if (daWeiWangSpawnTime >= 5)
             {
-                spawnTime2 = 0;
+                daWeiWangSpawnTime = 0;
                 SpawnDawei();
                 // The flag is set even if the spawn did not happen, which stops further attempts.
                 daweiwang = true;
@@ -105,11 +105,11 @@ public sealed class GameController : EventTriggerBase
         // disabled.
         if (Inst && !IsEpic && guideover)
         {
-            spawnTime3 += Time.deltaTime;
+            epicSpawnTime += Time.deltaTime;
 
-            if (spawnTime3 >= 10f)
+            if (epicSpawnTime >= 10f)
             {
-                spawnTime3 = 0;
+                epicSpawnTime = 0;
                 SpawnEpic();
                 IsEpic = true;
             }
