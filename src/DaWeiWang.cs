@@ -49,7 +49,7 @@ public class DaWeiWang : MonoBehaviour
         // path after being fed.
         IsMoveEnd = false;
         selfBtn.interactable = false;
-        // Marks the walker as used so UpdatePoint stops firing action2 at the second-to-last node.
+        // Marks the walker as used so UpdatePoint stops firing pauseAction at the second-to-last node.
         otherMove.isUsed = true;
         // Only reached from the feeding view, which opens only while DailyHTSYCount is above zero.
         Global.Inst.userData.sUserData.DailyHTSYCount--;
@@ -87,8 +87,8 @@ public class DaWeiWang : MonoBehaviour
         }
 
         // Subscribed on every Init, so each reuse adds DWWdisable again; UpdatePoint invokes
-        // action once and then clears it.
-        otherMove.action += DWWdisable;
+        // endAction once and then clears it.
+        otherMove.endAction += DWWdisable;
         isStatMove = true;
 
         m_SpAnimationSystem = m_SpAnimationSystem ?? new SPAnimationSystem();
@@ -137,7 +137,7 @@ public class DaWeiWang : MonoBehaviour
         gameObject.SetActive(true);
         // Stays unclickable until MoveEnd runs near the end of the path.
         selfBtn.interactable = false;
-        this.otherMove.action2 = MoveEnd;
+        this.otherMove.pauseAction = MoveEnd;
     }
 
     private void Update()

@@ -58,8 +58,8 @@ public class Epicure : MonoBehaviour
         m_AnimationSystem.InitAnimator(transform, transform.GetChild(0).name, "Game", selfSpriteRenderer.sortingOrder, m_SkeletonDataAsset);
         m_AnimationSystem.Play(AniName.Zou.ToString(), AniName.ZhanLi.ToString(), true);
         // Subscribed on every Init, so each reuse adds the handler again; UpdatePoint clears
-        // action after it runs once.
-        otherMove.action += EpicDis;
+        // endAction after it runs once.
+        otherMove.endAction += EpicDis;
     }
 
 
@@ -101,7 +101,7 @@ public class Epicure : MonoBehaviour
         });
         gameObject.SetActive(true);
         selfBtn.interactable = false;
-        this.otherMove.action2 = MoveEnd;
+        this.otherMove.pauseAction = MoveEnd;
     }
 
     private void MoveEnd()

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Walks a transform node by node with DOTween, pauses at the second-to-last node until used, and
-/// calls action after passing the last node.
+/// calls endAction after passing the last node.
 /// </summary>
 public class OtherMove
 {
@@ -40,15 +40,15 @@ public class OtherMove
     private int pointCount;
     public bool isUsed;
 
-    public Action action;
-    public Action action2;
+    public Action endAction;
+    public Action pauseAction;
 
     public OtherMove(List<SpriteRenderer> sprites, Action action = null)
     {
         characterPath = new CharacterPath();
         if (action != null)
         {
-            this.action = action;
+            this.endAction = action;
         }
 
         m_spriteRenderer = sprites;
@@ -149,21 +149,21 @@ public class OtherMove
         {
             ToEndPointMove();
             // Only pauses when not used. The caller stops calling UpdatePoint while isMoveEnd is
-            // true, so action2 fires once per pause.
+            // true, so pauseAction fires once per pause.
             if (pathIndex == (pointCount - 2) && !isUsed)
             {
                 isMoveEnd = true;
-                action2?.Invoke();
+                pauseAction?.Invoke();
             }
         }
         else
         {
-            if (action != null)
+            if (endAction != null)
             {
-                action();
+                endAction();
                 // Cleared so the end-of-path handler runs once even if UpdatePoint keeps being
                 // called.
-                action = null;
+                endAction = null;
             }
         }
     }
