@@ -95,7 +95,7 @@ public class PathMgr
             pathNodes.Add(outPathPos[CheckPathType(movePathType)]);
         }
 
-        PathNode node = pathNodes.Find(stallItem => stallItem.gameStallItem != null && stallItem.gameStallItem.HasLock());
+        PathNode node = pathNodes.Find(pathNode => pathNode.gameStallItem != null && pathNode.gameStallItem.HasLock());
         if (node != null)
         {
             gameStallItem = node.gameStallItem;
@@ -128,7 +128,7 @@ public class PathMgr
     /// </summary>
     /// <param name="movePathType"></param>
     /// <returns></returns>
-    public List<PathNode> GetPathNodes_(MovePathType movePathType)
+    public List<PathNode> GetRoundTripPathNodes(MovePathType movePathType)
     {
         // Both ends use the entry-side node, so the walker leaves the way it came in.
         List<PathNode> pathNodes = new List<PathNode>();
@@ -255,7 +255,7 @@ public class PathMgr
         MovePathType movePathType = MovePathType.EpicPath;
 
         // Uses the there-and-back route, so the visitor returns to the entry node.
-        PathNode[] pathNodes = GetPathNodes_(movePathType).ToArray();
+        PathNode[] pathNodes = GetRoundTripPathNodes(movePathType).ToArray();
         if (movePathType == MovePathType.None)
         {
             return;
