@@ -29,16 +29,16 @@ public class FoodStallsData
 
     private void InitConfigSheetData()
     {
-        string path = FileUtils.LoadTextFileByResourses("Data/stallConfig");
+        string stallConfigJson = FileUtils.LoadTextFileByResourses("Data/stallConfig");
         // Resource text is AES-encrypted and must be decrypted with the global key before it can
         // be parsed as JSON.
-        path = path.LoadEncryptionData(EncryptionType.AES, NormalSingleton<Fram.Global>.Inst.LoadEncryptionData, null);
-        foodStallsConfigSheet = JsonReaderUtil.JsonToDataClass_Newtonsoft<FoodStallsConfigSheet>(path);
+        stallConfigJson = stallConfigJson.LoadEncryptionData(EncryptionType.AES, NormalSingleton<Fram.Global>.Inst.LoadEncryptionData, null);
+        foodStallsConfigSheet = JsonReaderUtil.JsonToDataClass_Newtonsoft<FoodStallsConfigSheet>(stallConfigJson);
 
         // The exp table follows the same decrypt-then-parse order as the stall sheet.
-        string path2 = FileUtils.LoadTextFileByResourses("Data/StallExpData");
-        path2 = path2.LoadEncryptionData(EncryptionType.AES, NormalSingleton<Fram.Global>.Inst.LoadEncryptionData, null);
-        m_stallLevelExpData = JsonReaderUtil.JsonToDataClass_Newtonsoft<StallLevelExpData>(path2);
+        string stallExpJson = FileUtils.LoadTextFileByResourses("Data/StallExpData");
+        stallExpJson = stallExpJson.LoadEncryptionData(EncryptionType.AES, NormalSingleton<Fram.Global>.Inst.LoadEncryptionData, null);
+        m_stallLevelExpData = JsonReaderUtil.JsonToDataClass_Newtonsoft<StallLevelExpData>(stallExpJson);
 
         AddStallDataToDic();
     }
@@ -157,7 +157,6 @@ public class FoodStallsData
             return value.ID == foodStall.ID;
         });
 
-        FoodStall foodStallData = foodStall;
         DataSaveUtil.SaveLocalGameData();
     }
 
