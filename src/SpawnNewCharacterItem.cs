@@ -16,7 +16,7 @@ public class SpawnNewCharacterItem : MonoBehaviour
     Image slider;
     Text spawnCount;
 
-    int num = -1;
+    int count = -1;
 
     Tweener tweener;
     bool ADToAddCount;
@@ -26,18 +26,18 @@ public class SpawnNewCharacterItem : MonoBehaviour
     void Awake()
     {
         // Offline refill is one charge per 10 seconds away.
-        float value = (float)(DateTime.Now - TimeUtil.StampToDateTime(Global.Inst.userData.cUserData.gExitLoginTime)).TotalSeconds;
+        float secondsAway = (float)(DateTime.Now - TimeUtil.StampToDateTime(Global.Inst.userData.cUserData.gExitLoginTime)).TotalSeconds;
 
         // More than 100 seconds away gives the cap of 10.
-        int temp = (int)(value / 10f > 10 ? 10 : value / 10f);
+        int offlineCount = (int)(secondsAway / 10f > 10 ? 10 : secondsAway / 10f);
 
-        Global.Inst.userData.cUserData.gSpawnCount += temp;
+        Global.Inst.userData.cUserData.gSpawnCount += offlineCount;
 
-        // The stored count is capped at 10 before it is copied into num.
+        // The stored count is capped at 10 before it is copied into count.
         if (Global.Inst.userData.cUserData.gSpawnCount >= 10)
             Global.Inst.userData.cUserData.gSpawnCount = 10;
 
-        num = Global.Inst.userData.cUserData.gSpawnCount;
+        count = Global.Inst.userData.cUserData.gSpawnCount;
 
         InitItem();
     }
@@ -96,7 +96,7 @@ public class SpawnNewCharacterItem : MonoBehaviour
     {
         // A watched ad sets the count to 10 rather than adding to it.
         Global.Inst.userData.cUserData.gSpawnCount = 10;
-        num = Global.Inst.userData.cUserData.gSpawnCount;
+        count = Global.Inst.userData.cUserData.gSpawnCount;
         RefreshSpawnCount(true);
         ADToAddCount = false;
         DataSaveUtil.SaveGameData();
@@ -111,7 +111,7 @@ public class SpawnNewCharacterItem : MonoBehaviour
     private void SpawnNew()
     {
         GameController.Inst.SpawnNewCharacter();
-        num--;
+        count--;
         RefreshSpawnCount(true);
         ShowFreeReward();
     }
@@ -159,22 +159,22 @@ public class SpawnNewCharacterItem : MonoBehaviour
         if (slider.fillAmount >= 1)
         {
             slider.fillAmount = 0;
-            num++;
+            count++;
             RefreshSpawnCount(true);
         }
     }
 
     private void RefreshSpawnCount(bool save)
     {
-        spawnCount.text = num.ToString();
+        spawnCount.text = count.ToString();
         if (save)
         {
-            Global.Inst.userData.cUserData.gSpawnCount = num;
+            Global.Inst.userData.cUserData.gSpawnCount = count;
             DataSaveUtil.SaveLocalGameData();
         }
     }
 
-    private int GetCount => num;
+    private int GetCount => count;
 
     private bool CanSpawn(bool hasPath)
     {
@@ -185,27 +185,27 @@ public class SpawnNewCharacterItem : MonoBehaviour
             return false;
         }
 
-        GameStallItem itSaid = null;
+        GameStallItem stallItem = null;
 
         //未解锁摊位
-        if (!hasPath && GameController.Inst.gameStalls.StallsHasLock(out itSaid))
+        if (!hasPath && GameController.Inst.gameStalls.StallsHasLock(out stallItem))
         {
-            itSaid.ADUnLockStall();
+            stallItem.ADUnLockStall();
             return false;
         }
 
         //摊位需收摊
-        if (!hasPath && GameController.Inst.gameStalls.StallsHasEatOver(out itSaid))
+        if (!hasPath && GameController.Inst.gameStalls.StallsHasEatOver(out stallItem))
         {
-            itSaid.ShowUI();
+            stallItem.ShowUI();
             return false;
         }
 
         if (!hasPath)
         {
             // Random index spans 0 to count-1, assuming both bounds are inclusive.
-            var v = RandomSystemUtil.RandomSeedNormally(0, GameController.Inst.gameStalls.GetCount() - 1);
-            GameController.Inst.gameStalls.GetStallItemIndex(v).ShowAccelerate();
+            var stallIndex = RandomSystemUtil.RandomSeedNormally(0, GameController.Inst.gameStalls.GetCount() - 1);
+            GameController.Inst.gameStalls.GetStallItemIndex(stallIndex).ShowAccelerate();
 
             return false;
         }
@@ -214,11 +214,11 @@ public class SpawnNewCharacterItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Changes num only; the text and saved count update at the next refresh.
+    /// Changes count only; the text and saved count update at the next refresh.
     /// </summary>
     public void AddSpawnCount(int spawnCount)
     {
-        num += spawnCount;
+        count += spawnCount;
     }
 
 
