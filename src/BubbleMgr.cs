@@ -29,7 +29,7 @@ public class BubbleMgr : MonoBehaviour
 		int rotZ = UnityEngine.Random.Range(-60, 60);
 		go.transform.localRotation = Quaternion.Euler(0, 0, rotZ);
 		var bubbleItem = go.GetComponent<BubbleItem>();
-		int SliderTypeNum = UnityEngine.Random.Range(0, 4);
-		bubbleItem.Creat((BubbleType)SliderTypeNum);
+		int bubbleTypeIndex = UnityEngine.Random.Range(0, 4);
+		bubbleItem.Creat((BubbleType)bubbleTypeIndex);
 	}
 }
