@@ -64,7 +64,7 @@ public class GameStallItem : EventTriggerBase
 		}
 	}
 
-	Transform tempDailyPos;
+	Transform dailyPosRoot;
 	Button upgradeBtn;
 	Button ADUnLockBtn;
 	private const int m_SpawnAllCount = 5;
@@ -315,7 +315,7 @@ public class GameStallItem : EventTriggerBase
 		SetOnPointerClickListener(OnPointerClickListener, gameObject);
 		SetOnDragListener(OnDragListener, gameObject);
 		SetOnEndDragListener(OnEndDragListener, gameObject);
-		tempDailyPos = transform.Find("pos");
+		dailyPosRoot = transform.Find("pos");
 		// Components must exist before SetStallConfigData and RefreshStallExp use the slider and
 		// buttons.
 		InitComponent(Index);
@@ -381,15 +381,15 @@ public class GameStallItem : EventTriggerBase
 	internal void SetData()
 	{
 		// Needs at least peopleNum child points under "pos"; otherwise setup stops.
-		if (tempDailyPos.childCount < peopleNum)
+		if (dailyPosRoot.childCount < peopleNum)
 		{
 			Debug.LogError("配置错误::: 缺少路径点");
 			return;
 		}
-		for (int i = 0; i < tempDailyPos.childCount; i++)
+		for (int i = 0; i < dailyPosRoot.childCount; i++)
 		{
 
-			tempDailyPos.GetChild(i).gameObject.SetLayer(0);
+			dailyPosRoot.GetChild(i).gameObject.SetLayer(0);
 		}
 		RefreshDailyPos();
 		InitHasChararcter();
@@ -415,9 +415,9 @@ public class GameStallItem : EventTriggerBase
 				break;
 			}
 			MovePathType pathType = (MovePathType)m_FoodStall.characters[i].pathType;
-			int charac = m_FoodStall.characters[i].characterID;
-			Transform transform = m_dailyPos[i].GetTrans;
-			var character = GameController.Inst.SpawnNewCharacter(transform, pathType, charac);
+			int characterID = m_FoodStall.characters[i].characterID;
+			Transform bornPos = m_dailyPos[i].GetTrans;
+			var character = GameController.Inst.SpawnNewCharacter(bornPos, pathType, characterID);
 			if (character != null)
 			{
 				var data = m_FoodStall.characters[i];
@@ -443,9 +443,9 @@ public class GameStallItem : EventTriggerBase
 		for (int i = 0; i < peopleNum; i++)
 		{
 			// Standing points are taken from the last child backwards.
-			Transform temp = tempDailyPos.GetChild(tempDailyPos.childCount - 1 - i);
+			Transform posTrans = dailyPosRoot.GetChild(dailyPosRoot.childCount - 1 - i);
 			int lastDisLayer = m_spriteRenderer.sortingOrder;
-			StallDailyPos dailyPos = new StallDailyPos(dailyTime, temp.position, lastDisLayer, temp);
+			StallDailyPos dailyPos = new StallDailyPos(dailyTime, posTrans.position, lastDisLayer, posTrans);
 			m_dailyPos.Add(dailyPos);
 		}
 		SetPosCanDaily();
@@ -586,18 +586,18 @@ public class GameStallItem : EventTriggerBase
 			m_FoodStall.stallLevel = m_StallLevelExpData.levelExpDatas[iMaxLevelExp].level;
 			return 1;
 		}
-		int exp = 0;
+		int levelIndex = 0;
 
 		// Finds the first level whose cumulative total exceeds totalExp. It stops at the last
 		// entry.
-		for (; totalExp >= m_StallLevelExpData.levelExpDatas[exp].totalExp; exp++)
+		for (; totalExp >= m_StallLevelExpData.levelExpDatas[levelIndex].totalExp; levelIndex++)
 		{
-			if (exp >= m_StallLevelExpData.levelExpDatas.Count - 1)
+			if (levelIndex >= m_StallLevelExpData.levelExpDatas.Count - 1)
 				break;
 		}
-		if (exp > 0)
+		if (levelIndex > 0)
 		{
-			totalExp -= (int)m_StallLevelExpData.levelExpDatas[exp - 1].totalExp;
+			totalExp -= (int)m_StallLevelExpData.levelExpDatas[levelIndex - 1].totalExp;
 		}
 
 		// The level's exp is a float, so this is the filled fraction: 10 of 50 gives 0.2.
