@@ -191,10 +191,10 @@ public class Character : MonoBehaviour, IDisposable
         //当读取本地存储数据东西已经吃了一部分
         if (time != string.Empty && TotalSeconds == 0)
         {
-            DateTime set = DateTime.Now;
-            DateTime get = TimeUtil.StampToDateTime(time);
+            DateTime now = DateTime.Now;
+            DateTime stampTime = TimeUtil.StampToDateTime(time);
             // A stamp 90 s in the past advances progress by 90 s.
-            TimeSpan dateDiff = set - get;//共计时  
+            TimeSpan dateDiff = now - stampTime;//共计时  
             dailyProgress.AccelerateInTime((float)dateDiff.TotalSeconds);
             m_InitSetTime = true;
             PlayAni_Bool(AniType.stand.ToString(), AniType.walk.ToString());

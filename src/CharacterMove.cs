@@ -203,8 +203,8 @@ public class CharacterMove
         sq.Kill();
         tweener.Kill();
         sq = DOTween.Sequence();
-        float dis = Vector3.Distance(m_transform.position, currentPos) / speed;
-        tweener = m_transform.DOMove(currentPos, dis).SetEase(Ease.Linear).OnComplete(moveCallBack);
+        float duration = Vector3.Distance(m_transform.position, currentPos) / speed;
+        tweener = m_transform.DOMove(currentPos, duration).SetEase(Ease.Linear).OnComplete(moveCallBack);
         sq.Append(tweener);
         // Facing follows the x difference. A zero difference gives sign +1.
         SetFaceDirection(m_transform.position.x - currentPos.x);
