@@ -27,7 +27,7 @@ public class CharacterPath
     /// </summary>
     private int ClampIndex(int index)
     {
-        return index = Mathf.Clamp(index, 0, points.Length - 1);
+        return Mathf.Clamp(index, 0, points.Length - 1);
     }
 
     /// <summary>
