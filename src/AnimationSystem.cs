@@ -72,8 +72,7 @@ public class AnimationSystem : AnimationSystemBase, IDisposable
             {
                 // Only the first argument is used and it must be a Transform; a missing Animator
                 // leaves m_Animator null, which Play later logs as an error.
-                Transform temp = animatorOBJ[0] as Transform;
-                m_Animator = temp.GetComponent<Animator>();
+                m_Animator = (animatorOBJ[0] as Transform).GetComponent<Animator>();
             }
             HasInitComponent = true;
         }

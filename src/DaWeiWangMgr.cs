@@ -12,8 +12,7 @@ public class DaWeiWangMgr
 
     public DaWeiWang CreatDaWeiWang(GameObject daweiwang, Transform parent = null)
     {
-        DaWeiWang creat = daweiwang.transform.GetComponent<DaWeiWang>();
-        return creat;
+        return daweiwang.transform.GetComponent<DaWeiWang>();
     }
 
     public void DespDaweiwang(GameObject daweiwang)

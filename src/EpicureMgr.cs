@@ -11,7 +11,6 @@ public class EpicureMgr
 
     public Epicure CreatEpic(GameObject epicure, Transform parent = null)
     {
-        Epicure creat = epicure.transform.GetComponent<Epicure>();
-        return creat;
+        return epicure.transform.GetComponent<Epicure>();
     }
 }

@@ -77,8 +77,7 @@ public class SPAnimationSystem : AnimationSystemBase
 
     private void InitSpineComponent(Transform obj, object[] animatorOBJ)
     {
-        SkeletonDataAsset animationDataAsset = (SkeletonDataAsset)animatorOBJ[4];
-        skeletonAnimation.skeletonDataAsset = animationDataAsset;
+        skeletonAnimation.skeletonDataAsset = (SkeletonDataAsset)animatorOBJ[4];
         skeletonAnimation.Initialize(false);
     }
 
