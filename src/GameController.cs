@@ -124,7 +124,7 @@ public sealed class GameController : EventTriggerBase
         SetOnPointerClickListener(OnClickListener, gameObject);
     }
 
-    private void OnClickListener(GameObject arg1, PointerEventData arg2)
+    private void OnClickListener(GameObject clickedObject, PointerEventData eventData)
     {
         HideAccelerateBtn();
     }
