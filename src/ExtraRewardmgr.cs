@@ -38,21 +38,21 @@ public class ExtraRewardmgr
             nPRefreshData.showTurn = false;
 
             Debug.LogError(ZALTANO.NormalSingleton<Fram.Global>.Inst.sss);
-           await new WaitUntil(FunB);
+           await new WaitUntil(RewardPopupClosed);
             if (reward.PieceData != null)
             {
                 // Goes on if there are pieces or TJHC is nonzero; with a null PieceData nothing is
                 // shown at all, even when TJHC is set.
                 if (reward.PieceData.Length != 0 || reward.TJHC != 0)
                 {
-                    int isTure = 0;
+                    int pieceCount = 0;
                     nPRefreshData.strs = new List<string>();
                     nPRefreshData.showTurn = true;
                     for (int i = 0; i < reward.PieceData.Length; i++)
                     {
                         if (reward.PieceData[i] != null)
                         {
-                            isTure++;
+                            pieceCount++;
                         }
                     }
                     if (reward.UpdatePiece != null && reward.UpdatePiece.Length > 0)
@@ -67,7 +67,7 @@ public class ExtraRewardmgr
                         }
                     }
 
-                    if (isTure != 0 || reward.TJHC != 0)
+                    if (pieceCount != 0 || reward.TJHC != 0)
                     {
 
                         // When there are upgrades, the wheel opens through this callback after the
@@ -125,7 +125,7 @@ public class ExtraRewardmgr
     /// <summary>
     /// Polled every frame by WaitUntil.
     /// </summary>
-    private static bool FunB()
+    private static bool RewardPopupClosed()
     {
         return ZALTANO.NormalSingleton<Fram.Global>.Inst.sss;
     }
