@@ -27,10 +27,10 @@ public class TIXianItemMgr
         if (args.HasDataError || args.Value.Equals(string.Empty))
             return;
 
-        var v = args.Json2TFirst<TXConfigSheet>();
-        v.CompareTo();
-        Debug.Log($"{GetType()}: 提现配置：：：{ZALTANO.JsonUtil.JsonReaderUtil.DataToJson_Newtonsoft(v)}");
-        _tXConfigSheet = v;
+        var configSheet = args.Json2TFirst<TXConfigSheet>();
+        configSheet.CompareTo();
+        Debug.Log($"{GetType()}: 提现配置：：：{ZALTANO.JsonUtil.JsonReaderUtil.DataToJson_Newtonsoft(configSheet)}");
+        _tXConfigSheet = configSheet;
         InitData();
     }
 
@@ -93,20 +93,20 @@ public class TIXianItemMgr
         HideAll();
         m_ItemsParent = itemsParent;
         // Rows = ceil(total / 3), e.g. 7 tiers give 3 rows of 3, 3 and 1.
-        m_LineCount = totalCount / 3;
-        m_OverItemCount = totalCount % 3;
+        m_LineCount = totalCount / OneLineItemCount;
+        m_OverItemCount = totalCount % OneLineItemCount;
 
         Debug.Log($"{GetType()}: lineCount::: {m_LineCount}  ////  {m_OverItemCount}");
         if (m_OverItemCount != 0) m_LineCount = m_LineCount + 1;
 
         // Starts at -3 so the first step makes the first row's start index 0.
-        var startIndex = -3;
+        var startIndex = -OneLineItemCount;
         for (int i = 0; i < m_LineCount; i++)
         {
-            startIndex += 3;
+            startIndex += OneLineItemCount;
             if (i < m_LineCount - 1)
             {
-                InitLineItems(itemsParent, 3, startIndex);
+                InitLineItems(itemsParent, OneLineItemCount, startIndex);
             }
             else
             {
