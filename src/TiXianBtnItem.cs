@@ -37,7 +37,7 @@ public class TiXianBtnItem : ViewBase
         InitBtn();
 
         this.gameObject.SetActiveOptimize(true);
-        InitU();
+        InitUrl();
 
         // false only skips the pending-state branch; a review still pending for this id is checked
         // inside.
@@ -146,7 +146,7 @@ public class TiXianBtnItem : ViewBase
         rewardBtn.interactable = true;
     }
 
-    void InitU()
+    void InitUrl()
     {
         // Rebuilt on every InitData, since a pooled button can move to another tier id.
         url.Clear();
