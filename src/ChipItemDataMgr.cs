@@ -116,7 +116,7 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
     {
         // On a cache miss the load is started but not awaited, so the callback below receives null
         // the first time and the sprite arrives later through the image, if one was given.
-        if (!GetChipSP(id))
+        if (!HasChipSprite(id))
         {
             DoAddSP(url, id, icon);
         }
@@ -127,7 +127,7 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
     /// </summary>
     public void GetChipSprite(int id, string url)
     {
-        if (!GetChipSP(id))
+        if (!HasChipSprite(id))
         {
             DoAddSP(url, id);
         }     
@@ -176,13 +176,9 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    bool GetChipSP(int id)
+    bool HasChipSprite(int id)
     {
-        if (chip_SP.ContainsKey(id))
-        {
-            return true;
-        }
-        return false;
+        return chip_SP.ContainsKey(id);
     }
     /// <summary>
     /// 获取单个数据
@@ -244,15 +240,15 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
                 {
                     // Counts null rows; any null entry skips the update entirely and only
                     // schedules loadingCallBack after 5 seconds.
-                    int falseData = 0;
+                    int nullRowCount = 0;
                     for (int i = 0; i < chipItemParaStruct.getJBPDataCheckBack.PieceData.Length; i++)
                     {
                         if (chipItemParaStruct.getJBPDataCheckBack.PieceData[i] == null)
                         {
-                            falseData++;
+                            nullRowCount++;
                         }
                     }
-                    if (falseData == 0)
+                    if (nullRowCount == 0)
                     {
                         InitORRefreshData(chipItemParaStruct);
                     }
