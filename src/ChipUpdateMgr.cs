@@ -30,7 +30,7 @@ public class ChipUpdateMgr : MonoSingleton<ChipUpdateMgr>
     }
 
     /// <summary>
-    /// The initial fetch passes ts = false, so icons are preloaded; the refresh handler is then
+    /// The initial fetch passes isRefetch = false, so icons are preloaded; the refresh handler is then
     /// registered for per-frame calls.
     /// </summary>
     public void Init()
@@ -111,37 +111,37 @@ public class ChipUpdateMgr : MonoSingleton<ChipUpdateMgr>
             }
         }
     }
-    public void GetChipServerData(bool ts)
+    public void GetChipServerData(bool isRefetch)
     {
         ZALTANO.MonoSingletonAutoAdd<HttpManager>.Inst.GetServerData(SAccount.getJBPData + UserCustom.GetUser_TokenID(false), delegate (ZALTANO.HttpCallBackArgs args)
         {
-            GetChipServerDataCallBack(args, ts);
+            GetChipServerDataCallBack(args, isRefetch);
         }, false);
     }
 
     /// <summary>
     /// ErrorJson responses are ignored, so the chip data keeps its previous state.
     /// </summary>
-    private void GetChipServerDataCallBack(ZALTANO.HttpCallBackArgs adReward, bool ts)
+    private void GetChipServerDataCallBack(ZALTANO.HttpCallBackArgs args, bool isRefetch)
     {
-        if (adReward.ErrorJson)
+        if (args.ErrorJson)
         {
             return;
         }
 
-        GetJBPDataCheckBack getJBPDataCheckBack = adReward.Json2TFirst<GetJBPDataCheckBack>();
+        GetJBPDataCheckBack getJBPDataCheckBack = args.Json2TFirst<GetJBPDataCheckBack>();
 
         ZALTANO.MonoSingletonAutoAdd<GameManager>.Inst.chipDicDatas = getJBPDataCheckBack.PieceData;
         ChipItemParaStruct chipItemParaStruct = new ChipItemParaStruct()
         {
-            args = adReward,
+            args = args,
             getJBPDataCheckBack = getJBPDataCheckBack,
-            ts = ts,
+            ts = isRefetch,
         };
         ZALTANO.NormalSingleton<ChipItemDataMgr>.Inst.GetChipItemConfig(chipItemParaStruct);
         updateDaily = false;
         // Icons are preloaded only on the initial fetch, not on refetches after expiry.
-        if (!ts)
+        if (!isRefetch)
         {
             for (int i = 0; i < ZALTANO.MonoSingletonAutoAdd<GameManager>.Inst.chipDicDatas.Length; i++)
             {
