@@ -236,8 +236,8 @@ public class GuideStart : IGuide
         // Scales the default size by 100. For example, a 100x100 default becomes 10000x10000
         // before it is handed to SetGuideBtnPos.
         Rect.sizeDelta *= 100;
-        var temp = CameraUtils.CameraObjW2U(StallItem.gameObject);
-        MonoSingleton<GuideController>.Inst.SetGuideBtnPos(temp, Rect.sizeDelta);
+        var stallPos = CameraUtils.CameraObjW2U(StallItem.gameObject);
+        MonoSingleton<GuideController>.Inst.SetGuideBtnPos(stallPos, Rect.sizeDelta);
     }
 
     async Task ToAccelerate(bool is_Accelerate)
@@ -252,13 +252,13 @@ public class GuideStart : IGuide
             // appears before its size is read.
             StallItem.OnPointerClickListener(null, null);
             var AccelerateRect = StallItem.m_AccelerateBtn.GetComponent<RectTransform>();
-            var temp = CameraUtils.CameraObjW2U(StallItem.gameObject);
-            MonoSingleton<GuideController>.Inst.SetGuideBtnPos(temp, AccelerateRect.sizeDelta);
+            var stallPos = CameraUtils.CameraObjW2U(StallItem.gameObject);
+            MonoSingleton<GuideController>.Inst.SetGuideBtnPos(stallPos, AccelerateRect.sizeDelta);
         }
         else
         {
-            var temp = CameraUtils.CameraObjW2U(StallItem.gameObject);
-            MonoSingleton<GuideController>.Inst.SetGuideBtnPos(temp, Rect.sizeDelta);
+            var stallPos = CameraUtils.CameraObjW2U(StallItem.gameObject);
+            MonoSingleton<GuideController>.Inst.SetGuideBtnPos(stallPos, Rect.sizeDelta);
         }
     }
 
