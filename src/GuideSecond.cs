@@ -108,22 +108,22 @@ public class GuideSecond : IGuide
             return false;
         }
     }
-    private void RewardVideoCheckBackFun(RewardVideoCheckBack obj)
+    private void RewardVideoCheckBackFun(RewardVideoCheckBack videoReward)
     {
-        DailyShowReward(obj).WrapErrors();
+        DailyShowReward(videoReward).WrapErrors();
     }
-    private async Task DailyShowReward(RewardVideoCheckBack obj)
+    private async Task DailyShowReward(RewardVideoCheckBack videoReward)
     {
         RewardVideoCheckBack reward = new RewardVideoCheckBack();
-        reward.Red = obj.Red;
-        reward.Exp = obj.Exp;
-        reward.Diamond = obj.Diamond;
+        reward.Red = videoReward.Red;
+        reward.Exp = videoReward.Exp;
+        reward.Diamond = videoReward.Diamond;
         reward.PieceData = new Dictionary<string, string>[1];
         reward.UpdatePiece = new Dictionary<string, string>[1];
         reward.TJHC = 0;
 
-        var chips = obj.PieceData;
-        float tjhc = obj.TJHC;
+        var chips = videoReward.PieceData;
+        float tjhc = videoReward.TJHC;
         await DailyShowRewardChip(0, reward);
         // The video reward is split into one pop-up per step, run strictly in sequence: step 0
         // shows red, exp and diamond with TJHC zeroed, step 1 shows the TJHC amount, steps 2 to 5
@@ -143,36 +143,36 @@ public class GuideSecond : IGuide
     /// step 1, data is (tjhc, piece count); for steps 2 to 5, data is (piece dictionary, piece
     /// count). The PieceData array is sized to the full count but only slot 0 is filled.
     /// </summary>
-    private async Task DailyShowRewardChip(int num, params object[] data)
+    private async Task DailyShowRewardChip(int step, params object[] data)
     {
-        RewardVideoCheckBack obj = new RewardVideoCheckBack();
-        switch (num)
+        RewardVideoCheckBack chipReward = new RewardVideoCheckBack();
+        switch (step)
         {
             case 0:
                 GameViewTool.Inst.ShowReward(data[0], RewardType.VideoRewardData);
                 break;
             case 1:
-                obj.TJHC = float.Parse(data[0].ToString());
-                obj.PieceData = new Dictionary<string, string>[int.Parse(data[1].ToString())];
-                GameViewTool.Inst.ShowChipReward(obj);
+                chipReward.TJHC = float.Parse(data[0].ToString());
+                chipReward.PieceData = new Dictionary<string, string>[int.Parse(data[1].ToString())];
+                GameViewTool.Inst.ShowChipReward(chipReward);
                 break;
             case 2:
             case 3:
             case 4:
             case 5:
-                obj.PieceData = new Dictionary<string, string>[int.Parse(data[1].ToString())];
-                obj.PieceData[0] = data[0] as Dictionary<string, string>;
-                GameViewTool.Inst.ShowChipReward(obj);
+                chipReward.PieceData = new Dictionary<string, string>[int.Parse(data[1].ToString())];
+                chipReward.PieceData[0] = data[0] as Dictionary<string, string>;
+                GameViewTool.Inst.ShowChipReward(chipReward);
                 break;
         }
         // Steps 0 to 4 auto-hide after 2.5 seconds. Step 5 stays open and re-enables the close
         // button, which is where the guide highlight lands next.
-        if (num == 0)
+        if (step == 0)
         {
             await WaitForSecondsUtil.WaitForTaskDailyTime(2.5f);
             UIManager.Inst.HideView("UI/TOP_UI/RewardView");
         }
-        else if (num != 5)
+        else if (step != 5)
         {
             // The close button is hidden so the player cannot dismiss a pop-up before the timed
             // hide. The reference is kept so step 5 can turn it back on; step 5 therefore must
