@@ -33,14 +33,7 @@ public class GuideController : MonoSingleton<GuideController>
     {
         // A progress value of 1 marks the tutorial as finished; NotGuide also skips it, so true
         // here means no tutorial should run.
-        if (Global.Inst.userData.cUserData.gMainTaskProgress == 1 || Global.Inst.NotGuide)
-        {
-            return true;
-        }
-        else
-        {
-            return false;
-        }
+        return Global.Inst.userData.cUserData.gMainTaskProgress == 1 || Global.Inst.NotGuide;
     }
 
     public static void InitGuide()
@@ -210,20 +203,20 @@ public class GuideController : MonoSingleton<GuideController>
 
     public void SetGuideBtnPos(RectTransform rect)
     {
-        Vector2 mousePos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, rect.position);
+        Vector2 canvasPos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, rect.position);
 
-        Vector3 targetPos = new UnityEngine.Vector3(mousePos.x, mousePos.y, 0);
+        Vector3 targetPos = new UnityEngine.Vector3(canvasPos.x, canvasPos.y, 0);
         // The button and the tip bubble share the same canvas position, so the tip always sits on
         // the highlighted spot.
         this.guideBtn.anchoredPosition = targetPos;
         this.guideTipsRect.anchoredPosition = targetPos;
         SetTarget(null, rect.sizeDelta);
     }
-    public void SetGuideBtnPos(Vector3 V3 , Vector2 sizeDelta)
+    public void SetGuideBtnPos(Vector3 worldPos , Vector2 sizeDelta)
     {
-        Vector2 mousePos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, V3);
+        Vector2 canvasPos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, worldPos);
 
-        Vector3 targetPos = new UnityEngine.Vector3(mousePos.x, mousePos.y, 0);
+        Vector3 targetPos = new UnityEngine.Vector3(canvasPos.x, canvasPos.y, 0);
         this.guideBtn.anchoredPosition = targetPos;
         this.guideTipsRect.anchoredPosition = targetPos;
         SetTarget(null, sizeDelta);
