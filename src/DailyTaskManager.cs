@@ -33,9 +33,7 @@ public class DailyTaskManager : NormalSingleton<DailyTaskManager>
         var str = StringExtend.LoadEncryptionData(FileUtils.LoadTextFileByResourses("Data/taskdata"), EncryptionType.AES, NormalSingleton<Global>.Inst.LoadEncryptionData);
 
         DebugManager.logData(str);
-        Taskdatas taskdatas = str.JsonToDataClass_Newtonsoft<Taskdatas>();
-
-        return taskdatas.datas;
+        return str.JsonToDataClass_Newtonsoft<Taskdatas>().datas;
     }
 
     public void AddTaskProgress(int TaskId)
