@@ -50,8 +50,8 @@ public class RecordDataMgr : NormalSingleton<RecordDataMgr>
             return;
         }
 
-        int num = GetTx.data == null ? 0 : GetTx.data.Length;
-        for (int i = 0; i < num; i++)
+        int rowCount = GetTx.data == null ? 0 : GetTx.data.Length;
+        for (int i = 0; i < rowCount; i++)
         {
             PersonTXData personTXData = new PersonTXData();
             personTXData.amount = GetTx.data[i]["amount"];
