@@ -17,9 +17,9 @@ public class RewardChipItem : RewardItem
         StartCoroutine(Utils.LoadLocalImage(url, icon, SetIcon));
     }
 
-    private void SetIcon(Sprite obj)
+    private void SetIcon(Sprite sprite)
     {
-        icon.sprite = obj;
+        icon.sprite = sprite;
         icon.SetNativeSize();
         var rect = icon.GetComponent<RectTransform>();
         rect.anchorMin = Vector2.zero;
