@@ -24,24 +24,24 @@ public class RewardItemMgr
         rewardItemsStack.Clear();
     }
 
-    private void SetItemPosition(Stack<RewardItem> rectTransforms)
+    private void SetItemPosition(Stack<RewardItem> rewardItems)
     {
-        var count = rectTransforms.Count;
+        var count = rewardItems.Count;
 
         if (count <= 0) return;
-        var item = rectTransforms.Peek();
-        Vector2 v = item.oneItemSizeV;
-        if (rectTransforms.Count > 1)
+        var item = rewardItems.Peek();
+        Vector2 size = item.oneItemSizeV;
+        if (rewardItems.Count > 1)
         {
             // Two items use 1.1x and three or more use 0.7x, all taken from the top item's sizes.
-            v = count == 2 ? item.twoItemSizeV : item.threeItemSizeV;
+            size = count == 2 ? item.twoItemSizeV : item.threeItemSizeV;
         }
 
         for (int i = 0; i < count; i++)
         {
-            var rt = rectTransforms.Pop();
-            rt.GetRect().sizeDelta = v;
-            rt.Show();
+            var rewardItem = rewardItems.Pop();
+            rewardItem.GetRect().sizeDelta = size;
+            rewardItem.Show();
         }
     }
 }
