@@ -63,13 +63,8 @@ public class TixianManager : NormalSingleton<TixianManager>
     /// </summary>
     public bool CheckShenHeID(string id)
     {
-        bool isShow = false;
         string checkingData = m_Checkingid.ToList().Find(a => a == id);
 
-        if (checkingData != null && !checkingData.Equals(string.Empty))
-        {
-            isShow = true;
-        }
-        return isShow;
+        return checkingData != null && !checkingData.Equals(string.Empty);
     }
 }
