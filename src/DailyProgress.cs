@@ -18,13 +18,13 @@ public class DailyProgress : IDisposable
 
 	Canvas canvas;
 
-	public DailyProgress(Image spriteRenderer)//创建实例化
+	public DailyProgress(Image progressImage)//创建实例化
 	{
-		progressSprite = spriteRenderer;
+		progressSprite = progressImage;
 		// Expects the Image to sit two levels under a Canvas and one level under its background
 		// Image.
-		canvas = spriteRenderer.transform.parent.parent.GetComponent<Canvas>();
-		progressBG = spriteRenderer.transform.parent.GetComponent<Image>();
+		canvas = progressImage.transform.parent.parent.GetComponent<Canvas>();
+		progressBG = progressImage.transform.parent.GetComponent<Image>();
 	}
 
 	public void SetCanvasLayerSort(int layerSort)
