@@ -214,7 +214,7 @@ public class GuideStart : IGuide
         MonoSingleton<GuideController>.Inst.SetGuideBtnPos(rect);
     }
 
-    public async Task Awaitfun()
+    public async Task GetSpawn()
     {
         await new WaitForSeconds(2);
         RectTransform rect = (RectTransform) spawn.gameObject.transform;
