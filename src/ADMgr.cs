@@ -120,7 +120,7 @@ public static class ADMgr
     public static void PlayADInt()
     {
         // 引导阶段不弹出插屏
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
             return;
 
         NormalSingleton<TopOnInit>.Inst.PlayADInt();
@@ -129,7 +129,7 @@ public static class ADMgr
     public static void PlayADQuanpin()
     {
         // 引导阶段不弹出插屏
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
             return;
 
         NormalSingleton<TopOnInit>.Inst.PlayADQuanpin();
@@ -145,7 +145,7 @@ public static class ADMgr
     public static void PlayBannerAndInt(out int height, bool isMove = false, RectTransform bg = null)
     {
         // 引导阶段不弹出插屏
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             height = 0;
             return;

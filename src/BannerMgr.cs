@@ -3,7 +3,7 @@ using ZALTANO;
 
 /// <summary>
 /// Wraps a single BannerAd and decides when to show, load, hide or clean banners. Every public
-/// entry point returns early until GuideController.HasGuide() is true.
+/// entry point returns early until GuideController.IsGuideOver() is true.
 /// </summary>
 public class BannerMgr
 {
@@ -17,7 +17,7 @@ public class BannerMgr
     //top银幕
     public void PlayTopBanner(BannerHeightType bannerHeight)
     {
-        if (!GuideController.HasGuide() || !OpenBanner) return;
+        if (!GuideController.IsGuideOver() || !OpenBanner) return;
 
         if (m_BannerAd.IsBannerReday(bannerHeight))
         {
@@ -42,7 +42,7 @@ public class BannerMgr
     {
         // height is reported as 0 whenever the banner is gated off, so callers can apply it as an
         // offset unconditionally.
-        if (!GuideController.HasGuide() ||!OpenBanner)
+        if (!GuideController.IsGuideOver() ||!OpenBanner)
         {
             height = 0;
             return; 
@@ -67,7 +67,7 @@ public class BannerMgr
     //###################### top银幕重载 ########################################
     public void PlayTopBanner(BannerHeightType bannerHeight,bool isMove = false,RectTransform bg = null)
     {
-        if (!GuideController.HasGuide() || !OpenBanner)
+        if (!GuideController.IsGuideOver() || !OpenBanner)
             return;
 
         int height = Banner_Height(bannerHeight);
@@ -97,7 +97,7 @@ public class BannerMgr
     {
         // This overload checks OpenBanner inside the body. The effect matches the combined guard
         // used by the other overloads.
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             return;
         }
@@ -121,7 +121,7 @@ public class BannerMgr
     //bottom银幕重载
     public void PlayBottomBanner(BannerHeightType bannerHeight, out int height)
     {
-        if (!GuideController.HasGuide() || !OpenBanner)
+        if (!GuideController.IsGuideOver() || !OpenBanner)
         {
             height = 0;
             return;
@@ -144,7 +144,7 @@ public class BannerMgr
     //######################## bottom银幕重载 ##############################
     public void PlayBottomBanner(BannerHeightType bannerHeight, bool isMove = false, Transform bg = null)
     {
-        if (!GuideController.HasGuide() || !OpenBanner)
+        if (!GuideController.IsGuideOver() || !OpenBanner)
             return;
 
         int height = Banner_Height(bannerHeight);
@@ -173,7 +173,7 @@ public class BannerMgr
     /// </summary>
     public void HideBanner(bool isClean)
     {
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             return;
         }
@@ -194,7 +194,7 @@ public class BannerMgr
 
     public void HideBanner(BannerHeightType bannerHeightType, bool isClean)
     {
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             return;
         }

@@ -336,7 +336,7 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
         nPRefreshData.showTurn = false;
         nPRefreshData.actionP = null;
          //当前如果是有引导，等带引导完成后在弹
-        if (GuideController.HasGuide())
+        if (GuideController.IsGuideOver())
         {
             showChipUpdate = true;
             m_pRefreshData = nPRefreshData;

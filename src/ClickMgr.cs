@@ -16,8 +16,8 @@ public class ClickMgr : MonoBehaviour
 
     private void UpdateTime()
     {
-        // Idle counting runs only while no reward view is open and HasGuide returns true.
-        if (UIShow || !GuideController.HasGuide()) return;
+        // Idle counting runs only while no reward view is open and IsGuideOver returns true.
+        if (UIShow || !GuideController.IsGuideOver()) return;
         ShowADTip();
     }
 

@@ -13,7 +13,7 @@ public class DataSaveUtil
     /// 本地保存数据
     /// </summary>
     public static void SaveLocalGameData() {
-        if (!GuideController.HasGuide()) {
+        if (!GuideController.IsGuideOver()) {
             return;
         }
         if (Global.Inst.userData.cUserData.foodStallConfigs == null) {
@@ -29,7 +29,7 @@ public class DataSaveUtil
         if (!Global.Inst.RequestWeb) {
             return;
         }
-        if (!GuideController.HasGuide()) {
+        if (!GuideController.IsGuideOver()) {
             return;
         }
         if (Global.Inst.userData.cUserData.foodStallConfigs == null) {

@@ -83,9 +83,9 @@ public class ExtraRewardmgr
                         }
                         else
                         {
-                            // When HasGuide is false and there are upgrades, neither pop-up is
+                            // When IsGuideOver is false and there are upgrades, neither pop-up is
                             // shown.
-                            if (GuideController.HasGuide())
+                            if (GuideController.IsGuideOver())
                             {
                                 GameViewTool.Inst.ShowChipPRefreshView(nPRefreshData);
                             }
@@ -111,7 +111,7 @@ public class ExtraRewardmgr
 
                             if (nPRefreshData.strs.Count!=0)
                             {
-                                if (GuideController.HasGuide())
+                                if (GuideController.IsGuideOver())
                                 {
                                     GameViewTool.Inst.ShowChipPRefreshView(nPRefreshData);
                                 }

@@ -66,12 +66,12 @@ public sealed class GameController : EventTriggerBase
     public void GuideOver()
     {
         // Reads the guide state again after the guide ends, so visitor spawning can start.
-        guideover = GuideController.HasGuide();
+        guideover = GuideController.IsGuideOver();
     }
 
     private void GameControllerStart()
     {
-        guideover = GuideController.HasGuide();
+        guideover = GuideController.IsGuideOver();
         InitClampPos();
         // Both visitor timers run each frame for the lifetime of this object.
         Observable.EveryGameObjectUpdate().Subscribe(deltaTime =>

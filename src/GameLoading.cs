@@ -9,7 +9,7 @@ public class GameLoading
     {
         SceneManager.LoadScene("Loading");
         UIManager.Inst.ShowView("UI/MIDDLE_UI/GameLoadingView");
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             // Before the guide finishes, the spawn count is set to 10.
             Global.Inst.userData.cUserData.gSpawnCount = 10;

@@ -29,7 +29,7 @@ public class GuideController : MonoSingleton<GuideController>
     private UnityEngine.UI.Image guideImg;
     private static GameObject Guide;
 
-    public static bool HasGuide()
+    public static bool IsGuideOver()
     {
         // A progress value of 1 marks the tutorial as finished; NotGuide also skips it, so true
         // here means no tutorial should run.
@@ -40,7 +40,7 @@ public class GuideController : MonoSingleton<GuideController>
     {
         // The overlay is only built for players still in the tutorial, and the lookup needs a
         // canvas named "UICanvas(Clone)" already in the scene.
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             Guide = Resources.Load<GameObject>("Prefabs/Guide");
             GameObject GuideObj = GameObject.Instantiate(Guide);

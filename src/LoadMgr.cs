@@ -17,7 +17,7 @@ public class LoadMgr : NormalSingleton<LoadMgr>
     /// </summary>
     public void IsNew()
     {
-        isLoad =!GuideController.HasGuide();
+        isLoad =!GuideController.IsGuideOver();
     }
     public void NextStep()
     {

@@ -54,7 +54,7 @@ public class RequestWeb
             {
                 if (!NormalSingleton<GameViewTool>.Inst.CheckLoginOutStatus(refreshOnLine.allowLoginStatus, refreshOnLine.allowLoginContent))
                 {
-                    if (GuideController.HasGuide())
+                    if (GuideController.IsGuideOver())
                     {
                         NormalSingleton<GameViewTool>.Inst.CheckCommonStatus(refreshOnLine.popCommonStatus, refreshOnLine.popCommonContent);
                     }
@@ -63,7 +63,7 @@ public class RequestWeb
             }
             else
             {
-                if (GuideController.HasGuide())
+                if (GuideController.IsGuideOver())
                 {
                     NormalSingleton<GameViewTool>.Inst.CheckCommonStatus(refreshOnLine.popCommonStatus, refreshOnLine.popCommonContent);
                 }

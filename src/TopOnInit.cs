@@ -24,7 +24,7 @@ public class TopOnInit : NormalSingleton<TopOnInit>
 
     public void PlayADInt()
     {
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             return;
         }
@@ -41,7 +41,7 @@ public class TopOnInit : NormalSingleton<TopOnInit>
 
     public void PlayADQuanpin()
     {
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             return;
         }

@@ -62,7 +62,7 @@ namespace ZALTANO.UI
             parent = parent_Nor;
             // The flag is inverted here: while a guide is active, ShowReward gets false and loads
             // chip art by "url". Otherwise chips use local sprites looked up by "id".
-            if(GuideController.HasGuide())
+            if(GuideController.IsGuideOver())
             {
                 ShowReward(false);
             }

@@ -119,7 +119,7 @@ namespace ZALTANO.UI
             ChipUpdateMgr.Inst.Init();
             // Users with a guide go on to the next load step; otherwise the guide flow starts and
             // the loading view is hidden.
-            if (GuideController.HasGuide())
+            if (GuideController.IsGuideOver())
             {
                 LoadMgr.Inst.NextStep();
             }

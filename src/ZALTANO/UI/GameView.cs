@@ -103,7 +103,7 @@ namespace ZALTANO.UI
         {
             // The notice is hidden only when there is no guide. Otherwise it keeps the state set
             // in the prefab.
-            if (!GuideController.HasGuide())
+            if (!GuideController.IsGuideOver())
             {
                 notic.gameObject.SetActive(false);
             }
