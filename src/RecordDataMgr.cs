@@ -15,7 +15,7 @@ public class PersonTXData
 }
 public class RecordDataMgr : NormalSingleton<RecordDataMgr>
 {
-    TxData GetTx;
+    TxData txData;
     List<PersonTXData> personTXDatas = new List<PersonTXData>();
     /// <summary>
     /// The one-second wait does not track the request; a slow response fills the list after this
@@ -33,7 +33,7 @@ public class RecordDataMgr : NormalSingleton<RecordDataMgr>
         if (!args.HasError)
         {
             DebugManager.logData("个人提现记录" + args.Value);
-            GetTx = args.Json2T<TxData>();
+            txData = args.Json2T<TxData>();
 
         }
         Showdata();
@@ -45,17 +45,17 @@ public class RecordDataMgr : NormalSingleton<RecordDataMgr>
     /// </summary>
     void Showdata()
     {
-        if (GetTx == null)
+        if (txData == null)
         {
             return;
         }
 
-        int rowCount = GetTx.data == null ? 0 : GetTx.data.Length;
+        int rowCount = txData.data == null ? 0 : txData.data.Length;
         for (int i = 0; i < rowCount; i++)
         {
             PersonTXData personTXData = new PersonTXData();
-            personTXData.amount = GetTx.data[i]["amount"];
-            personTXData.optime = GetTx.data[i]["optime"];
+            personTXData.amount = txData.data[i]["amount"];
+            personTXData.optime = txData.data[i]["optime"];
             personTXDatas.Add(personTXData);
         }
 
