@@ -119,7 +119,7 @@ public static class ADMgr
     public static void PlayADInt()
     {
         // 引导阶段不弹出插屏
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
             return;
 
         NormalSingleton<TopOnInit>.Inst.PlayADInt();
@@ -128,7 +128,7 @@ public static class ADMgr
     public static void PlayADQuanpin()
     {
         // 引导阶段不弹出插屏
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
             return;
 
         NormalSingleton<TopOnInit>.Inst.PlayADQuanpin();
@@ -144,7 +144,7 @@ public static class ADMgr
     public static void PlayBannerAndInt(out int height, bool isMove = false, RectTransform bg = null)
     {
         // 引导阶段不弹出插屏
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             height = 0;
             return;

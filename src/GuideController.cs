@@ -29,25 +29,18 @@ public class GuideController : MonoSingleton<GuideController>
     private UnityEngine.UI.Image guideImg;
     private static GameObject Guide;
 
-    public static bool HasGuide()
+    public static bool IsGuideOver()
     {
         // A progress value of 1 marks the tutorial as finished; NotGuide also skips it, so true
         // here means no tutorial should run.
-        if (Global.Inst.userData.cUserData.gMainTaskProgress == 1 || Global.Inst.NotGuide)
-        {
-            return true;
-        }
-        else
-        {
-            return false;
-        }
+        return Global.Inst.userData.cUserData.gMainTaskProgress == 1 || Global.Inst.NotGuide;
     }
 
     public static void InitGuide()
     {
         // The overlay is only built for players still in the tutorial, and the lookup needs a
         // canvas named "UICanvas(Clone)" already in the scene.
-        if (!GuideController.HasGuide())
+        if (!GuideController.IsGuideOver())
         {
             Guide = Resources.Load<GameObject>("Prefabs/Guide");
             GameObject GuideObj = GameObject.Instantiate(Guide);
@@ -210,20 +203,20 @@ public class GuideController : MonoSingleton<GuideController>
 
     public void SetGuideBtnPos(RectTransform rect)
     {
-        Vector2 mousePos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, rect.position);
+        Vector2 canvasPos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, rect.position);
 
-        Vector3 targetPos = new UnityEngine.Vector3(mousePos.x, mousePos.y, 0);
+        Vector3 targetPos = new UnityEngine.Vector3(canvasPos.x, canvasPos.y, 0);
         // The button and the tip bubble share the same canvas position, so the tip always sits on
         // the highlighted spot.
         this.guideBtn.anchoredPosition = targetPos;
         this.guideTipsRect.anchoredPosition = targetPos;
         SetTarget(null, rect.sizeDelta);
     }
-    public void SetGuideBtnPos(Vector3 V3 , Vector2 sizeDelta)
+    public void SetGuideBtnPos(Vector3 worldPos , Vector2 sizeDelta)
     {
-        Vector2 mousePos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, V3);
+        Vector2 canvasPos = CameraUtils.WorldToCanvasPos(UIManager.Inst.Canvas, worldPos);
 
-        Vector3 targetPos = new UnityEngine.Vector3(mousePos.x, mousePos.y, 0);
+        Vector3 targetPos = new UnityEngine.Vector3(canvasPos.x, canvasPos.y, 0);
         this.guideBtn.anchoredPosition = targetPos;
         this.guideTipsRect.anchoredPosition = targetPos;
         SetTarget(null, sizeDelta);
