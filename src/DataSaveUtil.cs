@@ -70,7 +70,7 @@ public class DataSaveUtil
             Debug.LogError("返回的用户数据  " + args.Value);
             string str = args.Json2T<GUserData>().data;
             //解密
-            str = EncryptionTools.Inst.DESDnScript(str, "CHANGEME");
+            str = EncryptionTools.Inst.DESDecrypt(str, "CHANGEME");
             str = EncryptionTools.Inst.Md5Decrypt(str);
             Debug.LogError("返回的用户数据解密后  " + str);
             CUserData cUserData = JsonReaderUtil.JsonToDataClass_Newtonsoft<CUserData>(str);

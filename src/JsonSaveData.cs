@@ -19,7 +19,7 @@ public class JsonSaveData : IData
         string jsonData = sr.ReadLine();
         if (jsonData != null)
         {
-            jsonData = EncryptionTools.Inst.DESDnScript(jsonData, "CHANGEME");
+            jsonData = EncryptionTools.Inst.DESDecrypt(jsonData, "CHANGEME");
         }
         else
         {

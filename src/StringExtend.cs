@@ -29,7 +29,7 @@ public static class StringExtend
 
                     break;
                 case EncryptionType.DES:
-                    data = NormalSingleton<EncryptionTools>.Inst.DESDnScript(data, key);
+                    data = NormalSingleton<EncryptionTools>.Inst.DESDecrypt(data, key);
                     break;
             }
         }

@@ -42,7 +42,7 @@ namespace ZALTANO
             HasError = request.isNetworkError || request.isHttpError;
             if (!HasError && !string.IsNullOrEmpty(request.downloadHandler.text))
             {
-                Value = NormalSingleton<EncryptionTools>.Inst.DESDnScript(request.downloadHandler.text, key);
+                Value = NormalSingleton<EncryptionTools>.Inst.DESDecrypt(request.downloadHandler.text, key);
             }
             try
             {

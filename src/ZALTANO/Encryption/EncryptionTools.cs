@@ -105,7 +105,7 @@ namespace ZALTANO.Encryption
         /// <param name="content"></param>
         /// <param name="skey"></param>
         /// <returns></returns>
-        public string DESDnScript(string content, string skey)
+        public string DESDecrypt(string content, string skey)
         {
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();
             byte[] inputByteArray = new byte[content.Length / 2];
