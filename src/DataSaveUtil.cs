@@ -38,7 +38,7 @@ public class DataSaveUtil
         string str = JsonReaderUtil.DataToJson_Newtonsoft(Global.Inst.userData.cUserData);
         Debug.LogError("存数据   "+str);
         //加密
-        str = EncryptionTools.Inst.Md5Encrypt(str);
+        str = EncryptionTools.Inst.FixedKeyDESEncrypt(str);
         str = EncryptionTools.Inst.DESEncrypt(str, "CHANGEME", true);
         RequestWeb.RequsetSave(str, PostCallBack);
     }
@@ -71,7 +71,7 @@ public class DataSaveUtil
             string str = args.Json2T<GUserData>().data;
             //解密
             str = EncryptionTools.Inst.DESDecrypt(str, "CHANGEME");
-            str = EncryptionTools.Inst.Md5Decrypt(str);
+            str = EncryptionTools.Inst.FixedKeyDESDecrypt(str);
             Debug.LogError("返回的用户数据解密后  " + str);
             CUserData cUserData = JsonReaderUtil.JsonToDataClass_Newtonsoft<CUserData>(str);
             Global.Inst.userData.cUserData = cUserData;

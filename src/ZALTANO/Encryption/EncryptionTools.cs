@@ -14,7 +14,7 @@ namespace ZALTANO.Encryption
         /// </summary>
         /// <param name="strSource"></param>
         /// <returns></returns>
-        public string Md5Encrypt(string strSource)
+        public string FixedKeyDESEncrypt(string strSource)
         {
             //把字符串放到byte数组中
             byte[] sourceBytes = Encoding.Default.GetBytes(strSource);
@@ -26,22 +26,22 @@ namespace ZALTANO.Encryption
             des.IV = vectorBytes ;
             ICryptoTransform ct = des.CreateEncryptor();
             //建立内存对象: 目标数据缓存区
-            MemoryStream msForMD5 = new MemoryStream();
+            MemoryStream ms = new MemoryStream();
             //加密对象的构造函数里传人内存对象（目标数据缓存区）、通 道和操作类型
-            CryptoStream cs = new CryptoStream(msForMD5, ct, CryptoStreamMode.Write);
+            CryptoStream cs = new CryptoStream(ms, ct, CryptoStreamMode.Write);
             //向通道中写入要加密的数据
             cs.Write(sourceBytes, 0, sourceBytes.Length);
             //用缓存区的数据更新数据源（通道）的状态并清空缓存区
             cs.FlushFinalBlock();
             //把处理好（加密）的数据返回给调用者
-            return Convert.ToBase64String(msForMD5.ToArray());
+            return Convert.ToBase64String(ms.ToArray());
         }
         /// <summary>
         /// DES解密（固定密钥），输入为Base64
         /// </summary>
         /// <param name="Source"></param>
         /// <returns></returns>
-        public string Md5Decrypt(string Source)
+        public string FixedKeyDESDecrypt(string Source)
         {
             byte[] sourceBytes = Convert.FromBase64String(Source);
             //建立加密对象的密钥和偏移量
@@ -50,9 +50,9 @@ namespace ZALTANO.Encryption
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();
             des.Key = keyBytes;
             des.IV = vectorBytes;
-            MemoryStream msForMD5 = new MemoryStream(sourceBytes, 0, sourceBytes.Length);
+            MemoryStream ms = new MemoryStream(sourceBytes, 0, sourceBytes.Length);
             ICryptoTransform ct = des.CreateDecryptor();
-            CryptoStream cs = new CryptoStream(msForMD5, ct, CryptoStreamMode.Read);
+            CryptoStream cs = new CryptoStream(ms, ct, CryptoStreamMode.Read);
             return new StreamReader(cs, Encoding.Default).ReadToEnd();
         }
 
