@@ -25,7 +25,7 @@ public struct ChipItemParaStruct{
     public Action loadingCallBack;
 }
 
-public struct AniPra{
+public struct AniParams{
     public UICurrencyCollect.CollectType collectType;
     public int valueCount;
 }

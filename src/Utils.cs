@@ -89,16 +89,16 @@ public static class Utils
        }
    }
    
-   public static void ShowReward(this List<AniPra> aniPras, int rewardNum,UICurrencyCollect.CollectType collectType)
+   public static void ShowReward(this List<AniParams> aniParams, int rewardNum,UICurrencyCollect.CollectType collectType)
    {
        // Zero rewards queue no animation. Negative amounts are still added.
        if (rewardNum != 0)
        {
-           var aniPra = new AniPra
+           var aniParam = new AniParams
            {
                valueCount = rewardNum, collectType = collectType
            };
-           aniPras.Add(aniPra);
+           aniParams.Add(aniParam);
        }
    }
 

@@ -51,14 +51,14 @@ namespace ZALTANO
         /// <summary>
         /// isWorld为true时起点是游戏场景里的位置，要换到UI上
         /// </summary>
-        public void PlayUIAnimation(List<AniPra> list, Vector3 startPos, bool isWorld = false)
+        public void PlayUIAnimation(List<AniParams> list, Vector3 startPos, bool isWorld = false)
         {
             if (isWorld)
             {
                 startPos = CameraUtils.CameraObjW2U(startPos);
             }
             Transform parent = UIManager.Inst.Canvas.transform.Find(UILayer.TIP_UI.ToString());
-            foreach (AniPra item in list)
+            foreach (AniParams item in list)
             {
                 Transform target;
                 if (!targets.TryGetValue(item.collectType, out target) || target == null)

@@ -163,7 +163,7 @@ namespace ZALTANO.UI
         }
         private void ShowCollectAni() 
         {
-            List<AniPra> vs = new List<AniPra>();
+            List<AniParams> vs = new List<AniParams>();
             // The TJHC amount is rounded by Convert.ToInt32, which rounds halves to even: 2.5
             // becomes 2.
             Utils.ShowReward(vs, Convert.ToInt32(_tjhcNum), UICurrencyCollect.CollectType.TJHC);

@@ -48,8 +48,8 @@ namespace ZALTANO.UI
         }
         public void GetPoxRed()
         {
-            var list = new System.Collections.Generic.List<AniPra>();
-            AniPra aniPradata = new AniPra();
+            var list = new System.Collections.Generic.List<AniParams>();
+            AniParams aniPradata = new AniParams();
             aniPradata.collectType = UICurrencyCollect.CollectType.Red;
             // The animation amount is the value lastdared held before GetRed runs; ShowRed then
             // reloads both amounts.

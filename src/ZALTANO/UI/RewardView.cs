@@ -267,7 +267,7 @@ namespace ZALTANO.UI
 
         void ShowCollectAni()
         {
-            List<AniPra> list = new List<AniPra>();
+            List<AniParams> list = new List<AniParams>();
 
             list.ShowReward(exp, UICurrencyCollect.CollectType.Exp);
             list.ShowReward(Diamond, UICurrencyCollect.CollectType.Diamond);
