@@ -303,7 +303,7 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
 
             }
         }
-        UnityEngine.Debug.Log(chipItemParaStruct.ts);
+        UnityEngine.Debug.Log(chipItemParaStruct.isRefresh);
         CheckChipUpdate(chipItemParaStruct);
 
     }

@@ -136,7 +136,7 @@ public class ChipUpdateMgr : MonoSingleton<ChipUpdateMgr>
         {
             args = adReward,
             getJBPDataCheckBack = getJBPDataCheckBack,
-            ts = ts,
+            isRefresh = ts,
         };
         ZALTANO.NormalSingleton<ChipItemDataMgr>.Inst.GetChipItemConfig(chipItemParaStruct);
         updateDaily = false;

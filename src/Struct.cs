@@ -17,7 +17,7 @@ public struct UIAnimationParams{
 /// copy leaves the original unchanged.
 /// </summary>
 public struct ChipItemParaStruct{
-    public bool ts;
+    public bool isRefresh;
     public HttpCallBackArgs args;
     public GetJBPDataCheckBack getJBPDataCheckBack;
     public LoopListView2 mLoopListView;

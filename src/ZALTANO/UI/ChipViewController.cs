@@ -56,7 +56,7 @@ namespace ZALTANO.UI
                 mLoopListView = mLoopListView,
                 loopListCallBack = OnGetItemByIndex,
                 loadingCallBack = LoadingFailFun,
-                ts = true
+                isRefresh = true
             };
             NormalSingleton<ChipItemDataMgr>.Inst.GetChipItemConfig(chipItemPara);
         }
