@@ -6,27 +6,23 @@ public class CameraUtils
     public static Vector3 CameraObjW2U(GameObject objs)
     {
         var pos = NormalSingleton<Fram.Global>.Inst.Camera.WorldToScreenPoint(objs.transform.position);
-        var worldPos =  NormalSingleton<Fram.Global>.Inst.UICamera.ScreenToWorldPoint(pos);
-        return worldPos;
+        return NormalSingleton<Fram.Global>.Inst.UICamera.ScreenToWorldPoint(pos);
     }
     
     public static Vector3 CameraObjW2U(Vector3 objs)
     {
         var pos = NormalSingleton<Fram.Global>.Inst.Camera.WorldToScreenPoint(objs);
-        var worldPos = NormalSingleton<Fram.Global>.Inst.UICamera.ScreenToWorldPoint(pos);
-        return worldPos;
+        return NormalSingleton<Fram.Global>.Inst.UICamera.ScreenToWorldPoint(pos);
     }
     
     public static Vector3 CameraUIW2U(GameObject objs)
     {
-        var pos =  NormalSingleton<Fram.Global>.Inst.Camera.WorldToViewportPoint(objs.transform.position);
-        return pos;
+        return NormalSingleton<Fram.Global>.Inst.Camera.WorldToViewportPoint(objs.transform.position);
     }
     
     public static Vector3 CameraU2W(Vector2 uiPos)
     {
-        var pos = NormalSingleton<Fram.Global>.Inst.Camera.ScreenToWorldPoint(uiPos);
-        return pos;
+        return NormalSingleton<Fram.Global>.Inst.Camera.ScreenToWorldPoint(uiPos);
     }
 
     public static Vector2 WorldToCanvasPos(Canvas canvas, Vector3 world)
