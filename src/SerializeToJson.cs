@@ -40,9 +40,9 @@ public class SerializeToJson
         }
         public void OnAfterDeserialize()
         {
-            var num = System.Math.Min(keys.Count, values.Count);
-            target = new Dictionary<TKey, TValue>(num);
-            for (var i = 0; i < num; i++)
+            var count = System.Math.Min(keys.Count, values.Count);
+            target = new Dictionary<TKey, TValue>(count);
+            for (var i = 0; i < count; i++)
             {
                 target.Add(keys[i], values[i]);
             }
