@@ -17,7 +17,7 @@ public class TimeUtil
 		ts = ts.ToUniversalTime();
 		// Ticks are 100 ns, so dividing by 10,000,000 gives whole seconds, and integer division
 		// drops the fraction.
-		return (ts.Ticks - 621355968000000000L) / 10000000;
+		return (ts.Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
 	}
 
 	/// <summary>
@@ -25,7 +25,7 @@ public class TimeUtil
 	/// </summary>
 	public static long GetTimeStamp(DateTime dateTime)
 	{
-		return (dateTime.ToUniversalTime().Ticks - 621355968000000000L) / 10000000;
+		return (dateTime.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
 	}
 
 	//时间戳转时间
