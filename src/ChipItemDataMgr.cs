@@ -299,7 +299,7 @@ public class ChipItemDataMgr : NormalSingleton<ChipItemDataMgr>
 
             }
         }
-        UnityEngine.Debug.Log(chipItemParaStruct.ts);
+        UnityEngine.Debug.Log(chipItemParaStruct.isRefetch);
         CheckChipUpdate(chipItemParaStruct);
 
     }

@@ -136,7 +136,7 @@ public class ChipUpdateMgr : MonoSingleton<ChipUpdateMgr>
         {
             args = args,
             getJBPDataCheckBack = getJBPDataCheckBack,
-            ts = isRefetch,
+            isRefetch = isRefetch,
         };
         ZALTANO.NormalSingleton<ChipItemDataMgr>.Inst.GetChipItemConfig(chipItemParaStruct);
         updateDaily = false;

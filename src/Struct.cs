@@ -17,7 +17,7 @@ public struct UIAnimationParams{
 /// copy leaves the original unchanged.
 /// </summary>
 public struct ChipItemParaStruct{
-    public bool ts;
+    public bool isRefetch;
     public HttpCallBackArgs args;
     public GetJBPDataCheckBack getJBPDataCheckBack;
     public LoopListView2 mLoopListView;
@@ -25,7 +25,7 @@ public struct ChipItemParaStruct{
     public Action loadingCallBack;
 }
 
-public struct AniPra{
+public struct AniParams{
     public UICurrencyCollect.CollectType collectType;
     public int valueCount;
 }

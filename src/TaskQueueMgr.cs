@@ -1,29 +1,27 @@
 using System;
 using ZALTANO;
 
-public class TaskQueueMgr<T> : NormalSingleton<TaskQueueMgr<T>>
+public class TaskQueueMgr : NormalSingleton<TaskQueueMgr>
 {
-    private readonly TaskQueue<T> _queue;
+    private readonly TaskQueue _queue;
 
     public TaskQueueMgr()
     {
-        _queue = new TaskQueue<T>();
+        _queue = new TaskQueue();
     }
 
-    public void AddQueue(Func<IReader> getReader)
+    /// <summary>
+    /// Entries may load different types; complete gets them as Object[], so callers cast each item.
+    /// </summary>
+    public void AddQueue<T>(Func<IReader> getReader)
     {
-        // getReader is called only when the entry runs, and the loaded value is stored under the
-        // entry's id.
         _queue.Add((self, id) =>
         {
-            getReader().Get<T>((data) =>
-            {
-                self.AddValue(id, data);
-            });
+            getReader().Get<T>((data) => { self.AddValue(id, data); });
         });
     }
 
-    public void Execute(Action<T[]> complete)
+    public void Execute(Action<Object[]> complete)
     {
         _queue.Execute(complete);
     }
